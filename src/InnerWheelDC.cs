@@ -1,0 +1,12 @@
+using Galnevio;
+using UnityEngine;
+using UnityEngine.UI;
+
+public class InnerWheelDC : MonoBehaviour {
+
+    void OnXAnimComplete()
+    {
+        GameController gameController = GameController.Instance;
+        transform.parent.GetComponent<WheelDC>().ShowPowerModeOnSpin(gameController.powerSpinValue, gameController.powerSpinMode, UIManager.Instance.gameType);
+    }
+}

@@ -1,0 +1,8 @@
+using System;
+
+public class NotEnoughCoinsException : Exception
+{
+	public NotEnoughCoinsException()
+	{
+	}
+}

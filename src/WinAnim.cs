@@ -1,0 +1,10 @@
+using UnityEngine;
+
+public class WinAnim : MonoBehaviour {
+
+    public void OnAnimationEnd()
+    {
+        this.gameObject.SetActive(false);
+    }
+
+}
