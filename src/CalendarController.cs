@@ -79,7 +79,7 @@ public class CalendarController : MonoBehaviour
 
         for (int i = 0; i < _totalDateNum; i++)
         {
-            Text label = _dateItems[i].GetComponentInChildren<Text>();
+            Text label = _dateItems[i].GetComponentInChildren<Text>(true);
 
             _dateItems[i].SetActive(false);
 

@@ -5,7 +5,6 @@ using Galnevio;
 using SFSLitJson;
 using UnityEngine;
 using UnityEngine.UI;
-using UnityEngineInternal;
 
 public class Report : MonoBehaviour
 {

@@ -1,6 +1,5 @@
 using System;
 using System.Collections.Generic;
-using OnBarcode.Barcode;
 using UnityEngine;
 using UnityEngine.UI;
 using Sfs2X;

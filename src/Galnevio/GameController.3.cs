@@ -8,7 +8,6 @@ using System;
 using UnityEngine;
 using System.Collections;
 using System.Collections.Generic;
-using System.Diagnostics;
 using SFSLitJson;
 using System.Globalization;
 using Galnevio;

@@ -6,7 +6,6 @@ using UnityEngine.UI;
 using UnityEngine.EventSystems;
 using Sfs2X;
 using Sfs2X.Core;
-using Sfs2X.Logging;
 using Sfs2X.Entities.Data;
 using LitJson;
 

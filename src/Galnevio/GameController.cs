@@ -1,5 +1,4 @@
 using Sfs2X.Entities.Data;
-using Sfs2X.Logging;
 using System;
 using System.Collections;
 using System.Collections.Generic;

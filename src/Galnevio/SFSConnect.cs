@@ -6,7 +6,6 @@ using Sfs2X;
 using Sfs2X.Core;
 using Sfs2X.Requests;
 using Sfs2X.Entities.Data;
-using Sfs2X.Logging;
 using Sfs2X.Util;
 using LitJson;
 using Sfs2X.Entities;

@@ -1,0 +1,11 @@
+using Xunit;
+
+[assembly: CollectionBehavior(DisableTestParallelization = true)]
+
+namespace Galnevio.Tests
+{
+    [CollectionDefinition("engine")]
+    public class EngineCollection
+    {
+    }
+}
