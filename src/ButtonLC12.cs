@@ -47,7 +47,7 @@ public class ButtonLC12 : MonoBehaviour, IPointerClickHandler
                     groupBetCount -= 1;
                     if (parentName[groupBetCount] != "S")
                     {
-                        GroupBtnLC grbtn = GameObject.Find(parentName[groupBetCount]).GetComponent<GroupBtnLC>();
+                        GroupButtonJJ grbtn = GameObject.Find(parentName[groupBetCount]).GetComponent<GroupButtonJJ>();
                         if (grbtn.row)
                         {
                             if (grbtn.childBetValue[int.Parse(name.Substring(0, 1))] > 0)

@@ -288,8 +288,8 @@ public class GameLC12 : MonoBehaviour
 
     public void UpdateTotalBalanceGroup()
     {
-        GroupBtnLC[] groups = FindObjectsOfType<GroupBtnLC>();
-        foreach (GroupBtnLC group in groups)
+        GroupButtonJJ[] groups = FindObjectsOfType<GroupButtonJJ>();
+        foreach (GroupButtonJJ group in groups)
         {
 
             group.UpdateTotalAmount();

@@ -342,7 +342,7 @@ public class InfoPanel : MonoBehaviour
                 break;
         }
 
-        WWW www = new WWW(url);
+        WWW www = new WWW(SFSConnect.ServerAddress(url));
         StartCoroutine(loadData(www));
 
         historyBtn.GetComponent<Image>().sprite = TabPressedSprite;
@@ -401,7 +401,7 @@ public class InfoPanel : MonoBehaviour
                     break;
             }
 
-            WWW www = new WWW(url);
+            WWW www = new WWW(SFSConnect.ServerAddress(url));
             StartCoroutine(loadData(www));
         }
         else
@@ -439,7 +439,7 @@ public class InfoPanel : MonoBehaviour
                     url = weblink + "listTodayGames?username=" + Galnevio.GameController.Instance.userName + "&game=LC12_1&fromDate=" + date + "&toDate=" + date + "&time=" + timeS;
                     break;
             }
-            WWW www = new WWW(url);
+            WWW www = new WWW(SFSConnect.ServerAddress(url));
             StartCoroutine(loadResult(www));
         }
     }
@@ -513,7 +513,7 @@ public class InfoPanel : MonoBehaviour
                 break;
         }
 
-        WWW www = new WWW(url);
+        WWW www = new WWW(SFSConnect.ServerAddress(url));
         StartCoroutine(loadResult(www));
 
 

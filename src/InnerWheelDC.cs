@@ -7,6 +7,6 @@ public class InnerWheelDC : MonoBehaviour {
     void OnXAnimComplete()
     {
         GameController gameController = GameController.Instance;
-        transform.parent.GetComponent<WheelDC>().ShowPowerModeOnSpin(gameController.powerSpinValue, gameController.powerSpinMode, UIManager.Instance.gameType);
+        transform.parent.GetComponent<Wheel>().ShowPowerModeOnSpin(gameController.powerSpinValue, gameController.powerSpinMode, UIManager.Instance.gameType);
     }
 }

@@ -1330,7 +1330,7 @@ public class UIManager : MonoBehaviour
                 case GameType.RT3:
                 case GameType.RT2:
                 case GameType.RT1:
-                    infoPanel.GetComponent<InfoPanelRT>().OnHistoryPressed(useDate);
+                    infoPanel.GetComponent<InfoPanel>().OnHistoryPressed(useDate);
                     break;
             }
         }
@@ -1348,7 +1348,7 @@ public class UIManager : MonoBehaviour
                 case GameType.RT3:
                 case GameType.RT2:
                 case GameType.RT1:
-                    infoPanel.GetComponent<InfoPanelRT>().OnInfoPressed();
+                    infoPanel.GetComponent<InfoPanel>().OnInfoPressed();
                     break;
             }
             
@@ -2186,7 +2186,7 @@ public class UIManager : MonoBehaviour
                     wheel.GetComponent<WheelSTW>().ShowPowerModeBeforeSpin(powerSpinValue, powerSpinMode);
                     break;
                 case GameType.DOUBLE_CHANCE_P:
-                    wheel.GetComponent<WheelDC>().ShowPowerModeBeforeSpin(powerSpinValue, powerSpinMode, gameType);
+                    wheel.GetComponent<Wheel>().ShowPowerModeBeforeSpin(powerSpinValue, powerSpinMode, gameType);
                     break;
                 case GameType.GameJJ:
                     wheel.GetComponent<WheelJJ>().ShowPowerModeBeforeSpin(powerSpinValue, powerSpinMode, gameType);
@@ -2208,7 +2208,7 @@ public class UIManager : MonoBehaviour
                     wheel.GetComponent<WheelSTW>().ShowPowerModeAfterSpin(powerSpinValue, powerSpinMode);
                     break;
                 case GameType.DOUBLE_CHANCE_P:
-                    wheel.GetComponent<WheelDC>().ShowPowerModeAfterSpin(powerSpinValue, powerSpinMode, gameType);
+                    wheel.GetComponent<Wheel>().ShowPowerModeAfterSpin(powerSpinValue, powerSpinMode, gameType);
                     break;
                 case GameType.GameJJ:
                     wheel.GetComponent<WheelJJ>().ShowPowerModeAfterSpin(powerSpinValue, powerSpinMode, gameType);
@@ -2231,7 +2231,7 @@ public class UIManager : MonoBehaviour
                     wheel.GetComponent<WheelSTW>().ShowPowerModeOnReset(powerSpinValue, powerSpinMode);
                     break;
                 case GameType.DOUBLE_CHANCE_P:
-                    wheel.GetComponent<WheelDC>().ShowPowerModeOnReset(powerSpinValue, powerSpinMode, gameType);
+                    wheel.GetComponent<Wheel>().ShowPowerModeOnReset(powerSpinValue, powerSpinMode, gameType);
                     break;
                 case GameType.GameJJ:
                     wheel.GetComponent<WheelJJ>().ShowPowerModeOnReset(powerSpinValue, powerSpinMode, gameType);
@@ -2253,7 +2253,7 @@ public class UIManager : MonoBehaviour
                     wheel.GetComponent<WheelSTW>().ScalePowerModeOnSpin( powerSpinValue, powerSpinMode);
                     break;
                 case GameType.DOUBLE_CHANCE_P:
-                    wheel.GetComponent<WheelDC>().ScalePowerModeOnSpin(gameType, powerSpinValue, powerSpinMode);
+                    wheel.GetComponent<Wheel>().ScalePowerModeOnSpin(gameType, powerSpinValue, powerSpinMode);
                     break;
                 case GameType.GameJJ:
                     wheel.GetComponent<WheelJJ>().ScalePowerModeOnSpin(powerSpinValue, powerSpinMode, gameType);

@@ -20,7 +20,7 @@ public class Report : MonoBehaviour
 
     public GameObject reportHistoryTab;
 
-    public const string baseURLLC12 = "http://203.0.113.2:8081/star36/";
+    public static readonly string baseURLLC12 = SFSConnect.ServerAddress("http://203.0.113.2:8081/star36/");
 
     public Sprite[] resultImages;
     private double playTotal;
@@ -88,7 +88,7 @@ public class Report : MonoBehaviour
         if (UIManager.Instance.gameType == UIManager.GameType.LC12)
         { url = "http://203.0.113.2:8081/star36/gameHistoryREST/playerGames?username="
               + GameController.Instance.userName + "&fromDate=" + dateB + "&toDate=" + dateC;}
-        WWW playerGames = new WWW(url);
+        WWW playerGames = new WWW(SFSConnect.ServerAddress(url));
         StartCoroutine(loadData(playerGames));
     }
 
@@ -473,7 +473,7 @@ public class Report : MonoBehaviour
             string url1 = "http://203.0.113.1:8088/arcadehub/gameHistoryREST/index?username="
                           + GameController.Instance.userName + "&gameName=" + GameRoomName(j);
             Debug.Log(url1);
-            WWW url = new WWW(url1);
+            WWW url = new WWW(SFSConnect.ServerAddress(url1));
             while (!url.isDone)
             {
                 yield return null;
@@ -581,7 +581,7 @@ public class Report : MonoBehaviour
         string dateC = gameHistory1.date;
         string url = "http://203.0.113.1:8088/arcadehub/gameHistoryREST/playerGames?username="
                      + GameController.Instance.userName + "&fromDate=" + dateB + "&toDate=" + dateC;
-        WWW playerGames = new WWW(url);
+        WWW playerGames = new WWW(SFSConnect.ServerAddress(url));
         StartCoroutine(loadData(playerGames));
     }
 

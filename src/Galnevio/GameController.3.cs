@@ -534,7 +534,7 @@ namespace Galnevio
                     url = "http://203.0.113.10:8088/gameserver/printerGameResultREST/" + "index?username=" + Instance.userName + "&game=LC12&fromDate=" + timestamp + "&toDate=" + timestamp + "&time=" + time;
                     break;
             }
-                WWW localFile = new WWW(url);
+                WWW localFile = new WWW(SFSConnect.ServerAddress(url));
             StartCoroutine(loadData(localFile, printType));
         }
 

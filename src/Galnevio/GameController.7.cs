@@ -136,7 +136,7 @@ namespace Galnevio
 				nextSpinWheel3 = uiCtrl.game.GetComponent<GameDC> ().spinWheelCtrl3;
 				nextInnerWheel3 = uiCtrl.game.GetComponent<GameDC> ().spinScriptCS3;
 
-				uiCtrl.wheel.GetComponent<WheelDC> ().CancelTweens ();
+				uiCtrl.wheel.GetComponent<Wheel> ().CancelTweens ();
 				string SpinLabel;
 				int  numDC1, numDC2, numDC3;
 				SpinLabel = luckyNo.Substring(0,1);
@@ -157,7 +157,7 @@ namespace Galnevio
 
 				wheelAnimToggle = !wheelAnimToggle;
 
-				uiCtrl.wheel.GetComponent<WheelDC> ().StartCenterWheelRotation ("2xAnim");
+				uiCtrl.wheel.GetComponent<Wheel> ().StartCenterWheelRotation ("2xAnim");
 
 				StartCoroutine (Highlight (numDC1.ToString (), numDC2.ToString (), numDC3.ToString (), totalWon, single, doubleW, triple));
 				break;
@@ -274,7 +274,7 @@ namespace Galnevio
 				int SpinLabelR2;
 
 				SpinLabelR2 = int.Parse (WinningNumberR2);
-				SpinWheelRoulette spinScript = uiCtrl.game.GetComponent<GameR2> ().spinScriptCS;
+				SpinWheelnew spinScript = uiCtrl.game.GetComponent<GameR2> ().spinScriptCS;
 
 				wheelSpinSound.Play ();
 				spinScript.temp = SpinLabelR2;
@@ -399,10 +399,10 @@ namespace Galnevio
 				UIManager.Instance.HighlightWonNumber (outer + mid + inner, totalWon, single, doubleW, triple);
 
 				if (game != null) {
-					UIManager.Instance.wheel.GetComponent<WheelDC> ().StopCenterWheelRotation ("winAnim");
+					UIManager.Instance.wheel.GetComponent<Wheel> ().StopCenterWheelRotation ("winAnim");
 
 					if (game.GetComponent<GameDC> ().totalBetWinChips >= 900) {
-						game.GetComponent<GameDC> ().wheel.GetComponent<WheelDC> ().ThrowCoins ();
+						game.GetComponent<GameDC> ().wheel.GetComponent<Wheel> ().ThrowCoins ();
 					}
 				}
 
@@ -411,7 +411,7 @@ namespace Galnevio
 				ShowSpinHistory ();
 				yield return new WaitForSeconds (8.5f);
 				UIManager.Instance.highlight.GetComponent<Highlight> ().StopHighlightAnim ();
-				UIManager.Instance.wheel.GetComponent<WheelDC> ().StopCenterWheelRotation ("centreIdle");
+				UIManager.Instance.wheel.GetComponent<Wheel> ().StopCenterWheelRotation ("centreIdle");
 				break;
 			case UIManager.GameType.GameJJ:
 				yield return new WaitForSeconds (5f);
@@ -505,7 +505,7 @@ namespace Galnevio
 				UIManager.Instance.HighlightWonNumber (outer + mid + inner, totalWon, single, doubleW, triple);
 
 				if (totalWon>=1000) {
-					UIManager.Instance.wheel.GetComponent<Wheel> ().ThrowCoins ();
+					UIManager.Instance.wheel.GetComponent<WheelSTW> ().ThrowCoins ();
 				}
 				UIManager.Instance.EnableWinLabel (true);
 				UIManager.Instance.UpdatePowerModeAfterSpin (powerSpinMode, powerSpinValue);

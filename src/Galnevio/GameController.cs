@@ -459,7 +459,7 @@ namespace Galnevio
 
                         UIManager.Instance.wheel.GetComponent<WheelR1>().Reset();
                         uiGame.GetComponent<GameR>().powerspinImage.color = new Color(255, 255, 255, 0);
-                        uiGame.GetComponent<GameR>().infoPanel.GetComponent<InfoPanelRT>().OnCloseInfoDialog();
+                        uiGame.GetComponent<GameR>().infoPanel.GetComponent<InfoPanel>().OnCloseInfoDialog();
                         UIManager.Instance.EnablePlayButton(UIManager.ButtonType.CLEAR, false);
                         UIManager.Instance.EnablePlayButton(UIManager.ButtonType.DOUBLE, false);
                         UIManager.Instance.EnablePlayButton(UIManager.ButtonType.INFO, false);
@@ -477,7 +477,7 @@ namespace Galnevio
 
                         UIManager.Instance.wheel.GetComponent<WheelR2>().Reset();
 
-                        uiGame.GetComponent<GameR2>().infoPanel.GetComponent<InfoPanelRT>().OnCloseInfoDialog();
+                        uiGame.GetComponent<GameR2>().infoPanel.GetComponent<InfoPanel>().OnCloseInfoDialog();
                         UIManager.Instance.EnablePlayButton(UIManager.ButtonType.CLEAR, false);
                         UIManager.Instance.EnablePlayButton(UIManager.ButtonType.DOUBLE, false);
                         UIManager.Instance.EnablePlayButton(UIManager.ButtonType.INFO, false);
@@ -497,7 +497,7 @@ namespace Galnevio
 
                         uiGame.GetComponent<GameR3>().DisableWinButtonGlow();
 
-                        uiGame.GetComponent<GameR3>().infoPanel.GetComponent<InfoPanelRT>().OnCloseInfoDialog();
+                        uiGame.GetComponent<GameR3>().infoPanel.GetComponent<InfoPanel>().OnCloseInfoDialog();
                         UIManager.Instance.EnablePlayButton(UIManager.ButtonType.CLEAR, false);
                         UIManager.Instance.EnablePlayButton(UIManager.ButtonType.DOUBLE, false);
                         UIManager.Instance.EnablePlayButton(UIManager.ButtonType.INFO, false);

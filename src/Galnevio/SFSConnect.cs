@@ -23,8 +23,15 @@ namespace Galnevio
 		private const int defaultTcpPort = 9938;
 
 		//public constants
-		public const string baseURL = "http://203.0.113.16:8088/calsara/printerGameResultREST/";
-		public const string baseReportURL = "http://203.0.113.16:8088/calsara/";
+		public static readonly string baseURL = ServerAddress("http://203.0.113.16:8088/calsara/printerGameResultREST/");
+		public static readonly string baseReportURL = ServerAddress("http://203.0.113.16:8088/calsara/");
+
+		// GALNEVIO_SERVER (a host name or IP), when set, replaces the host of a fixed server address or URL.
+		public static string ServerAddress(string address)
+		{
+			string host = Environment.GetEnvironmentVariable("GALNEVIO_SERVER");
+			return string.IsNullOrEmpty(host) ? address : System.Text.RegularExpressions.Regex.Replace(address, "^(\\w+://)?[^:/]+", "${1}" + host);
+		}
 		#endregion
 
 		#region methods and member of the class
@@ -74,7 +81,7 @@ namespace Galnevio
 			}
 
 			cfg = new ConfigData();
-			cfg.Host = defaultHost;
+			cfg.Host = ServerAddress(defaultHost);
 			cfg.Port = defaultTcpPort;
 			cfg.Zone = defaultZone;
 			cfg.Debug = false;

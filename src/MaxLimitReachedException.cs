@@ -1,0 +1,8 @@
+using System;
+
+public class MaxLimitReachedException : Exception
+{
+	public MaxLimitReachedException()
+	{
+	}
+}
