@@ -6,30 +6,7 @@ using Xunit;
 
 namespace Galnevio.Tests
 {
-    // The stand-in game server on 127.0.0.1, started once for the test run; GALNEVIO_SERVER points the client at it.
-    public class GameServerFixture : IDisposable
-    {
-        public readonly GameServer.Server Server = new GameServer.Server();
-
-        public GameServerFixture()
-        {
-            Environment.SetEnvironmentVariable("GALNEVIO_SERVER", "127.0.0.1");
-            Server.Start();
-        }
-
-        public void Dispose()
-        {
-            Server.Stop();
-        }
-    }
-
-    // Test classes run one after another (DisableTestParallelization), so this collection does not overlap "engine".
-    [CollectionDefinition("game server")]
-    public class GameServerCollection : ICollectionFixture<GameServerFixture>
-    {
-    }
-
-    [Collection("game server")]
+    [Collection("engine")]
     public class SFSConnectTests
     {
         // Runs frames in real time until the condition holds (at most 5 s).

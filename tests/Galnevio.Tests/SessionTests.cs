@@ -13,7 +13,7 @@ namespace Galnevio.Tests
     /// and checked on what its "show" command prints.
     /// </summary>
     [Collection("engine")]
-    public class SessionTests : IClassFixture<GameServerFixture>, IDisposable
+    public class SessionTests : IDisposable
     {
         readonly GameServerFixture fixture;
         readonly string prefs = Path.Combine(Path.GetTempPath(), "galnevio-session-" + Guid.NewGuid() + ".json");

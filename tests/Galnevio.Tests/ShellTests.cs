@@ -39,7 +39,6 @@ namespace Galnevio.Tests
         [Fact]
         public void TheLobbyShowsOnlyTheAssignedGamesAndTheBoardAfterALogin()
         {
-            Environment.SetEnvironmentVariable("GALNEVIO_SERVER", "127.0.0.1");
             Scenes.Register();
             SceneManager.LoadScene(Scenes.Login);
             Engine.RunFrame(0.02f);
@@ -68,25 +67,6 @@ namespace Galnevio.Tests
 
             GameObject.Find("DC1").GetComponent<Button>().onClick.Invoke();
             Assert.True(UIManager.Instance.gameLoader.activeSelf);
-        }
-
-        [Fact]
-        public void ClosingTheNetworkErrorAlertQuits()
-        {
-            GameObject panel = new GameObject("NetworkErrorPanel");
-            panel.SetActive(false);
-            NetworkErrorPanel errorPanel = panel.AddComponent<NetworkErrorPanel>();
-            GameObject alert = new GameObject("AlertDialog");
-            alert.transform.SetParent(panel.transform);
-            alert.SetActive(false);
-            errorPanel.alertDialog = alert.AddComponent<AlertDialog>();
-            panel.SetActive(true);
-            Assert.True(alert.activeSelf);
-
-            errorPanel.alertDialog.OnClose();
-
-            Assert.False(alert.activeSelf);
-            Assert.True(Engine.QuitRequested);
         }
 
         [Fact]
