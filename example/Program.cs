@@ -1,7 +1,7 @@
 // The start: does what Unity does for the client in src/. It starts the game server stand-in (unless
 // GALNEVIO_SERVER names another server), loads the shell scene, runs the frames at about 60 per second and applies
 // the input lines typed on standard input between frames, one per frame:
-//   click <path>  type <path> <text>  toggle <path>  key <KeyCode>  wait <seconds>  show  quit
+//   click <path>  rclick <path>  type <path> <text>  toggle <path>  key <KeyCode>  wait <seconds>  show [<path>]  quit
 using System;
 using System.Collections.Concurrent;
 using System.Diagnostics;
@@ -75,7 +75,8 @@ namespace Example
                 switch (parts[0])
                 {
                     case "click":
-                        // as Unity's event system: every click handler on the object gets a left click
+                    case "rclick":
+                        // as Unity's event system: every click handler on the object gets a left (or right) click
                         GameObject go = Find<Transform>(path, output)?.gameObject;
                         if (go != null && go.GetComponent<Selectable>() is Selectable s && !s.interactable)
                         {
@@ -87,7 +88,7 @@ namespace Example
                             {
                                 if (((Component)handler).gameObject == go)
                                 {
-                                    handler.OnPointerClick(LeftClick());
+                                    handler.OnPointerClick(Click(parts[0] == "click" ? PointerEventData.InputButton.Left : PointerEventData.InputButton.Right));
                                 }
                             }
                         }
@@ -104,7 +105,7 @@ namespace Example
                         }
                         break;
                     case "toggle":
-                        Find<Toggle>(path, output)?.OnPointerClick(LeftClick());
+                        Find<Toggle>(path, output)?.OnPointerClick(Click(PointerEventData.InputButton.Left));
                         break;
                     case "key":
                         Engine.PressKey(Enum.Parse<KeyCode>(path, true));
@@ -112,14 +113,18 @@ namespace Example
                     case "wait":
                         return float.Parse(path, System.Globalization.CultureInfo.InvariantCulture);
                     case "show":
-                        Show(output);
+                        Transform under = path.Length > 0 ? Find<Transform>(path, output) : null;
+                        if (path.Length == 0 || under != null)
+                        {
+                            Show(output, under);
+                        }
                         break;
                     case "quit":
                         return Quit();
                     case "":
                         break;
                     default:
-                        output.WriteLine("commands: click <path>, type <path> <text>, toggle <path>, key <KeyCode>, wait <seconds>, show, quit");
+                        output.WriteLine("commands: click <path>, rclick <path>, type <path> <text>, toggle <path>, key <KeyCode>, wait <seconds>, show [<path>], quit");
                         break;
                 }
             }
@@ -137,9 +142,9 @@ namespace Example
             return 0;
         }
 
-        static PointerEventData LeftClick()
+        static PointerEventData Click(PointerEventData.InputButton button)
         {
-            return new PointerEventData(EventSystem.current) { button = PointerEventData.InputButton.Left };
+            return new PointerEventData(EventSystem.current) { button = button };
         }
 
         static T Find<T>(string path, TextWriter output) where T : class
@@ -153,12 +158,12 @@ namespace Example
             return found;
         }
 
-        /// <summary>The screen as text: each active Text, InputField and Toggle with its path, one per line.</summary>
-        public static void Show(TextWriter output)
+        /// <summary>The screen as text (or what lies under one object): each active Text, InputField and Toggle with its path, one per line.</summary>
+        public static void Show(TextWriter output, Transform under = null)
         {
             foreach (UIBehaviour c in UnityEngine.Object.FindObjectsOfType<UIBehaviour>())
             {
-                if (!c.enabled)
+                if (!c.enabled || under != null && !IsUnder(c.transform, under))
                 {
                     continue;
                 }
@@ -171,6 +176,11 @@ namespace Example
                     output.WriteLine(PathOf(c.transform) + ": " + shown);
                 }
             }
+        }
+
+        static bool IsUnder(Transform t, Transform ancestor)
+        {
+            return t == ancestor || t.parent != null && IsUnder(t.parent, ancestor);
         }
 
         static string Escape(string s)

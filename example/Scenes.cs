@@ -11,17 +11,18 @@ using UnityEngine.UI;
 
 namespace Example
 {
-    public static class Scenes
+    public static partial class Scenes
     {
         public const string Login = "Login";
 
-        /// <summary>Player settings and the scenes of the build (the game scenes come with the games).</summary>
+        /// <summary>Player settings and the scenes of the build.</summary>
         public static void Register()
         {
             Application.productName = "Triple Chance";
             Application.identifier = "com.galnevio.triplechance";
             Application.version = "1.0";
             SceneManager.RegisterScene(Login, BuildLogin);
+            SceneManager.RegisterScene("Game90", BuildGame90);
         }
 
         static void BuildLogin()
@@ -136,6 +137,8 @@ namespace Example
             Btn(ui.updateDialog, "CloseButton", "CANCEL", update.Close);
             ui.gameLoader = Loader(canvas, "GameLoader");
             ui.stwLoader = Loader(canvas, "StwLoader");
+            ui.winParticlePrefab = Child(canvas, "WinParticle", false);
+            ui.winParticlePrefab.AddComponent<ParticleSystem>();
             ui.signupPanel = Child(canvas, "SignupPanel");
             ui.signupPanel.AddComponent<Signup>();
             gm.AlertBox = Child(canvas, "AlertBox");
@@ -143,93 +146,7 @@ namespace Example
             Btn(gm.AlertBox, "YesButton", "YES", gm.closeGameRequest);
             Btn(gm.AlertBox, "NoButton", "NO", () => gm.closeGO(gm.AlertBox));
 
-            foreach (GameObject root in SceneManager.GetSceneByName(Login).GetRootGameObjects())
-            {
-                FillUnassigned(root);
-            }
-        }
-
-        static GameObject Child(GameObject parent, string name, bool active = true)
-        {
-            GameObject go = new GameObject(name);
-            go.transform.SetParent(parent.transform, false);
-            go.SetActive(active);
-            return go;
-        }
-
-        static Text Label(GameObject parent, string name, string text)
-        {
-            Text label = Child(parent, name).AddComponent<Text>();
-            label.text = text;
-            return label;
-        }
-
-        static InputField Field(GameObject parent, string name, float y)
-        {
-            InputField field = Child(parent, name).AddComponent<InputField>();
-            field.transform.localPosition = new Vector3(0, y);
-            return field;
-        }
-
-        static Button Btn(GameObject parent, string name, string label, UnityAction onClick)
-        {
-            GameObject go = Child(parent, name);
-            go.AddComponent<Image>();
-            Button button = go.AddComponent<Button>();
-            Label(go, "Text", label);
-            if (onClick != null)
-            {
-                button.onClick.AddListener(onClick);
-            }
-            return button;
-        }
-
-        static AlertDialog Alert(GameObject parent, string name, string message)
-        {
-            AlertDialog alert = Child(parent, name, false).AddComponent<AlertDialog>();
-            alert.messageTxt = Label(alert.gameObject, "Message", message);
-            alert.closeButton = Btn(alert.gameObject, "CloseButton", "OK", () => alert.OnClose());
-            return alert;
-        }
-
-        static GameObject Loader(GameObject parent, string name)
-        {
-            GameObject go = Child(parent, name);
-            go.AddComponent<GenericLoader>().slider = Child(go, "Slider").AddComponent<Slider>();
-            Label(go, "Text", "Loading...");
-            return go;
-        }
-
-        // The references this scene leaves unassigned get blank stand-ins: an inactive child object named after the
-        // field (with a component of the field's type), a blank asset, or an empty array.
-        static void FillUnassigned(GameObject root)
-        {
-            foreach (MonoBehaviour behaviour in root.GetComponentsInChildren<MonoBehaviour>(true))
-            {
-                foreach (FieldInfo field in behaviour.GetType().GetFields(BindingFlags.Public | BindingFlags.Instance))
-                {
-                    Type type = field.FieldType;
-                    if (field.IsDefined(typeof(HideInInspector)) || field.GetValue(behaviour) is object || type.IsAbstract)
-                    {
-                        continue;
-                    }
-                    if (type.IsArray && typeof(UnityEngine.Object).IsAssignableFrom(type.GetElementType()))
-                    {
-                        field.SetValue(behaviour, Array.CreateInstance(type.GetElementType(), 0));
-                    }
-                    else if (type == typeof(GameObject) || typeof(Component).IsAssignableFrom(type))
-                    {
-                        GameObject blank = Child(behaviour.gameObject, field.Name, false);
-                        field.SetValue(behaviour, type == typeof(GameObject) ? blank : type == typeof(Transform) ? blank.transform : blank.AddComponent(type));
-                    }
-                    else if (typeof(UnityEngine.Object).IsAssignableFrom(type))
-                    {
-                        UnityEngine.Object asset = (UnityEngine.Object)Activator.CreateInstance(type);
-                        asset.name = field.Name;
-                        field.SetValue(behaviour, asset);
-                    }
-                }
-            }
+            FillUnassigned(Login);
         }
     }
 }

@@ -571,7 +571,7 @@ public class Game : MonoBehaviour
 
                 go.transform.GetChild(0).GetComponent<Text>().text = i.ToString("");
                 go.transform.GetChild(0).GetComponent<Outline>().enabled = false;
-                go.name = i.ToString("D3");
+                go.name = (k * 100 + i).ToString("D3");
             }
         }
     }

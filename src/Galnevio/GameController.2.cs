@@ -798,6 +798,7 @@ namespace Galnevio
                             }
                             else
                             {
+                                multiBetHistory.AddLast(new MultiBet(spinID, ticketID, new Dictionary<string, int>(previousBet), DateTime.Now.ToString()));
                                 switch (UIManager.Instance.gameType)
                                 {
                                     default:

@@ -1,5 +1,5 @@
 // Stand-in for the game server: the SmartFoxServer 2X zone "CalsaRa" with its extension (login, lobby, game
-// rooms, password change) and the HTTP report services, on 127.0.0.1. It speaks the line protocol of the Sfs2X
+// rooms and their rounds (Rounds.cs), password change) and the HTTP report services, on 127.0.0.1. It speaks the line protocol of the Sfs2X
 // stand-in (stubs/Sfs2X/SmartFox.cs). Accounts (name, password, balance, rooms) come from accounts.json; a
 // changed password is kept in memory for the server's lifetime.
 using System;
@@ -20,6 +20,7 @@ namespace GameServer
         public string Password { get; set; }
         public int Balance { get; set; }
         public List<string> Rooms { get; set; }
+        public bool AutoClaim { get; set; }
     }
 
     // A client connection and the user logged in on it.
@@ -51,7 +52,7 @@ namespace GameServer
         }
     }
 
-    public class Server
+    public partial class Server
     {
         public const string Zone = "CalsaRa";
         public const int SmartFoxPort = 9938;
@@ -92,10 +93,12 @@ namespace GameServer
                 httpListeners.Add(http);
                 Background(() => ServeHttp(http));
             }
+            StartRounds();
         }
 
         public void Stop()
         {
+            running = false;
             listener.Stop();
             httpListeners.ForEach(h => h.Close());
             httpListeners.Clear();
@@ -239,12 +242,21 @@ namespace GameServer
             session.Send(join);
         }
 
-        // The zone extension, by command. The game rounds (init, current_time, lucky, reset, bet_saved, ...)
-        // belong here too.
+        // The zone extension, by command; in a game room, its round's commands.
         private void Extension(Session session, string cmd, ISFSObject data)
         {
+            games.TryGetValue(session.GameRoom ?? string.Empty, out Room game);
             switch (cmd)
             {
+                case "spawn" when game != null:
+                    Spawn(session, game);
+                    break;
+                case "current_time" when game != null:
+                    CurrentTime(session, game);
+                    break;
+                case "PRINTER_BET" when game != null:
+                    PlaceBet(session, game, data);
+                    break;
                 case "join_room":
                     JoinGameRoom(session, data.GetText("room_name"));
                     break;

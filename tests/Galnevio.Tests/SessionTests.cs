@@ -1,8 +1,3 @@
-using System;
-using System.Diagnostics;
-using System.IO;
-using System.Threading;
-using Example;
 using UnityEngine;
 using Xunit;
 
@@ -13,93 +8,13 @@ namespace Galnevio.Tests
     /// and checked on what its "show" command prints.
     /// </summary>
     [Collection("engine")]
-    public class SessionTests : IDisposable
+    public class SessionTests : ProgramTest
     {
         readonly GameServerFixture fixture;
-        readonly string prefs = Path.Combine(Path.GetTempPath(), "galnevio-session-" + Guid.NewGuid() + ".json");
 
         public SessionTests(GameServerFixture fixture)
         {
             this.fixture = fixture;
-            PlayerPrefs.FilePath = prefs;
-            StartProgram();
-        }
-
-        public void Dispose()
-        {
-            if (!Engine.QuitRequested)
-            {
-                Application.Quit();
-            }
-            Engine.Reset();
-            File.Delete(prefs);
-        }
-
-        // A start of the player: a fresh engine, the first scene, frames until the login form is usable.
-        // The SmartFox client is static in SFSConnect and outlives the engine here (a player's ends with its
-        // process), so the last run's connection is closed first.
-        static void StartProgram()
-        {
-            if (SFSConnect.IsConnected)
-            {
-                SFSConnect.Instance.OnApplicationQuit();
-            }
-            Stopwatch clock = Stopwatch.StartNew();
-            while (SFSConnect.IsConnected && clock.Elapsed.TotalSeconds < 5)
-            {
-                Thread.Sleep(10);
-            }
-            Engine.Reset();
-            Program.Start();
-            Frame();
-            RunUntil(() => GameObject.Find("LoginButton").GetComponent<UnityEngine.UI.Button>().interactable);
-        }
-
-        // One input line as the program applies it, then its frames; returns what it printed.
-        static string Run(string line)
-        {
-            StringWriter output = new StringWriter();
-            float wait = Program.Execute(line, output);
-            Stopwatch clock = Stopwatch.StartNew();
-            do
-            {
-                Frame();
-            }
-            while (clock.Elapsed.TotalSeconds < wait);
-            return output.ToString();
-        }
-
-        static void Frame()
-        {
-            Engine.RunFrame();
-            Thread.Sleep(15);
-        }
-
-        static string Screen()
-        {
-            return Run("show");
-        }
-
-        static void RunUntil(Func<bool> condition, double seconds = 5, string what = null)
-        {
-            Stopwatch clock = Stopwatch.StartNew();
-            while (!condition() && clock.Elapsed.TotalSeconds < seconds)
-            {
-                Frame();
-            }
-            Assert.True(condition(), what);
-        }
-
-        static void UntilShown(string line, double seconds = 5)
-        {
-            RunUntil(() => Screen().Contains(line), seconds, "not shown: " + line + "\nscreen:\n" + Screen());
-        }
-
-        static void LogIn(string name, string password)
-        {
-            Run("type NameInput " + name);
-            Run("type PasswordInput " + password);
-            Run("click LoginButton");
         }
 
         [Fact]

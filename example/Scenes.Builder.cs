@@ -1,0 +1,229 @@
+// The shared builder of the scenes: named objects with the components, references and handlers that a scene's
+// Inspector would set, and the blank stand-ins for the references a scene leaves unassigned. Art is blank.
+using System;
+using System.Reflection;
+using UnityEngine;
+using UnityEngine.Events;
+using UnityEngine.SceneManagement;
+using UnityEngine.UI;
+
+namespace Example
+{
+    public static partial class Scenes
+    {
+        static GameObject Child(GameObject parent, string name, bool active = true)
+        {
+            GameObject go = new GameObject(name);
+            go.transform.SetParent(parent.transform, false);
+            go.SetActive(active);
+            return go;
+        }
+
+        static Text Label(GameObject parent, string name, string text)
+        {
+            Text label = Child(parent, name).AddComponent<Text>();
+            label.text = text;
+            return label;
+        }
+
+        // Labels named name0, name1, ... (a bare number would be taken for a seat by GameObject.Find).
+        static Text[] Labels(GameObject parent, string name, int count)
+        {
+            Text[] labels = new Text[count];
+            for (int i = 0; i < count; i++)
+            {
+                labels[i] = Label(parent, name + i, "");
+            }
+            return labels;
+        }
+
+        static InputField Field(GameObject parent, string name, float y)
+        {
+            InputField field = Child(parent, name).AddComponent<InputField>();
+            field.transform.localPosition = new Vector3(0, y);
+            return field;
+        }
+
+        static Button Btn(GameObject parent, string name, string label, UnityAction onClick)
+        {
+            GameObject go = Child(parent, name);
+            go.AddComponent<Image>();
+            Button button = go.AddComponent<Button>();
+            Label(go, "Text", label);
+            if (onClick != null)
+            {
+                button.onClick.AddListener(onClick);
+            }
+            return button;
+        }
+
+        // Buttons under one parent, each named and labelled by its label (their handlers come from the screen).
+        static Button[] Btns(GameObject parent, params string[] labels)
+        {
+            return Array.ConvertAll(labels, label => Btn(parent, label, label, null));
+        }
+
+        static Image Img(GameObject parent, string name, bool active = true)
+        {
+            return Child(parent, name, active).AddComponent<Image>();
+        }
+
+        static Animator Anim(GameObject parent, string name)
+        {
+            return Child(parent, name).AddComponent<Animator>();
+        }
+
+        static Sprite[] Sprites(string name, int count)
+        {
+            Sprite[] sprites = new Sprite[count];
+            for (int i = 0; i < count; i++)
+            {
+                sprites[i] = new Sprite { name = name + i };
+            }
+            return sprites;
+        }
+
+        static AlertDialog Alert(GameObject parent, string name, string message)
+        {
+            AlertDialog alert = Child(parent, name, false).AddComponent<AlertDialog>();
+            alert.messageTxt = Label(alert.gameObject, "Message", message);
+            alert.closeButton = Btn(alert.gameObject, "CloseButton", "OK", () => alert.OnClose());
+            return alert;
+        }
+
+        static GameObject Loader(GameObject parent, string name)
+        {
+            GameObject go = Child(parent, name);
+            go.AddComponent<GenericLoader>().slider = Child(go, "Slider").AddComponent<Slider>();
+            Label(go, "Text", "Loading...");
+            return go;
+        }
+
+        // The root of a game scene as AssetLoader hands it on (the scene's first root object, named after the scene,
+        // inactive until UIManager has run the screen's Init), beside the scene's canvas, which holds the prefabs
+        // (inactive, as assets are) and takes the screen back when UIManager unloads the scene.
+        static GameObject GameRoot(string scene, out GameObject prefabs)
+        {
+            GameObject game = new GameObject(scene);
+            game.AddComponent<RectTransform>();
+            game.SetActive(false);
+            GameObject canvas = new GameObject("GameCanvas");
+            canvas.AddComponent<Canvas>();
+            prefabs = Child(canvas, "Prefabs", false);
+            return game;
+        }
+
+        // A chip per value, each a button whose HoverButton selects it.
+        static GameObject[] Chips(GameObject parent, params int[] values)
+        {
+            GameObject chips = Child(parent, "Chips");
+            return Array.ConvertAll(values, value =>
+            {
+                GameObject chip = Btn(chips, "Chip" + value, value.ToString(), null).gameObject;
+                chip.AddComponent<HoverButton>().chips = value;
+                return chip;
+            });
+        }
+
+        // A seat prefab of TC, DC and STW: an image with UISetup, child 0 its number.
+        static GameObject SeatPrefab(GameObject prefabs, string name)
+        {
+            GameObject seat = Img(prefabs, name).gameObject;
+            seat.AddComponent<UISetup>();
+            Label(seat, "Text", "").gameObject.AddComponent<Outline>();
+            return seat;
+        }
+
+        // A win popup prefab: the texts that Game, GameDC and GroupBtnScript fill by name.
+        static GameObject InfoPrefab(GameObject prefabs, string name, params string[] texts)
+        {
+            GameObject info = Img(prefabs, name).gameObject;
+            foreach (string text in texts)
+            {
+                Label(info, text, "");
+            }
+            return info;
+        }
+
+        // The wheel of TC and DC: the rings (each a SpinWheelnew of ten numbers, number n at segment n, turning about
+        // five seconds) and its centre, whose animator plays the round and whose child 0 is the power spin's glow.
+        static Wheel WheelOf(GameObject parent, GameObject prefabs, params string[] rings)
+        {
+            GameObject go = Child(parent, "Wheel");
+            foreach (string ring in rings)
+            {
+                SpinWheelnew spin = Img(go, ring).gameObject.AddComponent<SpinWheelnew>();
+                spin.prize = new System.Collections.Generic.List<int> { 0, 1, 2, 3, 4, 5, 6, 7, 8, 9 };
+                spin.gameItemNumber = new[] { 0, 1, 2, 3, 4, 5, 6, 7, 8, 9 };
+                spin.animationCurves = new System.Collections.Generic.List<AnimationCurve> { new AnimationCurve(new Keyframe(0, 0), new Keyframe(0.6f, 0.9f), new Keyframe(1, 1)) };
+                spin.randomTime = 3;
+                spin.swNum = 1.5f;
+            }
+            Wheel wheel = go.AddComponent<Wheel>();
+            wheel.centerWheel = Anim(go, "CenterWheel").gameObject;
+            wheel.centerWheel.AddComponent<InnerWheel>();
+            Img(wheel.centerWheel, "Glow");
+            wheel.coinPSPrefab = Child(prefabs, "CoinPS");
+            wheel.coinPSPrefab.AddComponent<ParticleSystem>();
+            wheel.powerSpinImg = Img(go, "PowerSpin");
+            wheel.powerValSprite = Sprites("PowerVal", 5);
+            return wheel;
+        }
+
+        // The result highlight of TC, DC and STW: outer, mid and inner each with its number as child 0, and the frame.
+        static Highlight HighlightOf(GameObject parent)
+        {
+            Highlight highlight = Child(parent, "Highlight").AddComponent<Highlight>();
+            GameObject[] rings = Array.ConvertAll(new[] { "OuterHighlight", "MidHighlight", "InnerHighlight" }, name =>
+            {
+                GameObject ring = Child(highlight.gameObject, name);
+                Label(ring, "Text", "");
+                return ring;
+            });
+            highlight.outerHighlight = rings[0];
+            highlight.midHighlight = rings[1];
+            highlight.innerHighlight = rings[2];
+            highlight.frame = Anim(highlight.gameObject, "Frame").gameObject;
+            return highlight;
+        }
+
+        // The references the scene leaves unassigned get blank stand-ins: an inactive child object named after the
+        // field (with a component of the field's type, a button or toggle with its image), a blank asset, or an empty array.
+        static void FillUnassigned(string scene)
+        {
+            foreach (GameObject root in SceneManager.GetSceneByName(scene).GetRootGameObjects())
+            {
+                foreach (MonoBehaviour behaviour in root.GetComponentsInChildren<MonoBehaviour>(true))
+                {
+                    foreach (FieldInfo field in behaviour.GetType().GetFields(BindingFlags.Public | BindingFlags.Instance))
+                    {
+                        Type type = field.FieldType;
+                        if (field.IsDefined(typeof(HideInInspector)) || field.GetValue(behaviour) is object || type.IsAbstract)
+                        {
+                            continue;
+                        }
+                        if (type.IsArray && typeof(UnityEngine.Object).IsAssignableFrom(type.GetElementType()))
+                        {
+                            field.SetValue(behaviour, Array.CreateInstance(type.GetElementType(), 0));
+                        }
+                        else if (type == typeof(GameObject) || typeof(Component).IsAssignableFrom(type))
+                        {
+                            GameObject blank = Child(behaviour.gameObject, field.Name, false);
+                            if (typeof(Selectable).IsAssignableFrom(type))
+                            {
+                                blank.AddComponent<Image>();
+                            }
+                            field.SetValue(behaviour, type == typeof(GameObject) ? blank : type == typeof(Transform) ? blank.transform : blank.AddComponent(type));
+                        }
+                        else if (typeof(UnityEngine.Object).IsAssignableFrom(type))
+                        {
+                            UnityEngine.Object asset = (UnityEngine.Object)Activator.CreateInstance(type);
+                            asset.name = field.Name;
+                            field.SetValue(behaviour, asset);
+                        }
+                    }
+                }
+            }
+        }
+    }
+}
