@@ -187,6 +187,15 @@ namespace Example
             return highlight;
         }
 
+        // The info panel of a game screen: it opens from the screen's info button and closes with its close button.
+        static InfoPanel InfoPanelOf(GameObject root)
+        {
+            GameObject go = Child(root, "InfoPanel");
+            InfoPanel info = go.AddComponent<InfoPanel>();
+            Btn(go, "CloseButton", "CLOSE", info.OnCloseInfoDialog);
+            return info;
+        }
+
         // The references the scene leaves unassigned get blank stand-ins: an inactive child object named after the
         // field (with a component of the field's type, a button or toggle with its image), a blank asset, or an empty array.
         static void FillUnassigned(string scene)

@@ -88,14 +88,11 @@ namespace Example
             game.gamePlayHis = Labels(history, "Result", 15);
             game.spinTime = Labels(history, "Time", 15);
 
-            GameObject info = Child(root, "InfoPanel");
-            info.AddComponent<InfoPanel>();
-            game.infoPanel = info;
+            GameObject info = game.infoPanel = InfoPanelOf(root).gameObject;
             game.infoTextMsg = Label(info, "InfoTextMsg", "");
             game.currentDate = Label(info, "CurrentDate", "");
             game.currentTime = Label(info, "CurrentTime", "");
             game.gameVersion = Label(info, "GameVersion", "");
-            Btn(info, "CloseButton", "CLOSE", info.GetComponent<InfoPanel>().OnCloseInfoDialog);
 
             FillUnassigned("Game90");
         }

@@ -257,6 +257,18 @@ namespace GameServer
                 case "PRINTER_BET" when game != null:
                     PlaceBet(session, game, data);
                     break;
+                case "PRINTER_CLAIM_TICKET":
+                    ClaimTicket(session, data);
+                    break;
+                case "PRINTER_CLAIM_TODAY_TICKETS" when game != null:
+                    ClaimTodayTickets(session, game, data);
+                    break;
+                case "PRINTER_DELETE" when game != null:
+                    DeleteTicket(session, game, data);
+                    break;
+                case "PRINTER_AUTO_CLAIM":
+                    AutoClaim(session, data);
+                    break;
                 case "join_room":
                     JoinGameRoom(session, data.GetText("room_name"));
                     break;
