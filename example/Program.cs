@@ -61,6 +61,11 @@ namespace Example
         /// <summary>Player settings, the scenes, and the first scene loaded, as the player starts.</summary>
         public static void Start()
         {
+            if (string.IsNullOrEmpty(Environment.GetEnvironmentVariable("TEMP")))
+            {
+                // as Windows, where TEMP names the user's temporary folder (the update dialog saves the installer there)
+                Environment.SetEnvironmentVariable("TEMP", Path.GetTempPath());
+            }
             Scenes.Register();
             SceneManager.LoadScene(Scenes.Login);
         }

@@ -29,10 +29,12 @@ namespace Example
         {
             GameObject camera = new GameObject("Main Camera");
             camera.AddComponent<SFSConnect>();
-            camera.AddComponent<GameController>();
+            camera.AddComponent<GameController>().wheelSpinSound = camera.AddComponent<AudioSource>();
             LoginController lc = camera.AddComponent<LoginController>();
             new GameObject("EventSystem").AddComponent<EventSystem>();
-            new GameObject("AudioManager").AddComponent<AudioManager>();
+            AudioManager audio = new GameObject("AudioManager").AddComponent<AudioManager>();
+            audio.musicSource = audio.gameObject.AddComponent<AudioSource>();
+            audio.effectsSource = audio.gameObject.AddComponent<AudioSource>();
             new GameObject("AssetLoader").AddComponent<AssetLoader>();
 
             GameObject canvas = new GameObject("Canvas");
@@ -91,6 +93,7 @@ namespace Example
             header.tcTab = Btn(ui.header, "TCTab", "", header.OnSelectTC);
             ui.tripleChanceTab = header.tcTab.gameObject;
             ui.GameNameTxt = header.tcTab.GetComponentInChildren<Text>();
+            ui.tripleChanceTab.SetActive(false);     // the game's tab, shown once a game opens (SwitchTab)
             header.closeGameBtn = Btn(ui.header, "CloseGameBtn", "CLOSE GAME", header.CloseTripleChance);
             header.keyBtn = Btn(ui.header, "KeyBtn", "PASSWORD", header.OnPasswordChange);
             ui.keyBtn = header.keyBtn.gameObject;
@@ -132,6 +135,7 @@ namespace Example
                 Alert(ui.networkErrorPanel, "AlertDialog", "Unable to connect to the server. The application will close.");
             ui.updateDialog = Child(canvas, "UpdateDialog");
             UpdateDialog update = ui.updateDialog.AddComponent<UpdateDialog>();
+            update.url = SFSConnect.ServerAddress("http://203.0.113.16:8088/calsara/download/TripleChance.exe");
             update.text = Label(ui.updateDialog, "Text", "");
             update.slider = Child(ui.updateDialog, "Slider").AddComponent<Slider>();
             Btn(ui.updateDialog, "CloseButton", "CANCEL", update.Close);

@@ -73,7 +73,7 @@ public class Header : MonoBehaviour
         {
             muteButton.GetComponent<Image>().sprite = muteOff;
         }
-        AudioManager.Instance.Mute(!muteB);
+        AudioManager.Instance.Mute(muteB);
     }
 
     public void OnSelectLobby()

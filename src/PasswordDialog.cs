@@ -19,6 +19,20 @@ public class PasswordDialog : MonoBehaviour
 	{
         system = EventSystem.current;
         system.SetSelectedGameObject(ChangeButton, new BaseEventData(system));
+        SFSConnect.Instance.onExtensionResponse += OnChangeAnswer;
+    }
+
+    // The server's answer to "password_change": whether the password was changed.
+    void OnChangeAnswer(string cmd, ISFSObject data)
+    {
+        if (cmd == "password_change")
+        {
+            UIManager.Instance.ShowAlertDialog(data.GetBool("changed") ? Constants.PASSWORD_CHANGED_MSG : Constants.PASSWORD_CHANGED_INVALID);
+            if (data.GetBool("changed"))
+            {
+                OnCancel();
+            }
+        }
     }
 	// Update is called once per frame
 	void Update()

@@ -1131,7 +1131,7 @@ public class UIManager : MonoBehaviour
                 {
                     bulletinBoard.GetComponent<BulletinBoard>().Enable(false);
                     header.GetComponent<Header>().ClaimPopup.gameObject.SetActive(true);
-                    lobbyTab.GetComponent<Button>().interactable = false;
+                    lobbyTab.GetComponent<Button>().interactable = true;
                     lobbyText.color = new Color(68f, 48f, 11f, 255f);
                     SwapLobbyTabSprite(false);
                     SwapTCTabSprite(true);
@@ -1276,6 +1276,7 @@ public class UIManager : MonoBehaviour
                 }
                 break;
         }
+        frontPanel.SetActive(lobby);
     }
 
     public void SwapLobbyTabSprite(bool enable)

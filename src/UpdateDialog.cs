@@ -26,7 +26,7 @@ public class UpdateDialog : MonoBehaviour
     public void Upgrade()
     {
         Debug.Log(string.Empty + Environment.GetEnvironmentVariable("TEMP"));
-        pathToDownload = Environment.GetEnvironmentVariable("TEMP") + "\\" + Application.productName + ".exe";
+        pathToDownload = Path.Combine(Environment.GetEnvironmentVariable("TEMP"), Application.productName + ".exe");
         downloadRoutine = StartCoroutine(DownloadAndSave());
     }
 

@@ -1,5 +1,5 @@
 // Stand-in for the game server (SmartFoxServer 2X zone "CalsaRa" and the HTTP report services): runs
-// GameServer.Server on 127.0.0.1 until Enter or Ctrl-C.
+// GameServer.Server on 127.0.0.1 until Enter or Ctrl-C, which first stop the games of the players in a game room.
 using System;
 using System.Threading;
 

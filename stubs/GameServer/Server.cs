@@ -1,5 +1,6 @@
-// Stand-in for the game server: the SmartFoxServer 2X zone "CalsaRa" with its extension (login, lobby, game
-// rooms and their rounds (Rounds.cs), password change) and the HTTP report services, on 127.0.0.1. It speaks the line protocol of the Sfs2X
+// Stand-in for the game server: the SmartFoxServer 2X zone "CalsaRa" with its extension (login with the version
+// check, lobby, game rooms and their rounds (Rounds.cs), password change) and the HTTP services (the installer of
+// the served version, the reports), on 127.0.0.1. It speaks the line protocol of the Sfs2X
 // stand-in (stubs/Sfs2X/SmartFox.cs). Accounts (name, password, balance, rooms) come from accounts.json; a
 // changed password is kept in memory for the server's lifetime.
 using System;
@@ -58,6 +59,15 @@ namespace GameServer
         public const int SmartFoxPort = 9938;
         public static readonly int[] HttpPorts = { 8088, 8081 };
         public static readonly string[] GameRooms = { "TC1", "DC1", "LC12_1", "JJ1", "STW1", "STW2", "RT1", "RT2", "RT3" };
+        // The new version's installer (a blank placeholder), served over HTTP for the client's update dialog.
+        private const string InstallerPath = "/calsara/download/TripleChance.exe";
+        private static readonly byte[] Installer = new byte[256 * 1024];
+
+        // The client version the server serves (GALNEVIO_GAME_VERSION; by default the example's Application.version).
+        private static string GameVersion
+        {
+            get { return Environment.GetEnvironmentVariable("GALNEVIO_GAME_VERSION") ?? "1.0"; }
+        }
 
         private readonly object gate = new object();
         private readonly Dictionary<string, Account> accounts;
@@ -96,6 +106,7 @@ namespace GameServer
             StartRounds();
         }
 
+        // Stops the players' games ("stop"), then closes every connection.
         public void Stop()
         {
             running = false;
@@ -104,6 +115,7 @@ namespace GameServer
             httpListeners.Clear();
             lock (gate)
             {
+                sessions.Where(s => s.Account != null && s.GameRoom != null).ToList().ForEach(s => Send(s, "stop", new SFSObject()));
                 sessions.ForEach(s => s.Client.Close());
             }
         }
@@ -180,7 +192,7 @@ namespace GameServer
             switch (message.GetText("m"))
             {
                 case "login":
-                    Login(session, message.GetText("user"), message.GetText("pass"));
+                    Login(session, message.GetText("user"), message.GetText("pass"), message.GetSFSObject("params").GetText("game_version"));
                     break;
                 case "ping":
                     session.Send(Message("pong"));
@@ -203,11 +215,12 @@ namespace GameServer
         }
 
         // Error codes as the client's SFSConnect names them: 200 empty name or password, 201 wrong password,
-        // 202 unknown user, 203 already logged in.
-        private void Login(Session session, string name, string password)
+        // 202 unknown user, 203 already logged in, 204 a client version the server does not serve.
+        private void Login(Session session, string name, string password, string version)
         {
             accounts.TryGetValue(name ?? string.Empty, out Account account);
             int code = string.IsNullOrEmpty(name) || string.IsNullOrEmpty(password) ? 200
+                : version != GameVersion ? 204
                 : account == null ? 202
                 : account.Password != password ? 201
                 : sessions.Any(s => s.Account == account) ? 203
@@ -276,14 +289,23 @@ namespace GameServer
                     ExitGameRoom(session);
                     break;
                 case "password_change":
-                    // the client reads no answer
-                    if (data.GetText("cur_password") == session.Account.Password)
-                    {
-                        session.Account.Password = data.GetText("new_password");
-                    }
+                    ChangePassword(session, data);
                     break;
                 // check_network_delay, dummy and resume are accepted; the client expects no answer.
             }
+        }
+
+        // A wrong current password is refused; the answer tells whether the password was changed.
+        private static void ChangePassword(Session session, ISFSObject data)
+        {
+            bool changed = data.GetText("cur_password") == session.Account.Password;
+            if (changed)
+            {
+                session.Account.Password = data.GetText("new_password");
+            }
+            SFSObject answer = new SFSObject();
+            answer.PutBool("changed", changed);
+            Send(session, "password_change", answer);
         }
 
         private void JoinGameRoom(Session session, string roomName)
@@ -331,10 +353,20 @@ namespace GameServer
             }
         }
 
-        // The HTTP report services (ports 8088 and 8081) answer here; no path is served yet.
+        // The HTTP services (ports 8088 and 8081) answer here: the installer; the report services are not there yet.
         private void Answer(HttpListenerContext context)
         {
-            context.Response.StatusCode = 404;
+            switch (context.Request.Url.AbsolutePath)
+            {
+                case InstallerPath:
+                    context.Response.ContentType = "application/octet-stream";
+                    context.Response.ContentLength64 = Installer.Length;
+                    context.Response.OutputStream.Write(Installer, 0, Installer.Length);
+                    break;
+                default:
+                    context.Response.StatusCode = 404;
+                    break;
+            }
             context.Response.Close();
         }
     }

@@ -31,15 +31,13 @@ namespace Sfs2X
         private readonly ConcurrentQueue<Action> events = new ConcurrentQueue<Action>();
         private readonly SFSUserManager userManager = new SFSUserManager();
         private readonly List<Room> joinedRooms = new List<Room>();
-        private readonly Queue<int> lagValues = new Queue<int>();
+        private readonly Queue<long> pings = new Queue<long>();     // when each unanswered ping went out
         private TcpClient socket;
         private StreamWriter writer;
         private volatile bool connected;
         private volatile bool connecting;
         private volatile string disconnectReason = "unknown";
         private Timer lagTimer;
-        private int lagQueueSize;
-        private long pingTimestamp;
 
         public bool ThreadSafeMode { get; set; } = true;
         public bool IsConnected { get { return connected; } }
@@ -82,15 +80,19 @@ namespace Sfs2X
             }
         }
 
-        // Sends a ping every interval seconds; each pong raises PING_PONG with the average round trip (ms)
-        // of the last queueSize pings. It stops on logout and on disconnection.
+        // Sends a ping every interval seconds, answered or not; each pong raises PING_PONG with the round trip (ms)
+        // of its own ping, so a server that stops answering shows as long as it keeps the ping waiting (queueSize,
+        // the count of values the SmartFox API averages, is not used). It stops on logout and on disconnection.
         public void EnableLagMonitor(bool enabled, int interval, int queueSize)
         {
             lagTimer?.Dispose();
             lagTimer = null;
+            lock (pings)
+            {
+                pings.Clear();
+            }
             if (enabled)
             {
-                lagQueueSize = queueSize;
                 lagTimer = new Timer(_ => Ping(), null, interval * 1000, interval * 1000);
             }
         }
@@ -151,7 +153,10 @@ namespace Sfs2X
 
         private void Ping()
         {
-            pingTimestamp = Stopwatch.GetTimestamp();
+            lock (pings)
+            {
+                pings.Enqueue(Stopwatch.GetTimestamp());
+            }
             SFSObject ping = new SFSObject();
             ping.PutUtfString("m", "ping");
             Write(ping);
@@ -180,17 +185,14 @@ namespace Sfs2X
         {
             if (msg.GetText("m") == "pong")
             {
-                int lag;
-                lock (lagValues)
+                lock (pings)
                 {
-                    lagValues.Enqueue((int)Stopwatch.GetElapsedTime(pingTimestamp).TotalMilliseconds);
-                    while (lagValues.Count > lagQueueSize)
+                    if (pings.Count > 0)
                     {
-                        lagValues.Dequeue();
+                        int lag = (int)Stopwatch.GetElapsedTime(pings.Dequeue()).TotalMilliseconds;
+                        Enqueue(() => Dispatch(SFSEvent.PING_PONG, "lagValue", lag));
                     }
-                    lag = (int)lagValues.Average();
                 }
-                Enqueue(() => Dispatch(SFSEvent.PING_PONG, "lagValue", lag));
             }
             else
             {

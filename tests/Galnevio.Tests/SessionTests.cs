@@ -1,3 +1,6 @@
+using System;
+using System.Diagnostics;
+using System.IO;
 using UnityEngine;
 using Xunit;
 
@@ -94,10 +97,15 @@ namespace Galnevio.Tests
             UntilShown("Canvas/AlertDialog/Message: \"Confirm password is not same as current password!\"");
             Run("click Canvas/AlertDialog/CloseButton");
             Run("type ConfirmPassword fresh456");
+            Run("type CurPassword broke124");
             Run("click ChangeButton");
-            Run("wait 0.5");
-            Assert.DoesNotContain("Canvas/AlertDialog/", Screen());
-            Run("click CancelButton");
+            UntilShown("Canvas/AlertDialog/Message: \"Please check your current password!\"");
+            Run("click Canvas/AlertDialog/CloseButton");
+            Run("type CurPassword broke123");
+            Run("click ChangeButton");
+            UntilShown("Canvas/AlertDialog/Message: \"Your password has been changed SUCCESSFULLY!\"");
+            Assert.DoesNotContain("Canvas/PasswordDialog/", Screen());
+            Run("click Canvas/AlertDialog/CloseButton");
 
             Run("click ExitBtn");
             Run("click YesButton");
@@ -113,7 +121,127 @@ namespace Galnevio.Tests
             Run("type NewPassword broke123");
             Run("type ConfirmPassword broke123");
             Run("key Return");
-            Run("wait 0.5");
+            UntilShown("SUCCESSFULLY");
+        }
+
+        [Fact]
+        public void AnotherVersionGetsTheInstallerAndNoLogin()
+        {
+            string temp = Directory.CreateTempSubdirectory().FullName;
+            Environment.SetEnvironmentVariable("TEMP", temp);
+            Environment.SetEnvironmentVariable("GALNEVIO_GAME_VERSION", "1.1");
+            try
+            {
+                LogIn("demo", "demo123");
+                UntilShown("Canvas/UpdateDialog/Text: \"Saved in disk\"");
+                Assert.Contains("LoginErrorTxt: \"Please upgrade to the latest version to continue playing Triple Chance.\"", Screen());
+                Assert.Equal(256 * 1024, new FileInfo(Path.Combine(temp, "Triple Chance.exe")).Length);
+                Run("click Canvas/UpdateDialog/CloseButton");
+                Run("click LoginButton");
+                UntilShown("Canvas/UpdateDialog/Text: \"Saved in disk\"");
+                Assert.DoesNotContain("Canvas/Header/", Screen());
+            }
+            finally
+            {
+                Environment.SetEnvironmentVariable("GALNEVIO_GAME_VERSION", null);
+                Environment.SetEnvironmentVariable("TEMP", null);
+                Directory.Delete(temp, true);
+            }
+        }
+
+        // The server stand-in run alone (as `dotnet run --project stubs/GameServer`) in place of the run's one, and
+        // a fresh start of the program on it with TC1 open.
+        Process GameOnServerAlone()
+        {
+            fixture.Server.Stop();
+            Process server = Process.Start(new ProcessStartInfo("dotnet", "GameServer.dll test-accounts.json")
+            {
+                WorkingDirectory = AppContext.BaseDirectory, RedirectStandardInput = true, RedirectStandardOutput = true
+            });
+            server.StandardOutput.ReadLine();
+            StartProgram();
+            LogIn("demo", "demo123");
+            UntilShown("\"Welcome, DEMO\"");
+            Run("click TC1");
+            UntilShown("Canvas/Header/TCTab/Text: \"TRIPLE CHANCE TIMER\"", 5, "Canvas/Header");
+            return server;
+        }
+
+        void BackToTheRunsServer(Process server)
+        {
+            if (!server.HasExited)
+            {
+                server.Kill();
+            }
+            server.WaitForExit();
+            fixture.Server.Start();
+        }
+
+        [Fact]
+        public void TheServerShuttingDownStopsTheGame()
+        {
+            Process server = GameOnServerAlone();
+            try
+            {
+                server.StandardInput.WriteLine();
+                UntilShown("Canvas/AlertDialog/Message: \"Unable to connect server...\"");
+                Assert.Contains("Canvas/FrontPanel/Login/LoginButton", Screen());
+            }
+            finally
+            {
+                BackToTheRunsServer(server);
+            }
+        }
+
+        [Fact]
+        public void AServerThatKeepsThePingWaitingOverFiveSecondsStopsTheGame()
+        {
+            Process server = GameOnServerAlone();
+            try
+            {
+                UntilShown("Canvas/Game90/MsgTxt: \"Place your chips\"", 40, "Canvas/Game90/MsgTxt");
+                // 7 s: the first ping of the pause goes out within the monitor's 2 s and waits over 5 s
+                Process.Start("kill", "-STOP " + server.Id).WaitForExit();
+                Run("wait 7");
+                Process.Start("kill", "-CONT " + server.Id).WaitForExit();
+                UntilShown("Canvas/AlertDialog/Message: \"Unable to connect server...\"");
+                Assert.Contains("Canvas/FrontPanel/Login/LoginButton", Screen());
+            }
+            finally
+            {
+                BackToTheRunsServer(server);
+            }
+        }
+
+        [Fact]
+        public void MuteSilencesEverySourceAndTheNextClickBringsThemBack()
+        {
+            LogIn("demo", "demo123");
+            UntilShown("\"Welcome, DEMO\"");
+            AudioManager.Instance.PlayEffects(AudioManager.Effects.WIN);
+            Run("click MuteButton");
+            Assert.All(UnityEngine.Object.FindObjectsOfType<AudioSource>(), source => Assert.False(source.enabled || source.isPlaying));
+            Run("click MuteButton");
+            Assert.All(UnityEngine.Object.FindObjectsOfType<AudioSource>(), source => Assert.True(source.enabled));
+        }
+
+        [Fact]
+        public void TheLobbyTabShowsTheLobbyWhileTheGameRunsAndItsTabBringsItBack()
+        {
+            LogIn("demo", "demo123");
+            UntilShown("\"Welcome, DEMO\"");
+            Run("click TC1");
+            UntilShown("Canvas/Header/TCTab/Text: \"TRIPLE CHANCE TIMER\"", 5, "Canvas/Header");
+            Assert.DoesNotContain("Canvas/FrontPanel/", Screen());
+
+            Run("click LobbyTab");
+            string timer = Shown("Canvas/Game90/TimerTxt");
+            Assert.Contains("Canvas/FrontPanel/Lobby/TC1/Text: \"TRIPLE CHANCE\"", Screen());
+            RunUntil(() => Shown("Canvas/Game90/TimerTxt") != timer, 3, "the game stopped in the lobby");
+
+            Run("click TCTab");
+            Assert.DoesNotContain("Canvas/FrontPanel/", Screen());
+            Assert.Contains("Canvas/Game90/TimerTxt", Screen());
         }
 
         [Fact]
