@@ -187,13 +187,141 @@ namespace Example
             return highlight;
         }
 
-        // The info panel of a game screen: it opens from the screen's info button and closes with its close button.
+        // The info panel of a game screen, as each game's prefab holds it: the tabs (rules, pay check, history with its
+        // bet details, results, and the report with its Report component), their lists, calendars and buttons wired to
+        // the public methods, and the row prefabs (inactive holder) with the children the scripts fill by name or index.
         static InfoPanel InfoPanelOf(GameObject root)
         {
             GameObject go = Child(root, "InfoPanel");
             InfoPanel info = go.AddComponent<InfoPanel>();
             Btn(go, "CloseButton", "CLOSE", info.OnCloseInfoDialog);
+            info.rulesBtn = Btn(go, "RulesBtn", "RULES", info.OnRulesPressed);
+            info.payBtn = Btn(go, "PayCheckBtn", "PAY CHECK", info.OnPayCheckPressed);
+            info.historyBtn = Btn(go, "HistoryBtn", "HISTORY", () => info.OnHistoryPressed());
+            info.ResultBtn = Btn(go, "ResultBtn", "RESULT", info.OnResultPressed);
+            info.ReportBtn = Btn(go, "ReportBtn", "REPORT", info.OnReportPressed);
+
+            GameObject prefabs = Child(go, "Prefabs", false);
+            info.paySlipSlotPrefab = InfoPrefab(prefabs, "PaySlipSlot", "NumberTxt", "BetTxt", "PrizeTxt");
+            info.gameHistoryPrefab = TicketRow(prefabs, "GameHistoryRow");
+            GameHistoryItem select = info.gameHistoryPrefab.AddComponent<GameHistoryItem>();
+            info.gameHistoryPrefab.AddComponent<Button>().onClick.AddListener(select.selectButton);
+            info.resultPrefab = InfoPrefab(prefabs, "ResultRow", "Time", "Result");
+            Img(info.resultPrefab.transform.Find("Result").gameObject, "Icon");
+            Label(info.resultPrefab.transform.Find("Result").gameObject, "Text", "");
+            // child 0 is the kind and seat (TC, DC, STW) or the card or symbol image (JJ, LC12), then chips and prize
+            info.BetDetailsItem = InfoPrefab(prefabs, "BetDetailsItem", "Seat", "Chips", "Prize", "Prize2");
+            info.BetDetailsItem.transform.GetChild(0).gameObject.AddComponent<Image>();
+
+            info.rulesTab = Child(go, "RulesTab");
+            Label(info.rulesTab, "Text", "RULES");
+            info.payCheckTab = Child(go, "PayCheckTab");
+            info.singlePaySlipCont = List(info.payCheckTab, "Singles");
+            info.doublePaySlipCont = List(info.payCheckTab, "Doubles");
+            info.triplePaySlipCont = List(info.payCheckTab, "Triples");
+
+            GameObject history = info.historyTab = Child(go, "HistoryTab");
+            info.gameHistory0 = CalendarOf(history, "FromDate");
+            info.gameHistory1 = CalendarOf(history, "ToDate");
+            Btn(history, "ViewBtn", "VIEW", () => info.viewResultPressed(true));
+            info.allHistory = ToggleOf(history, "AllHistory", "ALL", false);
+            info.allHistory.onValueChanged.AddListener(on => { info.AllHistory(); info.OnHistoryPressed(true); });
+            info.claimPrintT = ToggleOf(history, "ClaimPrint", "PRINT ON CLAIM", true);
+            info.claimPrintT.onValueChanged.AddListener(on => info.ClaimPrint());
+            info.cancelPrintT = ToggleOf(history, "CancelPrint", "PRINT ON CANCEL", true);
+            info.cancelPrintT.onValueChanged.AddListener(on => info.CancelPrint());
+            info.gameHistoryCont = List(history, "GameHistory");
+            info.playTotalT = Label(history, "PlayTotal", "");
+            info.wonTotalT = Label(history, "WonTotal", "");
+            info.endPTotalT = Label(history, "EndPTotal", "");
+            info.commTotalTxt = Label(history, "CommTotal", "");
+            info.claimButtonGH = Btn(history, "ClaimBtn", "CLAIM", info.ClaimTicket);
+            info.allClaimButtonGH = Btn(history, "ClaimAllBtn", "CLAIM ALL", info.AllClaimTicket);
+            info.cancelButtonGH = Btn(history, "CancelBtn", "CANCEL", info.DeleteTicket);
+            Btn(history, "ReprintBtn", "REPRINT", info.PrintTicket);
+            info.detailsButtonGH = Btn(history, "DetailsBtn", "DETAILS", info.DetailsPressed);
+            info.gameHistoryLoadingPanel = Child(history, "Loading", false);
+            Label(info.gameHistoryLoadingPanel, "Text", "Loading...");
+            info.betDetailsTab = Child(history, "BetDetails", false);
+            info.betDetailsConstant = List(info.betDetailsTab, "Bets");
+            Btn(info.betDetailsTab, "CloseBtn", "CLOSE", info.betDetailsTab.AddComponent<Popup>().OnClose);
+
+            info.ResultTab = Child(go, "ResultTab");
+            info.resultCalendar = CalendarOf(info.ResultTab, "Date");
+            Btn(info.ResultTab, "ViewBtn", "VIEW", () => info.viewResultPressed(false));
+            info.resultCont = List(info.ResultTab, "Results");
+            info.resultLoadingPanel = Child(info.ResultTab, "Loading", false);
+            Label(info.resultLoadingPanel, "Text", "Loading...");
+
+            info.reportTab = Child(go, "ReportTab");
+            Report report = info.reportTab.AddComponent<Report>();
+            report.gameHistory0 = CalendarOf(info.reportTab, "FromDate");
+            report.gameHistory1 = CalendarOf(info.reportTab, "ToDate");
+            Btn(info.reportTab, "ViewBtn", "VIEW", report.OnViewReultPresed);
+            report.date = Label(info.reportTab, "Date", "");
+            report.userName = Label(info.reportTab, "RetailerTxt", "");
+            report.bet = Label(info.reportTab, "SaleTxt", "");
+            report.win = Label(info.reportTab, "WinPointTxt", "");
+            report.endPoint = Label(info.reportTab, "EndPointTxt", "");
+            report.commi = Label(info.reportTab, "CommiTxt", "");
+            report.claim = Label(info.reportTab, "ClaimPointTxt", "");
+            report.unclaim = Btn(info.reportTab, "UnclaimBtn", "", report.OnUnclaimedClicked).GetComponentInChildren<Text>(true);
+            report.ntp = Label(info.reportTab, "NtpTxt", "");
+            report.ntpPer = Label(info.reportTab, "NtpPerTxt", "");
+            Btn(info.reportTab, "PrintReportBtn", "PRINT", report.PrintReport);
+            report.reportHistoryPrefab = TicketRow(prefabs, "ReportRow");
+            report.reportHistoryTab = Child(info.reportTab, "Unclaimed");
+            report.reportHistoryConstant = List(report.reportHistoryTab, "Tickets").transform.GetChild(0).GetChild(0);
+            Btn(report.reportHistoryTab, "CloseBtn", "CLOSE", report.reportHistoryTab.AddComponent<Popup>().OnClose);
             return info;
+        }
+
+        // A scrolled list: the container, its viewport and the content that holds the rows.
+        static GameObject List(GameObject parent, string name)
+        {
+            GameObject list = Child(parent, name);
+            Child(Child(list, "Viewport"), "Content").AddComponent<RectTransform>();
+            return list;
+        }
+
+        static Toggle ToggleOf(GameObject parent, string name, string label, bool on)
+        {
+            Toggle toggle = Child(parent, name).AddComponent<Toggle>();
+            toggle.isOn = on;
+            Label(toggle.gameObject, "Label", label);
+            return toggle;
+        }
+
+        // A ticket row of the history and the report: its texts, the result with the image and texts of JJ and LC12.
+        static GameObject TicketRow(GameObject prefabs, string name)
+        {
+            GameObject row = InfoPrefab(prefabs, name, "TicketID", "BetTxt", "GameIdTxt", "WonTxt", "EndPTxt", "CommTxt", "ClaimTxt", "ResultTxt", "DrawTimeTxt", "TicketTimeTxt");
+            GameObject result = row.transform.Find("ResultTxt").gameObject;
+            Img(result, "Icon");
+            Labels(result, "Text", 2);
+            return row;
+        }
+
+        // A date picker: child 0 the calendar (year and month with their arrows, the day cells cloned from Item1),
+        // and the date button whose label shows the picked day.
+        static CalendarController CalendarOf(GameObject parent, string name)
+        {
+            GameObject go = Child(parent, name);
+            CalendarController calendar = go.AddComponent<CalendarController>();
+            GameObject panel = calendar._calendarPanel = Child(go, "Calendar");
+            Btn(panel, "YearPrev", "<<", calendar.YearPrev);
+            calendar._yearNumText = Label(panel, "Year", "");
+            Btn(panel, "YearNext", ">>", calendar.YearNext);
+            Btn(panel, "MonthPrev", "<", calendar.MonthPrev);
+            calendar._monthNumText = Label(panel, "Month", "");
+            Btn(panel, "MonthNext", ">", calendar.MonthNext);
+            Button day = Btn(Child(panel, "Days"), "Item1", "", null);
+            day.onClick.AddListener(day.gameObject.AddComponent<CalendarDateItem>().OnDateItemClick);
+            calendar._item = day.gameObject;
+            Button date = Btn(go, "DateBtn", "", null);
+            calendar._currentDate = date.GetComponentInChildren<Text>(true);
+            date.onClick.AddListener(() => calendar.ShowCalendar(calendar._currentDate));
+            return calendar;
         }
 
         // The references the scene leaves unassigned get blank stand-ins: an inactive child object named after the

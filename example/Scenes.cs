@@ -101,6 +101,9 @@ namespace Example
             ClaimPopUp claim = header.ClaimPopup.AddComponent<ClaimPopUp>();
             claim.ticketID = Field(header.ClaimPopup, "TicketID", 0);
             Btn(header.ClaimPopup, "ClaimButton", "CLAIM", claim.Claim);
+            ui.printT = ToggleOf(ui.header, "PrintCheckBox", "PRINT", true);
+            ui.printT.onValueChanged.AddListener(on => ui.printToggle());
+            header.printCheckBox = ui.printT.gameObject;
             gameUI.txtUserName = header.usernameTxt;
             gameUI.txtBalance = header.balChipTxt;
 

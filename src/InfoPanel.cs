@@ -113,6 +113,7 @@ public class InfoPanel : MonoBehaviour
         ResultBtn.GetComponent<Image>().sprite = TabNormalSprite;
         gameObject.SetActive(true);
         TabsActivate(false, true, false, false, false);
+        PreparePayslip();
     }
 
     string jsonData(WWW url)
@@ -606,6 +607,7 @@ public class InfoPanel : MonoBehaviour
         {
             Sfs2X.Entities.Data.SFSObject objOut = new Sfs2X.Entities.Data.SFSObject();
             GameController gameController = Galnevio.GameController.Instance;
+            ticketID = 0;
 
             foreach (GameHistory ticket in Galnevio.GameController.Instance.gameHistory)
             {

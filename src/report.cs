@@ -216,6 +216,7 @@ public class Report : MonoBehaviour
         }
         
         reportHistoryTab.SetActive(true);
+        PopulateGameHistory(gameSummary);
     }
 
     private Sprite JJResultProcess(string data)
@@ -538,6 +539,7 @@ public class Report : MonoBehaviour
         GameController gc = GameController.Instance;
         foreach (GameSummaryC item in gameHistoryList)
         {
+            if (item.cancelled) continue;
             playTotal = playTotal + item.playedChips;
             wonTotal = wonTotal + item.winChips;
             commiTotal = commiTotal + item.stockzPoint;
@@ -581,6 +583,8 @@ public class Report : MonoBehaviour
         string dateC = gameHistory1.date;
         string url = "http://203.0.113.1:8088/arcadehub/gameHistoryREST/playerGames?username="
                      + GameController.Instance.userName + "&fromDate=" + dateB + "&toDate=" + dateC;
+        if (UIManager.Instance.gameType == UIManager.GameType.LC12)
+            url = baseURLLC12 + "gameHistoryREST/playerGames?username=" + GameController.Instance.userName + "&fromDate=" + dateB + "&toDate=" + dateC;
         WWW playerGames = new WWW(SFSConnect.ServerAddress(url));
         StartCoroutine(loadData(playerGames));
     }

@@ -928,6 +928,7 @@ namespace Galnevio
                                 gameItem.ticketTime = ticket_time.ToString();
                                 gameItem.ticketId = (int)claimedTicketId;
 
+                                if (UIManager.Instance.Print && UIManager.Instance.claimPrint)
                                 UIManager.Instance.printJob.CreateData(gameItem, PrinterJob.PrintType.CLAIM);
 
                                 balance = (int)ticketObj.GetLong("balance");
@@ -1077,7 +1078,7 @@ namespace Galnevio
                                 {
                                     foreach (GameHistory item in gameHistory)
                                     {
-                                        if (item.ticketId.ToString() == ticketID)
+                                        if (item.ticketId.ToString() == dt.GetLong("ticket_id").ToString())
                                         {
                                             UIManager.Instance.printJob.CreateData(item, PrinterJob.PrintType.CANCEL);
                                         }

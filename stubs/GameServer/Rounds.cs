@@ -42,6 +42,7 @@ namespace GameServer
         public bool StopSent;
         public string DrawTime;
         public readonly Stopwatch Phase = new Stopwatch();
+        public readonly List<(DateTime Time, string DrawTime, string Result, int Psv)> Results = new List<(DateTime, string, string, int)>();
         public double PhaseSeconds;
 
         public Room(string name, Table table)
@@ -184,6 +185,7 @@ namespace GameServer
                     account.Balance += ticket.Win;
                 }
             }
+            room.Results.Add((DateTime.Now, room.DrawTime, result, psv));
             StartPhase(room, false, room.Table.ResultPause);
             foreach (Session session in sessions.Where(s => s.GameRoom == room.Name && s.Account != null))
             {

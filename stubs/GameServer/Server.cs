@@ -331,11 +331,10 @@ namespace GameServer
             }
         }
 
-        // The HTTP report services (ports 8088 and 8081) answer here; no path is served yet.
+        // The HTTP report services (ports 8088 and 8081) answer here (Reports.cs).
         private void Answer(HttpListenerContext context)
         {
-            context.Response.StatusCode = 404;
-            context.Response.Close();
+            Report(context);
         }
     }
 }
