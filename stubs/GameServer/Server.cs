@@ -353,20 +353,17 @@ namespace GameServer
             }
         }
 
-        // The HTTP services (ports 8088 and 8081) answer here: the installer; the report services are not there yet.
+        // The HTTP services (ports 8088 and 8081) answer here: the installer, and the report services (Reports.cs).
         private void Answer(HttpListenerContext context)
         {
-            switch (context.Request.Url.AbsolutePath)
+            if (context.Request.Url.AbsolutePath != InstallerPath)
             {
-                case InstallerPath:
-                    context.Response.ContentType = "application/octet-stream";
-                    context.Response.ContentLength64 = Installer.Length;
-                    context.Response.OutputStream.Write(Installer, 0, Installer.Length);
-                    break;
-                default:
-                    context.Response.StatusCode = 404;
-                    break;
+                Report(context);
+                return;
             }
+            context.Response.ContentType = "application/octet-stream";
+            context.Response.ContentLength64 = Installer.Length;
+            context.Response.OutputStream.Write(Installer, 0, Installer.Length);
             context.Response.Close();
         }
     }
