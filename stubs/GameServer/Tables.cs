@@ -71,9 +71,9 @@ namespace GameServer
                 case "TC1":
                     return new TripleChance();
                 case "DC1":
-                    return new Drawn(18, r => r.Next(100).ToString("D2"));
+                    return new DoubleChance();
                 case "LC12_1":
-                    return new Drawn(15, r => r.Next(3) + "" + r.Next(4));
+                    return new LuckyTwelve();
                 case "JJ1":
                     return new Drawn(15, r => r.Next(3) + "" + r.Next(4));
                 case "STW1":
