@@ -47,7 +47,7 @@ public class ButtonLC12 : MonoBehaviour, IPointerClickHandler
                     groupBetCount -= 1;
                     if (parentName[groupBetCount] != "S")
                     {
-                        GroupButtonJJ grbtn = GameObject.Find(parentName[groupBetCount]).GetComponent<GroupButtonJJ>();
+                        GroupBtnLC grbtn = GameObject.Find(parentName[groupBetCount]).GetComponent<GroupBtnLC>();
                         if (grbtn.row)
                         {
                             if (grbtn.childBetValue[int.Parse(name.Substring(0, 1))] > 0)
@@ -76,6 +76,7 @@ public class ButtonLC12 : MonoBehaviour, IPointerClickHandler
 
                         UIManager.Instance.game.GetComponent<GameLC12>().UpdateTotalBalanceGroup();
                     }
+                    parentName.RemoveAt(groupBetCount);
                 }
 
                 chip = betHistory.LastOrDefault();

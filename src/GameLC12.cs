@@ -223,6 +223,9 @@ public class GameLC12 : MonoBehaviour
         }
 
         wheelSpinpanel.SetActive(false);
+
+        printToggle.isOn = UIManager.Instance.Print;
+        printToggle.onValueChanged.AddListener(on => PrintToggle());
     }
 
     private int[] sec2RandBetChips = new int[] { 4, 6, 8, 10 };
@@ -279,8 +282,8 @@ public class GameLC12 : MonoBehaviour
 
     public void ClearGroupButtonValue()
     {
-        GroupButtonJJ[] groups = FindObjectsOfType<GroupButtonJJ>();
-        foreach (GroupButtonJJ group in groups)
+        GroupBtnLC[] groups = FindObjectsOfType<GroupBtnLC>();
+        foreach (GroupBtnLC group in groups)
         {
             group.clearV();
         }
@@ -288,8 +291,8 @@ public class GameLC12 : MonoBehaviour
 
     public void UpdateTotalBalanceGroup()
     {
-        GroupButtonJJ[] groups = FindObjectsOfType<GroupButtonJJ>();
-        foreach (GroupButtonJJ group in groups)
+        GroupBtnLC[] groups = FindObjectsOfType<GroupBtnLC>();
+        foreach (GroupBtnLC group in groups)
         {
 
             group.UpdateTotalAmount();

@@ -6,7 +6,7 @@ public class GameManager : MonoBehaviour {
 
     public static List<UISetup> clearbtn = new List<UISetup>();
     public static List<ButtonLC12> clearbtnLC = new List<ButtonLC12>();
-    public static List<GroupButtonJJ> clearbtnGLC = new List<GroupButtonJJ>();
+    public static List<GroupBtnLC> clearbtnGLC = new List<GroupBtnLC>();
     public static List<ButtonJJ> clearbtnJJ = new List<ButtonJJ>();
     public static List<GroupButtonJJ> clearbtnCJJ = new List<GroupButtonJJ>();
     public static List<BetButton> clearBtn = new List<BetButton>();

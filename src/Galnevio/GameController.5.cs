@@ -264,7 +264,7 @@ namespace Galnevio
                 case UIManager.GameType.LC12:
                     if (row)
                     {
-                        foreach (string key1 in GameObject.Find(name).GetComponent<GroupButtonJJ>().ConnectButtons)
+                        foreach (string key1 in GameObject.Find(name).GetComponent<GroupBtnLC>().ConnectButtons)
                         {
                             coins = curChip * 3;
                             if (coins > this.balance)
@@ -284,7 +284,7 @@ namespace Galnevio
                     }
                     else
                     {
-                        foreach (string key1 in GameObject.Find(name).GetComponent<GroupButtonJJ>().ConnectButtons)
+                        foreach (string key1 in GameObject.Find(name).GetComponent<GroupBtnLC>().ConnectButtons)
                         {
                             coins = curChip * 4;
                             if (coins > this.balance)
@@ -842,7 +842,7 @@ namespace Galnevio
                                     ValidateMultiBet(section, row, tab, name);
                                     key = null;
 
-                                    GroupButtonJJ groupBn = GameObject.Find(name).GetComponent<GroupButtonJJ>();
+                                    GroupBtnLC groupBn = GameObject.Find(name).GetComponent<GroupBtnLC>();
                                     groupBn.GroupbetCount += 1;
 
                                     groupBn.chipValueHistory.Add(curChip);
@@ -855,11 +855,11 @@ namespace Galnevio
 
                                         if (button.lastbetGroup == true)
                                         {
-                                            GameObject.Find(button.parentName[button.parentName.Count - 1]).GetComponent<GroupButtonJJ>().childBetValue[(int.Parse(button.name.Substring(0, 1)))]++;
+                                            GameObject.Find(button.parentName[button.parentName.Count - 1]).GetComponent<GroupBtnLC>().childBetValue[(int.Parse(button.name.Substring(0, 1)))]++;
                                         }
                                         else
                                         {
-                                            GameObject.Find(button.parentName[button.parentName.Count - 1]).GetComponent<GroupButtonJJ>().childBetValue[(int.Parse(button.name.Substring(1, 1)))]++;
+                                            GameObject.Find(button.parentName[button.parentName.Count - 1]).GetComponent<GroupBtnLC>().childBetValue[(int.Parse(button.name.Substring(1, 1)))]++;
                                         }
 
                                         totalChip = curChip;
