@@ -23,6 +23,8 @@ namespace Example
             Application.version = "1.0";
             SceneManager.RegisterScene(Login, BuildLogin);
             SceneManager.RegisterScene("Game90", BuildGame90);
+            SceneManager.RegisterScene("GameDC", BuildGameDC);
+            SceneManager.RegisterScene("GameLC12", BuildGameLC12);
         }
 
         static void BuildLogin()
