@@ -23,6 +23,9 @@ namespace Example
             Application.version = "1.0";
             SceneManager.RegisterScene(Login, BuildLogin);
             SceneManager.RegisterScene("Game90", BuildGame90);
+            SceneManager.RegisterScene("GameR", BuildGameR);
+            SceneManager.RegisterScene("GameR2", BuildGameR2);
+            SceneManager.RegisterScene("GameR3", BuildGameR3);
         }
 
         static void BuildLogin()

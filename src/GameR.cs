@@ -159,6 +159,7 @@ public class GameR : MonoBehaviour
         string shown = number == "37" ? "00" : number;
         WinNumber.text = shown;
         WinNumber.color = NumberColor(shown);
+        winText.text = totalWon.ToString();
         LeanTween.moveLocalY(winNumberI.transform.parent.gameObject, winTrayY, 1f);
         winMarker.SetActive(true);
         winMarker.transform.position = BetButtons[int.Parse(number)].transform.position;

@@ -13,6 +13,10 @@ public class GameR3 : GameR
             SwitchBet(true);
             Pulse(betBtn.gameObject, true);
         }
+        else if (bttonType == UIManager.ButtonType.REPEAT && enable)
+        {
+            SwitchBet(false);
+        }
     }
 
     // BET and REPEAT share one place

@@ -697,6 +697,8 @@ public class InfoPanel : MonoBehaviour
                 OnResultPressed();
                 break;
 
+            case UIManager.GameType.RT1:
+            case UIManager.GameType.RT3:
             case UIManager.GameType.RT2:
                 gameObject.SetActive(true);
                 OnHistoryPressed();

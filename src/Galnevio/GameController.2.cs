@@ -1048,6 +1048,7 @@ namespace Galnevio
                             }
                             break;
                         case "not_claimed":
+                            BetSent = false;
                             SendClearRequest(false);
                             allowBetting = false;
 
