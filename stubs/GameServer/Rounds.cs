@@ -28,6 +28,7 @@ namespace GameServer
         public int Win;
         public bool Claimed;
         public bool Cancelled;
+        public bool Direct;             // staked with "bet" (RT2): the win is credited at the draw
 
         public int Played { get { return Bets.Sum(b => b.Chips); } }
     }
@@ -178,7 +179,7 @@ namespace GameServer
                 ticket.Psv = psv;
                 ticket.Win = ticket.Bets.Sum(b => room.Table.Win(b, result, psv));
                 Account account = accounts[ticket.User];
-                if (ticket.Win > 0 && account.AutoClaim)
+                if (ticket.Win > 0 && (account.AutoClaim || ticket.Direct))
                 {
                     ticket.Claimed = true;
                     account.Balance += ticket.Win;
@@ -254,10 +255,17 @@ namespace GameServer
         }
 
         // "PRINTER_BET": the stakes of a ticket, flat [{seat, bet}] or grouped [{group_id, seats: [{seat}], bet}].
-        // Refused (ticket_id 0) outside the betting, for an unknown seat or a stake past its limit or the balance.
-        private void PlaceBet(Session session, Room room, ISFSObject data)
+        // Refused (ticket_id 0) outside the betting, for an unknown seat or a stake past its limit or the balance;
+        // where wins wait for TAKE, "not_claimed" while one waits. "bet" (direct: RT2, every round, also empty) is
+        // answered by "bet" with the balance and the stake taken.
+        private void PlaceBet(Session session, Room room, ISFSObject data, bool direct = false)
         {
             Account account = session.Account;
+            if (room.Table is Roulette { Take: true } && tickets.Any(t => t.Room == room.Name && t.User == account.Name && t.Win > 0 && !t.Claimed && !t.Cancelled))
+            {
+                Send(session, "not_claimed", new SFSObject());
+                return;
+            }
             ISFSArray sent = data.GetSFSArray("bets") ?? new SFSArray();
             List<Bet> bets = new List<Bet>();
             foreach (ISFSObject b in sent)
@@ -287,6 +295,7 @@ namespace GameServer
                     SentBets = sent,
                     Time = DateTime.Now,
                     DrawTime = room.DrawTime,
+                    Direct = direct,
                 };
                 tickets.Add(ticket);
                 account.Balance -= ticket.Played;
@@ -295,6 +304,14 @@ namespace GameServer
             else
             {
                 saved.PutLong("ticket_id", 0);
+            }
+            if (direct)
+            {
+                SFSObject answer = new SFSObject();
+                answer.PutInt("balance", account.Balance);
+                answer.PutInt("inplay", valid ? bets.Sum(b => b.Chips) : 0);
+                Send(session, "bet", answer);
+                return;
             }
             saved.PutLong("balance", account.Balance);
             Send(session, "bet_saved", saved);

@@ -257,6 +257,9 @@ namespace GameServer
                 case "PRINTER_BET" when game != null:
                     PlaceBet(session, game, data);
                     break;
+                case "bet" when game != null:
+                    PlaceBet(session, game, data, true);
+                    break;
                 case "PRINTER_CLAIM_TICKET":
                     ClaimTicket(session, data);
                     break;

@@ -80,18 +80,15 @@ namespace GameServer
                     return new Drawn(13, r => r.Next(10).ToString());
                 case "STW2":
                     return new Drawn(18, r => r.Next(10).ToString());
+                case "RT1":
+                    return new Roulette(6, true);
                 case "RT2":
-                    return new Drawn(12, Roulette);
+                    return new Roulette(12, false);
+                case "RT3":
+                    return new Roulette(5, true);
                 default:
-                    return new Drawn(10, Roulette);
+                    return null;
             }
-        }
-
-        // 0-36, or "00"
-        static string Roulette(Random random)
-        {
-            int n = random.Next(38);
-            return n == 37 ? "00" : n.ToString();
         }
     }
 
