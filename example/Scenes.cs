@@ -25,6 +25,9 @@ namespace Example
             SceneManager.RegisterScene("Game90", BuildGame90);
             SceneManager.RegisterScene("GameDC", BuildGameDC);
             SceneManager.RegisterScene("GameLC12", BuildGameLC12);
+            SceneManager.RegisterScene("GameR", BuildGameR);
+            SceneManager.RegisterScene("GameR2", BuildGameR2);
+            SceneManager.RegisterScene("GameR3", BuildGameR3);
         }
 
         static void BuildLogin()

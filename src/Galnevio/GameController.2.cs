@@ -1049,6 +1049,7 @@ namespace Galnevio
                             }
                             break;
                         case "not_claimed":
+                            BetSent = false;
                             SendClearRequest(false);
                             allowBetting = false;
 
