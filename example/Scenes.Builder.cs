@@ -145,9 +145,23 @@ namespace Example
             return info;
         }
 
-        // The wheel of TC and DC: the rings (each a SpinWheelnew of ten numbers, number n at segment n, turning about
-        // five seconds) and its centre, whose animator plays the round and whose child 0 is the power spin's glow.
+        // The wheel of TC and DC: the rings and its centre, whose animator plays the round and whose child 0 is the power spin's glow.
         static Wheel WheelOf(GameObject parent, GameObject prefabs, params string[] rings)
+        {
+            GameObject go = Rings(parent, rings);
+            Wheel wheel = go.AddComponent<Wheel>();
+            wheel.centerWheel = Anim(go, "CenterWheel").gameObject;
+            wheel.centerWheel.AddComponent<InnerWheel>();
+            Img(wheel.centerWheel, "Glow");
+            wheel.coinPSPrefab = Child(prefabs, "CoinPS");
+            wheel.coinPSPrefab.AddComponent<ParticleSystem>();
+            wheel.powerSpinImg = Img(go, "PowerSpin");
+            wheel.powerValSprite = Sprites("PowerVal", 5);
+            return wheel;
+        }
+
+        // A wheel's rings, each a SpinWheelnew of ten numbers (number n at segment n, turning about five seconds).
+        static GameObject Rings(GameObject parent, params string[] rings)
         {
             GameObject go = Child(parent, "Wheel");
             foreach (string ring in rings)
@@ -159,15 +173,44 @@ namespace Example
                 spin.randomTime = 3;
                 spin.swNum = 1.5f;
             }
-            Wheel wheel = go.AddComponent<Wheel>();
-            wheel.centerWheel = Anim(go, "CenterWheel").gameObject;
-            wheel.centerWheel.AddComponent<InnerWheel>();
-            Img(wheel.centerWheel, "Glow");
+            return go;
+        }
+
+        // The wheel of STW1 and STW2: one ring, its centre's animator, the coins and the power spin's image.
+        static WheelSTW WheelSTWOf(GameObject parent, GameObject prefabs)
+        {
+            WheelSTW wheel = Rings(parent, "innerWheel").AddComponent<WheelSTW>();
+            wheel.centerWheel = Anim(wheel.gameObject, "CenterWheel").gameObject;
             wheel.coinPSPrefab = Child(prefabs, "CoinPS");
             wheel.coinPSPrefab.AddComponent<ParticleSystem>();
-            wheel.powerSpinImg = Img(go, "PowerSpin");
+            wheel.powerSpinImg = Img(wheel.gameObject, "PowerSpin", false);
             wheel.powerValSprite = Sprites("PowerVal", 5);
             return wheel;
+        }
+
+        // The seats of STW1 and STW2: "0".."9" under "BetContainer" (where the scripts look them up), each with its number.
+        static GameObject BetContainer(GameObject root)
+        {
+            GameObject seats = Child(root, "BetContainer");
+            for (int n = 0; n < 10; n++)
+            {
+                GameObject seat = Img(seats, n.ToString()).gameObject;
+                seat.AddComponent<UISetup>();
+                Label(seat, "Text", n.ToString());
+            }
+            return seats;
+        }
+
+        // The win dialog prefab of JJ and STW: the texts that WinDialog fills.
+        static GameObject WinDialogOf(GameObject prefabs)
+        {
+            GameObject go = Child(prefabs, "WinDialog");
+            WinDialog dialog = go.AddComponent<WinDialog>();
+            dialog.winTxt = Label(go, "WinTxt", "");
+            dialog.winSingleTxt = Label(go, "WinSingleTxt", "");
+            dialog.winDoubleTxt = Label(go, "WinDoubleTxt", "");
+            dialog.winTripleTxt = Label(go, "WinTripleTxt", "");
+            return go;
         }
 
         // The result highlight of TC, DC and STW: outer, mid and inner each with its number as child 0, and the frame.

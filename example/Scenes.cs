@@ -23,6 +23,9 @@ namespace Example
             Application.version = "1.0";
             SceneManager.RegisterScene(Login, BuildLogin);
             SceneManager.RegisterScene("Game90", BuildGame90);
+            SceneManager.RegisterScene("GameJJ_PS", BuildGameJJ_PS);
+            SceneManager.RegisterScene("GameS2WPrint", BuildGameS2WPrint);
+            SceneManager.RegisterScene("GameS2W2Print", BuildGameS2W2Print);
         }
 
         static void BuildLogin()

@@ -218,7 +218,7 @@ public class GameSpinPrint : MonoBehaviour
 
     public void HighlightWonNumber(string number, int totalWon)
     {
-        Result.text = number;
+        Result.text = number.Substring(0, 1); // the number comes three times (outer, mid, inner: GameController.7.cs)
         Result.gameObject.SetActive(true);
         singleBetWinChips = totalWon;
         if (totalWon > 0)

@@ -535,6 +535,10 @@ namespace Galnevio
                                     case UIManager.GameType.GameS2W_P:
                                         inPlay = 0;
                                         nextSpin = dt.GetText("next_spin");
+                                        UIManager.Instance.EnablePlayButton(UIManager.ButtonType.EVENS, true);
+                                        UIManager.Instance.EnablePlayButton(UIManager.ButtonType.ODDS, true);
+                                        UIManager.Instance.EnablePlayButton(UIManager.ButtonType.LOWER, true);
+                                        UIManager.Instance.EnablePlayButton(UIManager.ButtonType.HIGHER, true);
                                         if (seatBetDict.Count > 0 || groupBetDict.Count > 0)
                                         {
                                             previousBet.Clear();
@@ -616,6 +620,7 @@ namespace Galnevio
 
                                         gameMan.clrAction(false);
 
+                                        nextSpin = dt.GetText("next_spin");
                                         UIManager.Instance.UpdateNextSpinTxt(nextSpin);
 
                                         id = dt.GetInt("spin_no").ToString();

@@ -276,6 +276,10 @@ namespace Galnevio
                     break;
                 case UIManager.GameType.GameS2W_P:
                     inPlay = 0;
+                    UIManager.Instance.EnablePlayButton(UIManager.ButtonType.EVENS, true);
+                    UIManager.Instance.EnablePlayButton(UIManager.ButtonType.ODDS, true);
+                    UIManager.Instance.EnablePlayButton(UIManager.ButtonType.LOWER, true);
+                    UIManager.Instance.EnablePlayButton(UIManager.ButtonType.HIGHER, true);
 
                     nextSpin = resetDataDetached.GetText("next_spin");
                     if (seatBetDict.Count > 0 || groupBetDict.Count > 0)
@@ -360,6 +364,7 @@ namespace Galnevio
                     tripleBetLimit = resetDataDetached.GetInt("triple_bet_limit");
                     UIManager.Instance.UpdatePowerModeOnRest(powerSpinMode, powerSpinValue);
                     gameMan.clrAction(false);
+                    nextSpin = resetDataDetached.GetText("next_spin");
                     UIManager.Instance.UpdateNextSpinTxt(nextSpin);
 
 

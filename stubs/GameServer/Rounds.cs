@@ -291,6 +291,7 @@ namespace GameServer
                 tickets.Add(ticket);
                 account.Balance -= ticket.Played;
                 saved.PutLong("ticket_id", ticket.Id);
+                saved.PutSFSObject("bet_data", BetData(ticket));
             }
             else
             {
@@ -298,6 +299,26 @@ namespace GameServer
             }
             saved.PutLong("balance", account.Balance);
             Send(session, "bet_saved", saved);
+        }
+
+        // The saved ticket as its slip lists it (read by STW2): game_id an Int, each stake's chips a Float.
+        private static SFSObject BetData(Ticket ticket)
+        {
+            SFSObject data = new SFSObject();
+            data.PutInt("game_id", (int)ticket.GameId);
+            data.PutLong("ticket_id", ticket.Id);
+            data.PutText("next_spin", ticket.DrawTime);
+            data.PutText("ticket_time", ticket.Time.ToString("yyyy-MM-dd HH:mm:ss"));
+            SFSArray seats = new SFSArray();
+            foreach (Bet bet in ticket.Bets)
+            {
+                SFSObject seat = new SFSObject();
+                seat.PutText("seat", bet.Seats.Length == 1 ? bet.Seats[0] : bet.GroupId);
+                seat.PutFloat("chips", bet.Chips);
+                seats.AddSFSObject(seat);
+            }
+            data.PutSFSArray("seats", seats);
+            return data;
         }
     }
 }

@@ -75,11 +75,11 @@ namespace GameServer
                 case "LC12_1":
                     return new Drawn(15, r => r.Next(3) + "" + r.Next(4));
                 case "JJ1":
-                    return new Drawn(15, r => r.Next(3) + "" + r.Next(4));
+                    return new JeetoJoker();
                 case "STW1":
-                    return new Drawn(13, r => r.Next(10).ToString());
+                    return new SpinToWin(7);
                 case "STW2":
-                    return new Drawn(18, r => r.Next(10).ToString());
+                    return new SpinToWin(18);
                 case "RT2":
                     return new Drawn(12, Roulette);
                 default:

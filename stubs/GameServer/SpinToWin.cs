@@ -1,0 +1,41 @@
+// Stand-in for the game server's Spin2Win tables (rooms STW1 and STW2): the result is a number 0-9 and a stake on a
+// number pays 9 per chip (the client stakes lower, higher, odd and even as five numbers each).
+using System;
+using System.Collections.Generic;
+
+namespace GameServer
+{
+    internal class SpinToWin : Table
+    {
+        private readonly int resultPause;
+
+        // STW1: 7, the next round opens before the client clears a lost ticket's stakes 8 s into the spin (only while
+        // betting is open); STW2: 18, its result shows 10 s into the spin and its highlight ends at 16 s (GameController.7/8.cs)
+        public SpinToWin(int resultPause)
+        {
+            this.resultPause = resultPause;
+        }
+
+        public override int ResultPause { get { return resultPause; } }
+
+        public override IEnumerable<KeyValuePair<int, int>> Prizes
+        {
+            get { yield return new KeyValuePair<int, int>(1, 9); }
+        }
+
+        public override string Draw(Random random)
+        {
+            return random.Next(10).ToString();
+        }
+
+        public override int Section(Bet bet)
+        {
+            return bet.Seats.Length == 1 && bet.Seats[0] is { Length: 1 } seat && char.IsDigit(seat[0]) ? 1 : 0;
+        }
+
+        public override bool Wins(Bet bet, string result)
+        {
+            return bet.Seats[0] == result;
+        }
+    }
+}
