@@ -145,21 +145,6 @@ namespace Example
             return info;
         }
 
-        // The wheel of TC and DC: the rings and its centre, whose animator plays the round and whose child 0 is the power spin's glow.
-        static Wheel WheelOf(GameObject parent, GameObject prefabs, params string[] rings)
-        {
-            GameObject go = Rings(parent, rings);
-            Wheel wheel = go.AddComponent<Wheel>();
-            wheel.centerWheel = Anim(go, "CenterWheel").gameObject;
-            wheel.centerWheel.AddComponent<InnerWheel>();
-            Img(wheel.centerWheel, "Glow");
-            wheel.coinPSPrefab = Child(prefabs, "CoinPS");
-            wheel.coinPSPrefab.AddComponent<ParticleSystem>();
-            wheel.powerSpinImg = Img(go, "PowerSpin");
-            wheel.powerValSprite = Sprites("PowerVal", 5);
-            return wheel;
-        }
-
         // A wheel's rings, each a SpinWheelnew of ten numbers (number n at segment n, turning about five seconds).
         static GameObject Rings(GameObject parent, params string[] rings)
         {
@@ -174,6 +159,22 @@ namespace Example
                 spin.swNum = 1.5f;
             }
             return go;
+        }
+
+        // The wheel of TC and DC: the rings and its centre, whose animator plays the round and whose child 0 is the
+        // power spin's glow.
+        static Wheel WheelOf(GameObject parent, GameObject prefabs, params string[] rings)
+        {
+            GameObject go = Rings(parent, rings);
+            Wheel wheel = go.AddComponent<Wheel>();
+            wheel.centerWheel = Anim(go, "CenterWheel").gameObject;
+            wheel.centerWheel.AddComponent<InnerWheel>();
+            Img(wheel.centerWheel, "Glow");
+            wheel.coinPSPrefab = Child(prefabs, "CoinPS");
+            wheel.coinPSPrefab.AddComponent<ParticleSystem>();
+            wheel.powerSpinImg = Img(go, "PowerSpin");
+            wheel.powerValSprite = Sprites("PowerVal", 5);
+            return wheel;
         }
 
         // The wheel of STW1 and STW2: one ring, its centre's animator, the coins and the power spin's image.
