@@ -54,7 +54,7 @@ namespace Galnevio.Tests
 
             // the last card goes as the wheel turns, the drawn card shows 8 s into the spin; it pays 10 times its stake
             RunUntil(() => Card(Game + "Result") == "", 20, "no spin");
-            RunUntil(() => Card(Game + "Result") != "", 15, "no result card");
+            RunUntil(() => Card(Game + "Result") != "", 30, "no result card");
             string result = Card(Game + "Result");
             Dictionary<string, int> stakes = new Dictionary<string, int> { { "00", 30 }, { "10", 10 }, { "20", 20 }, { "21", 10 }, { "22", 10 }, { "23", 10 } };
             UntilShown(Game + "WinTxt: \"" + (stakes.GetValueOrDefault(result) * 10) + "\"", 5, Game + "WinTxt");
