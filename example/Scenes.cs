@@ -28,6 +28,9 @@ namespace Example
             SceneManager.RegisterScene("GameR", BuildGameR);
             SceneManager.RegisterScene("GameR2", BuildGameR2);
             SceneManager.RegisterScene("GameR3", BuildGameR3);
+            SceneManager.RegisterScene("GameJJ_PS", BuildGameJJ_PS);
+            SceneManager.RegisterScene("GameS2WPrint", BuildGameS2WPrint);
+            SceneManager.RegisterScene("GameS2W2Print", BuildGameS2W2Print);
         }
 
         static void BuildLogin()

@@ -29,8 +29,7 @@ namespace GameServer
 
         public abstract string Draw(Random random);
 
-        // The section a stake belongs to, or 0 when its seats are not seats of this table (a table with no prizes
-        // yet takes no stake).
+        // The section a stake belongs to, or 0 when its seats are not seats of this table.
         public virtual int Section(Bet bet)
         {
             return 0;
@@ -75,11 +74,11 @@ namespace GameServer
                 case "LC12_1":
                     return new LuckyTwelve();
                 case "JJ1":
-                    return new Drawn(15, r => r.Next(3) + "" + r.Next(4));
+                    return new JeetoJoker();
                 case "STW1":
-                    return new Drawn(13, r => r.Next(10).ToString());
+                    return new SpinToWin(7);
                 case "STW2":
-                    return new Drawn(18, r => r.Next(10).ToString());
+                    return new SpinToWin(18);
                 case "RT1":
                     return new Roulette(6, true);
                 case "RT2":
@@ -120,26 +119,6 @@ namespace GameServer
         public override bool Wins(Bet bet, string result)
         {
             return result.EndsWith(bet.Seats[0]);
-        }
-    }
-
-    // A room that draws its result in its format and has no prizes yet.
-    internal class Drawn : Table
-    {
-        private readonly int resultPause;
-        private readonly Func<Random, string> draw;
-
-        public Drawn(int resultPause, Func<Random, string> draw)
-        {
-            this.resultPause = resultPause;
-            this.draw = draw;
-        }
-
-        public override int ResultPause { get { return resultPause; } }
-
-        public override string Draw(Random random)
-        {
-            return draw(random);
         }
     }
 }
