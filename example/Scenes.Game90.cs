@@ -19,13 +19,7 @@ namespace Example
             game.betSlotInfoRPrefab = InfoPrefab(prefabs, "BetSlotInfoR", "NumberTxt", "PlayForTxt", "WinTxt");
             game.totalPlayInfoPrefab = InfoPrefab(prefabs, "TotalPlayInfo", "WinTxt");
             game.totalPlayInfoRPrefab = InfoPrefab(prefabs, "TotalPlayInfoR", "WinTxt");
-            GameObject winDialog = Child(prefabs, "WinDialog");
-            WinDialog dialog = winDialog.AddComponent<WinDialog>();
-            dialog.winTxt = Label(winDialog, "WinTxt", "");
-            dialog.winSingleTxt = Label(winDialog, "WinSingleTxt", "");
-            dialog.winDoubleTxt = Label(winDialog, "WinDoubleTxt", "");
-            dialog.winTripleTxt = Label(winDialog, "WinTripleTxt", "");
-            game.winDialogPrefab = winDialog;
+            game.winDialogPrefab = WinDialogOf(prefabs);
             game.lastGameHistoryPrefab = Child(prefabs, "LastGameHistory");
             game.lastGameHistoryPrefab.AddComponent<LastGameHistory>();
 

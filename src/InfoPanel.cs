@@ -341,6 +341,12 @@ public class InfoPanel : MonoBehaviour
             case UIManager.GameType.LC12:
                 url = weblink + "index?username=" + Galnevio.GameController.Instance.userName + "&game=LC12_1&fromDate=" + date0 + "&toDate=" + date1 + "&time=" + timeS;
                 break;
+
+            case UIManager.GameType.RT1:
+            case UIManager.GameType.RT2:
+            case UIManager.GameType.RT3:
+                url = weblink + "index?username=" + Galnevio.GameController.Instance.userName + "&game=" + UIManager.Instance.gameType + "&fromDate=" + date0 + "&toDate=" + date1 + "&time=" + timeS;
+                break;
         }
 
         WWW www = new WWW(SFSConnect.ServerAddress(url));

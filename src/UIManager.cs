@@ -1168,7 +1168,7 @@ public class UIManager : MonoBehaviour
                     header.transform.GetChild(0).gameObject.SetActive(true);
                     header.transform.GetChild(1).gameObject.SetActive(true);
                     bulletinBoard.GetComponent<BulletinBoard>().Enable(false);
-                    lobbyTab.GetComponent<Button>().interactable = false;
+                    lobbyTab.GetComponent<Button>().interactable = true;
                     lobbyText.gameObject.SetActive(false);
                     lobbyText.gameObject.SetActive(true);
                     SwapLobbyTabSprite(false);
@@ -1195,7 +1195,7 @@ public class UIManager : MonoBehaviour
                 else
                 {
                     bulletinBoard.GetComponent<BulletinBoard>().Enable(false);
-                    lobbyTab.GetComponent<Button>().interactable = false;
+                    lobbyTab.GetComponent<Button>().interactable = true;
                     lobbyText.gameObject.SetActive(true);
                     SwapLobbyTabSprite(false);
                     SwapTCTabSprite(true);
@@ -1219,7 +1219,7 @@ public class UIManager : MonoBehaviour
                 {
                     EnablePasswordButton(false);
                     bulletinBoard.GetComponent<BulletinBoard>().Enable(false);
-                    lobbyTab.GetComponent<Button>().interactable = false;
+                    lobbyTab.GetComponent<Button>().interactable = true;
                     SwapLobbyTabSprite(false);
                     SwapTCTabSprite(true);
                     lobbyTab.SetActive(true);
@@ -1243,7 +1243,7 @@ public class UIManager : MonoBehaviour
                 {
                     EnablePasswordButton(false);
                     bulletinBoard.GetComponent<BulletinBoard>().Enable(false);
-                    lobbyTab.GetComponent<Button>().interactable = false;
+                    lobbyTab.GetComponent<Button>().interactable = true;
                     lobbyText.gameObject.SetActive(true);
                     SwapLobbyTabSprite(false);
                     SwapTCTabSprite(true);
@@ -1266,7 +1266,7 @@ public class UIManager : MonoBehaviour
                 {
                     EnablePasswordButton(false);
                     bulletinBoard.GetComponent<BulletinBoard>().Enable(false);
-                    lobbyTab.GetComponent<Button>().interactable = false;
+                    lobbyTab.GetComponent<Button>().interactable = true;
                     SwapLobbyTabSprite(false);
                     SwapTCTabSprite(true);
                     lobbyTab.SetActive(true);
