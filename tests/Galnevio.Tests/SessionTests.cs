@@ -233,6 +233,8 @@ namespace Galnevio.Tests
             Run("click TC1");
             UntilShown("Canvas/Header/TCTab/Text: \"TRIPLE CHANCE TIMER\"", 5, "Canvas/Header");
             Assert.DoesNotContain("Canvas/FrontPanel/", Screen());
+            // a running round (between two rounds the timer rests at 00)
+            UntilShown("\"Place your chips\"", 40, "Canvas/Game90/MsgTxt");
 
             Run("click LobbyTab");
             string timer = Shown("Canvas/Game90/TimerTxt");
