@@ -31,10 +31,5 @@ namespace GameServer
         {
             return bet.Seats.Length == 1 && bet.Seats[0] is { Length: 2 } card && card[0] >= '0' && card[0] <= '2' && card[1] >= '0' && card[1] <= '3' ? 1 : 0;
         }
-
-        public override bool Wins(Bet bet, string result)
-        {
-            return bet.Seats[0] == result;
-        }
     }
 }

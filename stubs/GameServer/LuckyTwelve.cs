@@ -32,10 +32,5 @@ namespace GameServer
         {
             return bet.Seats.Length == 1 && Keys.Contains(bet.Seats[0]) ? 1 : 0;
         }
-
-        public override bool Wins(Bet bet, string result)
-        {
-            return bet.Seats[0] == result;
-        }
     }
 }

@@ -41,7 +41,7 @@ namespace GameServer
                     case "/gameserver/printerGameResultREST/listTodayGames" when port == 8088 && games.ContainsKey(query["game"] ?? ""):
                         json.WriteStartArray();
                         DateTime[] days = Days(query);
-                        foreach (var r in games[query["game"]].Results.Where(r => r.Time.Date >= days[0] && r.Time.Date <= days[1]).Reverse())
+                        foreach (var r in games[query["game"]].Results.Where(r => InDays(r.Time, days)).Reverse())
                         {
                             json.WriteStartObject();
                             json.WriteString("spinTime", r.DrawTime);
@@ -93,7 +93,7 @@ namespace GameServer
         private void Tickets(Utf8JsonWriter json, Func<Ticket, bool> which, DateTime[] days)
         {
             json.WriteStartArray();
-            foreach (Ticket t in tickets.Where(t => which(t) && t.Time.Date >= days[0] && t.Time.Date <= days[1]).Reverse())
+            foreach (Ticket t in tickets.Where(t => which(t) && InDays(t.Time, days)).Reverse())
             {
                 Table table = games[t.Room].Table;
                 json.WriteStartObject();
@@ -111,7 +111,7 @@ namespace GameServer
                 json.WriteString("luckyNo", t.Result ?? "");
                 json.WriteNumber("bonusSpinVal", t.Psv);
                 json.WriteString("spinTime", t.DrawTime);
-                json.WriteString("ticketTime", t.Time.ToString("yyyy-MM-dd HH:mm:ss"));
+                json.WriteString("ticketTime", t.TicketTime);
                 foreach (bool grouped in new[] { false, true })
                 {
                     json.WriteStartArray(grouped ? "groupBets" : "bets");

@@ -31,6 +31,9 @@ namespace GameServer
         public bool Direct;             // staked with "bet" (RT2): the win is credited at the draw
 
         public int Played { get { return Bets.Sum(b => b.Chips); } }
+        // won, and neither claimed nor cancelled yet
+        public bool Claimable { get { return Win > 0 && !Claimed && !Cancelled; } }
+        public string TicketTime { get { return Time.ToString("yyyy-MM-dd HH:mm:ss"); } }
     }
 
     internal class Room
@@ -179,16 +182,14 @@ namespace GameServer
                 ticket.Result = result;
                 ticket.Psv = psv;
                 ticket.Win = ticket.Bets.Sum(b => room.Table.Win(b, result, psv));
-                Account account = accounts[ticket.User];
-                if (ticket.Win > 0 && (account.AutoClaim || ticket.Direct))
+                if (ticket.Win > 0 && (accounts[ticket.User].AutoClaim || ticket.Direct))
                 {
-                    ticket.Claimed = true;
-                    account.Balance += ticket.Win;
+                    Claim(ticket);
                 }
             }
             room.Results.Add((DateTime.Now, room.DrawTime, result, psv));
             StartPhase(room, false, room.Table.ResultPause);
-            foreach (Session session in sessions.Where(s => s.GameRoom == room.Name && s.Account != null))
+            foreach (Session session in Players(room))
             {
                 SFSObject lucky = new SFSObject();
                 lucky.PutText("tc", result);
@@ -214,9 +215,22 @@ namespace GameServer
             return tickets.Where(t => t.Room == room.Name && t.GameId == room.GameId && !t.Cancelled);
         }
 
+        // Credits a ticket's win to its player.
+        private void Claim(Ticket ticket)
+        {
+            ticket.Claimed = true;
+            accounts[ticket.User].Balance += ticket.Win;
+        }
+
+        // The logged-in players in the room.
+        private IEnumerable<Session> Players(Room room)
+        {
+            return sessions.Where(s => s.GameRoom == room.Name && s.Account != null);
+        }
+
         private void SendToRoom(Room room, string cmd, SFSObject data)
         {
-            foreach (Session session in sessions.Where(s => s.GameRoom == room.Name && s.Account != null))
+            foreach (Session session in Players(room))
             {
                 Send(session, cmd, data);
             }
@@ -241,7 +255,7 @@ namespace GameServer
             init.PutBool("started", room.Betting);
             Ticket last = tickets.LastOrDefault(t => t.Room == room.Name && t.User == account.Name && !t.Cancelled);
             List<Ticket> unclaimed = last == null ? new List<Ticket>()
-                : tickets.Where(t => t.Room == room.Name && t.User == account.Name && t.GameId == last.GameId && t.Win > 0 && !t.Claimed && !t.Cancelled).ToList();
+                : tickets.Where(t => t.Room == room.Name && t.User == account.Name && t.GameId == last.GameId && t.Claimable).ToList();
             init.PutLong("last_game_id", last != null ? last.GameId : 0);
             init.PutSFSArray("last_bets", last != null ? last.SentBets : new SFSArray());
             init.PutInt("unclaimed_win", unclaimed.Sum(t => t.Win));
@@ -263,7 +277,7 @@ namespace GameServer
         private void PlaceBet(Session session, Room room, ISFSObject data, bool direct = false)
         {
             Account account = session.Account;
-            if (room.Table is Roulette { Take: true } && tickets.Any(t => t.Room == room.Name && t.User == account.Name && t.Win > 0 && !t.Claimed && !t.Cancelled))
+            if (room.Table is Roulette { Take: true } && tickets.Any(t => t.Room == room.Name && t.User == account.Name && t.Claimable))
             {
                 Send(session, "not_claimed", new SFSObject());
                 return;
@@ -327,7 +341,7 @@ namespace GameServer
             data.PutInt("game_id", (int)ticket.GameId);
             data.PutLong("ticket_id", ticket.Id);
             data.PutText("next_spin", ticket.DrawTime);
-            data.PutText("ticket_time", ticket.Time.ToString("yyyy-MM-dd HH:mm:ss"));
+            data.PutText("ticket_time", ticket.TicketTime);
             SFSArray seats = new SFSArray();
             foreach (Bet bet in ticket.Bets)
             {

@@ -35,9 +35,10 @@ namespace GameServer
             return 0;
         }
 
+        // A stake on one seat wins when its seat is the result.
         public virtual bool Wins(Bet bet, string result)
         {
-            return false;
+            return bet.Seats[0] == result;
         }
 
         public virtual int Limit(Bet bet)

@@ -19,19 +19,18 @@ namespace GameServer
             Ticket ticket = tickets.Find(t => t.Id == id);
             SFSObject answer = new SFSObject();
             answer.PutLong("ticket_id", id);
-            if (ticket == null || ticket.User != account.Name || ticket.Win <= 0 || ticket.Claimed || ticket.Cancelled)
+            if (ticket == null || ticket.User != account.Name || !ticket.Claimable)
             {
                 answer.PutText("error", ticket == null || ticket.User != account.Name ? "unknown ticket" : "not claimable");
             }
             else
             {
-                ticket.Claimed = true;
-                account.Balance += ticket.Win;
+                Claim(ticket);
                 SFSObject claimed = new SFSObject();
                 claimed.PutLong("game_id", ticket.GameId);
                 claimed.PutLong("ticket_id", ticket.Id);
                 claimed.PutText("draw_time", ticket.DrawTime);
-                claimed.PutText("ticket_time", ticket.Time.ToString("yyyy-MM-dd HH:mm:ss"));
+                claimed.PutText("ticket_time", ticket.TicketTime);
                 claimed.PutLong("win_chips", ticket.Win);
                 claimed.PutLong("played_chips", ticket.Played);
                 claimed.PutLong("balance", account.Balance);
@@ -45,14 +44,9 @@ namespace GameServer
         private void ClaimTodayTickets(Session session, Room room, ISFSObject data)
         {
             Account account = session.Account;
-            DateTime from = Day(data.GetLong("from_date")), to = Day(data.GetLong("to_date"));
-            List<Ticket> won = tickets.Where(t => t.Room == room.Name && t.User == account.Name && t.Win > 0 && !t.Claimed && !t.Cancelled
-                && t.Time.Date >= from && t.Time.Date <= to).ToList();
-            foreach (Ticket ticket in won)
-            {
-                ticket.Claimed = true;
-                account.Balance += ticket.Win;
-            }
+            DateTime[] days = { Day(data.GetLong("from_date")), Day(data.GetLong("to_date")) };
+            List<Ticket> won = tickets.Where(t => t.Room == room.Name && t.User == account.Name && t.Claimable && InDays(t.Time, days)).ToList();
+            won.ForEach(Claim);
             SFSObject answer = new SFSObject();
             answer.PutBool("claimed", won.Count > 0);
             answer.PutLong("balance", account.Balance);
@@ -63,6 +57,12 @@ namespace GameServer
         internal static DateTime Day(long ms)
         {
             return new DateTime(1970, 1, 1).AddMilliseconds(ms).Date;
+        }
+
+        // Whether the time falls on one of the days from the first to the last.
+        private static bool InDays(DateTime time, DateTime[] days)
+        {
+            return time.Date >= days[0] && time.Date <= days[1];
         }
 
         // "PRINTER_DELETE" {ticket_id}: a ticket of the running round, before betting closes, is cancelled and
