@@ -1,6 +1,8 @@
 // The shared builder of the scenes: named objects with the components, references and handlers that a scene's
 // Inspector would set, and the blank stand-ins for the references a scene leaves unassigned. Art is blank.
 using System;
+using System.Collections.Generic;
+using System.Linq;
 using System.Reflection;
 using UnityEngine;
 using UnityEngine.Events;
@@ -71,6 +73,13 @@ namespace Example
         static Animator Anim(GameObject parent, string name)
         {
             return Child(parent, name).AddComponent<Animator>();
+        }
+
+        static GameObject Particles(GameObject parent, string name, bool active = true)
+        {
+            GameObject go = Child(parent, name, active);
+            go.AddComponent<ParticleSystem>();
+            return go;
         }
 
         static Sprite[] Sprites(string name, int count)
@@ -145,20 +154,27 @@ namespace Example
             return info;
         }
 
-        // A wheel's rings, each a SpinWheelnew of ten numbers (number n at segment n, turning about five seconds).
+        // A wheel's rings, each a SpinWheelnew of ten numbers.
         static GameObject Rings(GameObject parent, params string[] rings)
         {
             GameObject go = Child(parent, "Wheel");
             foreach (string ring in rings)
             {
-                SpinWheelnew spin = Img(go, ring).gameObject.AddComponent<SpinWheelnew>();
-                spin.prize = new System.Collections.Generic.List<int> { 0, 1, 2, 3, 4, 5, 6, 7, 8, 9 };
-                spin.gameItemNumber = new[] { 0, 1, 2, 3, 4, 5, 6, 7, 8, 9 };
-                spin.animationCurves = new System.Collections.Generic.List<AnimationCurve> { new AnimationCurve(new Keyframe(0, 0), new Keyframe(0.6f, 0.9f), new Keyframe(1, 1)) };
-                spin.randomTime = 3;
-                spin.swNum = 1.5f;
+                Ring(go, ring, 10);
             }
             return go;
+        }
+
+        // A wheel ring of its pockets, number n at pocket n, turning about five seconds.
+        static SpinWheelnew Ring(GameObject parent, string name, int pockets)
+        {
+            SpinWheelnew ring = Img(parent, name).gameObject.AddComponent<SpinWheelnew>();
+            ring.prize = Enumerable.Range(0, pockets).ToList();
+            ring.gameItemNumber = Enumerable.Range(0, pockets).ToArray();
+            ring.animationCurves = new List<AnimationCurve> { new AnimationCurve(new Keyframe(0, 0), new Keyframe(0.6f, 0.9f), new Keyframe(1, 1)) };
+            ring.randomTime = 3;
+            ring.swNum = 1.5f;
+            return ring;
         }
 
         // The wheel of TC and DC: the rings and its centre, whose animator plays the round and whose child 0 is the
@@ -170,8 +186,7 @@ namespace Example
             wheel.centerWheel = Anim(go, "CenterWheel").gameObject;
             wheel.centerWheel.AddComponent<InnerWheel>();
             Img(wheel.centerWheel, "Glow");
-            wheel.coinPSPrefab = Child(prefabs, "CoinPS");
-            wheel.coinPSPrefab.AddComponent<ParticleSystem>();
+            wheel.coinPSPrefab = Particles(prefabs, "CoinPS");
             wheel.powerSpinImg = Img(go, "PowerSpin");
             wheel.powerValSprite = Sprites("PowerVal", 5);
             return wheel;
@@ -182,8 +197,7 @@ namespace Example
         {
             WheelSTW wheel = Rings(parent, "innerWheel").AddComponent<WheelSTW>();
             wheel.centerWheel = Anim(wheel.gameObject, "CenterWheel").gameObject;
-            wheel.coinPSPrefab = Child(prefabs, "CoinPS");
-            wheel.coinPSPrefab.AddComponent<ParticleSystem>();
+            wheel.coinPSPrefab = Particles(prefabs, "CoinPS");
             wheel.powerSpinImg = Img(wheel.gameObject, "PowerSpin", false);
             wheel.powerValSprite = Sprites("PowerVal", 5);
             return wheel;

@@ -49,8 +49,7 @@ namespace Example
 
             WheelJJ wheel = Rings(root, "outerWheel", "innerWheel").AddComponent<WheelJJ>();
             wheel.centerWheel = Anim(wheel.gameObject, "CenterWheel").gameObject;
-            wheel.coinPSPrefab = Child(prefabs, "CoinPS");
-            wheel.coinPSPrefab.AddComponent<ParticleSystem>();
+            wheel.coinPSPrefab = Particles(prefabs, "CoinPS");
             wheel.powerSpinImg = Img(wheel.gameObject, "PowerSpin");
             wheel.powerValSprite = Sprites("PowerVal", 5);
             game.wheel = wheel.gameObject;

@@ -22,7 +22,7 @@ namespace Example
             GameR2 game = RouletteOf<GameR2, WheelR2>("GameR2");
             game.exitBtn = Btn(game.betBtn.transform.parent.gameObject, "ExitGameBtn", "EXIT", null);
             game.spinScriptCS = game.wheel.GetComponent<WheelR2>().numberWheel;
-            game.secondSpinWheel = Ring(game.wheel, "SecondRing").gameObject.AddComponent<SecondSpinWheel>();
+            game.secondSpinWheel = Ring(game.wheel, "SecondRing", 38).gameObject.AddComponent<SecondSpinWheel>();
             FillUnassigned("GameR2");
         }
 
@@ -100,7 +100,7 @@ namespace Example
 
             GameObject wheel = game.wheel = Child(root, "Wheel");
             W wheelR = wheel.AddComponent<W>();
-            wheelR.numberWheel = Ring(wheel, "NumberRing");
+            wheelR.numberWheel = Ring(wheel, "NumberRing", 38);     // 00 is pocket 37
             wheelR.ball = Img(wheel, "Ball").gameObject.AddComponent<Ball>();
             game.pillerAnim = Anim(root, "Piller");
             game.winMarker = Img(root, "WinMarker", false).gameObject;
@@ -130,18 +130,6 @@ namespace Example
             ButtonConnecter group = Btn(parent.gameObject, name, name, null).gameObject.AddComponent<ButtonConnecter>();
             group.ConnectButtons = Array.ConvertAll(numbers, n => n.ToString());
             group._groupBetTypes = type;
-        }
-
-        // A wheel ring of the 38 pockets, number n (00 = 37) at pocket n, turning about five seconds.
-        static SpinWheelnew Ring(GameObject parent, string name)
-        {
-            SpinWheelnew ring = Img(parent, name).gameObject.AddComponent<SpinWheelnew>();
-            ring.prize = Enumerable.Range(0, 38).ToList();
-            ring.gameItemNumber = Enumerable.Range(0, 38).ToArray();
-            ring.animationCurves = new List<AnimationCurve> { new AnimationCurve(new Keyframe(0, 0), new Keyframe(0.6f, 0.9f), new Keyframe(1, 1)) };
-            ring.randomTime = 3;
-            ring.swNum = 1.5f;
-            return ring;
         }
     }
 }

@@ -152,8 +152,7 @@ namespace Example
             Btn(ui.updateDialog, "CloseButton", "CANCEL", update.Close);
             ui.gameLoader = Loader(canvas, "GameLoader");
             ui.stwLoader = Loader(canvas, "StwLoader");
-            ui.winParticlePrefab = Child(canvas, "WinParticle", false);
-            ui.winParticlePrefab.AddComponent<ParticleSystem>();
+            ui.winParticlePrefab = Particles(canvas, "WinParticle", false);
             ui.signupPanel = Child(canvas, "SignupPanel");
             ui.signupPanel.AddComponent<Signup>();
             gm.AlertBox = Child(canvas, "AlertBox");
