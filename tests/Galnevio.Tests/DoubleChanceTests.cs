@@ -12,11 +12,6 @@ namespace Galnevio.Tests
     {
         const string Game = "Canvas/GameDC/";
 
-        static int Number(string path)
-        {
-            return int.Parse(Regex.Match(Shown(path), "\"(\\d+)\"").Groups[1].Value);
-        }
-
         [Fact]
         public void ARoundTakesTheTicketAndShowsTheResultOnTheTwoWheelsAndTheWin()
         {
@@ -24,7 +19,7 @@ namespace Galnevio.Tests
             UntilShown("\"Welcome, DOUBLE\"");
             Run("click DC1");
             UntilShown(Game + "MsgTxt: \"Place your chips\"", 40, Game + "MsgTxt");
-            int balance = Number("Canvas/Header/Balance/BalChipTxt");
+            int balance = Number(Balance);
             Run("click Chip10");
             for (int n = 0; n < 10; n++)
             {
@@ -39,7 +34,7 @@ namespace Galnevio.Tests
             Run("click DoubleBtn");
             Run("click BetBtn");
             UntilShown("YOUR BET HAS BEEN ACCEPTED WITH ID: ", 5, Game + "MsgTxt");
-            Assert.Equal(balance - 300, Number("Canvas/Header/Balance/BalChipTxt"));
+            Assert.Equal(balance - 300, Number(Balance));
             var stakes = GameController.Instance.previousBet.ToList();
 
             // the tens on the mid wheel, the units on the inner one; a single pays 9, a double 90

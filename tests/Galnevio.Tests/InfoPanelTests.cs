@@ -18,7 +18,6 @@ namespace Galnevio.Tests
     {
         const string Game = "Canvas/Game90/";
         const string Msg = Game + "MsgTxt";
-        const string Balance = "Canvas/Header/Balance/BalChipTxt";
         readonly string printed = Path.Combine(Path.GetTempPath(), "galnevio-printed-" + Guid.NewGuid());
         string lastTicket = "";
 
@@ -43,11 +42,6 @@ namespace Galnevio.Tests
             UntilShown("\"Welcome, " + name.ToUpper() + "\"");
             Run("click TC1");
             UntilShown(Msg + ": \"Place your chips\"", 40, Msg);
-        }
-
-        static int Number(string path)
-        {
-            return int.Parse(Regex.Match(Shown(path), "\"(\\d+)\"").Groups[1].Value);
         }
 
         // Chips on the seats, then BET; the new ticket's id.

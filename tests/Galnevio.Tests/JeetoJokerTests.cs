@@ -1,5 +1,4 @@
 using System.Collections.Generic;
-using System.Text.RegularExpressions;
 using UnityEngine;
 using UnityEngine.UI;
 using Xunit;
@@ -22,11 +21,6 @@ namespace Galnevio.Tests
             UntilShown(Game + "MsgTxt: \"Place your chips\"", 40, Game + "MsgTxt");
         }
 
-        static int Number(string path)
-        {
-            return int.Parse(Regex.Match(Shown(path), "\"(\\d+)\"").Groups[1].Value);
-        }
-
         // The card that an object's Rank and Suit images show, as "rc" ("" while it shows none).
         static string Card(string path)
         {
@@ -38,7 +32,7 @@ namespace Galnevio.Tests
         public void ARoundTakesTheTicketAndShowsTheResultCardTheWinAndTheStrip()
         {
             OpenRound();
-            int balance = Number("Canvas/Header/Balance/BalChipTxt");
+            int balance = Number(Balance);
             Run("click Chip10");
             Run("click " + Game + "Cards/00");
             Run("click " + Game + "Cards/13");
@@ -50,7 +44,7 @@ namespace Galnevio.Tests
             Assert.Equal(90, Number(Game + "InPlayTxt"));
             Run("click BetBtn");
             UntilShown("YOUR BET HAS BEEN ACCEPTED WITH ID: ", 5, Game + "MsgTxt");
-            Assert.Equal(balance - 90, Number("Canvas/Header/Balance/BalChipTxt"));
+            Assert.Equal(balance - 90, Number(Balance));
 
             // the last card goes as the wheel turns, the drawn card shows 8 s into the spin; it pays 10 times its stake
             RunUntil(() => Card(Game + "Result") == "", 20, "no spin");

@@ -1,4 +1,3 @@
-using System.Text.RegularExpressions;
 using UnityEngine;
 using UnityEngine.UI;
 using Xunit;
@@ -28,15 +27,10 @@ namespace Galnevio.Tests
             UntilShown(Game + "TimerTxt: \"00:1", 20, Game + "TimerTxt");
         }
 
-        static int Number(string path)
-        {
-            return int.Parse(Regex.Match(Shown(path), "\"(\\d+)\"").Groups[1].Value);
-        }
-
         // Every number once (odd and even) at 10: one of them wins 11 a chip.
         static int BetEveryNumber()
         {
-            int balance = Number("Canvas/Header/Balance/BalChipTxt");
+            int balance = Number(Balance);
             Run("click Chip10");
             Run("click OddBtn");
             Run("click EvenBtn");
@@ -45,7 +39,7 @@ namespace Galnevio.Tests
             Assert.Equal(120, Number(Game + "InPlayTxt"));
             Run("click BetBtn");
             UntilShown("YOUR BET HAS BEEN ACCEPTED WITH ID: ", 5, Game + "MsgTxt");
-            Assert.Equal(balance - 120, Number("Canvas/Header/Balance/BalChipTxt"));
+            Assert.Equal(balance - 120, Number(Balance));
             return balance - 120;
         }
 

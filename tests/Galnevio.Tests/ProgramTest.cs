@@ -1,6 +1,7 @@
 using System;
 using System.Diagnostics;
 using System.IO;
+using System.Text.RegularExpressions;
 using System.Threading;
 using Example;
 using UnityEngine;
@@ -14,6 +15,7 @@ namespace Galnevio.Tests
     /// </summary>
     public abstract class ProgramTest : IDisposable
     {
+        protected const string Balance = "Canvas/Header/Balance/BalChipTxt";
         readonly string prefs = Path.Combine(Path.GetTempPath(), "galnevio-session-" + Guid.NewGuid() + ".json");
 
         protected ProgramTest()
@@ -96,6 +98,12 @@ namespace Galnevio.Tests
         protected static void UntilShown(string line, double seconds = 5, string under = "")
         {
             RunUntil(() => Shown(under).Contains(line), seconds, "not shown: " + line + "\nscreen:\n" + Shown(under));
+        }
+
+        // The number that the text at the path shows.
+        protected static int Number(string path)
+        {
+            return int.Parse(Regex.Match(Shown(path), "\"(\\d+)\"").Groups[1].Value);
         }
 
         protected static void LogIn(string name, string password)

@@ -11,7 +11,6 @@ namespace Galnevio.Tests
     [Collection("engine")]
     public class RouletteTests : ProgramTest
     {
-        const string Balance = "Canvas/Header/Balance/BalChipTxt";
 
         // Logs in, enters the room and waits for the next round to open (the timer back at 13 after a result).
         static void OpenRound(string room, string game, string name)
@@ -21,11 +20,6 @@ namespace Galnevio.Tests
             Run("click " + room);
             UntilShown("0\"", 40, game + "TimerTxt");
             UntilShown("13\"", 30, game + "TimerTxt");
-        }
-
-        static int Number(string path)
-        {
-            return int.Parse(Regex.Match(Shown(path), "\"(\\d+)\"").Groups[1].Value);
         }
 
         // The stakes as the table pays them: a chip on n numbers returns 36 / n chips (the top line of five, 7).

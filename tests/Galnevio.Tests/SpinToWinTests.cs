@@ -14,18 +14,13 @@ namespace Galnevio.Tests
     [Collection("engine")]
     public class SpinToWinTests : ProgramTest
     {
-        const string Stw1 = "Canvas/GameS2WPrint/", Stw2 = "Canvas/GameS2W2Print/", Balance = "Canvas/Header/Balance/BalChipTxt";
+        const string Stw1 = "Canvas/GameS2WPrint/", Stw2 = "Canvas/GameS2W2Print/";
 
         static void Enter(string name, string password, string room)
         {
             LogIn(name, password);
             UntilShown("\"Welcome, " + name.ToUpper() + "\"");
             Run("click " + room);
-        }
-
-        static int Number(string path)
-        {
-            return int.Parse(Regex.Match(Shown(path), "\"(\\d+)\"").Groups[1].Value);
         }
 
         [Fact]

@@ -21,11 +21,6 @@ namespace Galnevio.Tests
             UntilShown(Game + "MsgTxt: \"Place your chips\"", 40, Game + "MsgTxt");
         }
 
-        static int Number(string path)
-        {
-            return int.Parse(Regex.Match(Shown(path), "\"(\\d+)\"").Groups[1].Value);
-        }
-
         static string Result()
         {
             return Regex.Match(Shown(Game + "ResultTxt"), "\"(\\d{3})\"").Groups[1].Value;
@@ -35,7 +30,7 @@ namespace Galnevio.Tests
         public void ARoundTakesTheTicketAndShowsTheResultAndTheWin()
         {
             OpenRound("triple", "triple123");
-            int balance = Number("Canvas/Header/Balance/BalChipTxt");
+            int balance = Number(Balance);
             Run("click Chip10");
             for (int n = 0; n < 10; n++)
             {
@@ -48,7 +43,7 @@ namespace Galnevio.Tests
             Assert.Equal(110, Number(Game + "InPlayTxt"));
             Run("click BetBtn");
             UntilShown("YOUR BET HAS BEEN ACCEPTED WITH ID: ", 5, Game + "MsgTxt");
-            Assert.Equal(balance - 110, Number("Canvas/Header/Balance/BalChipTxt"));
+            Assert.Equal(balance - 110, Number(Balance));
             Assert.Equal(0, Number(Game + "InPlayTxt"));
 
             UntilShown(Game + "WinTxt: \"WIN: ", 25, Game + "WinTxt");
