@@ -59,7 +59,7 @@ public class GroupBtnLC : MonoBehaviour, IPointerClickHandler
             {
                 button.groupBetCount -= 1;
                 button.parentName.RemoveAt(button.groupBetCount);
-                childBetValue[int.Parse(row ? key.Substring(0, 1) : key.Substring(1, 1))] -= 1;
+                childBetValue[Index(key)] -= 1;
 
                 ISFSObject chipData = new SFSObject();
                 chipData.PutText("seat", key);
@@ -101,12 +101,18 @@ public class GroupBtnLC : MonoBehaviour, IPointerClickHandler
     {
         foreach (string key in ConnectButtons)
         {
-            if (!gameController.seatBetDict.ContainsKey(key) || childBetValue[int.Parse(row ? key.Substring(0, 1) : key.Substring(1, 1))] <= 0)
+            if (!gameController.seatBetDict.ContainsKey(key) || childBetValue[Index(key)] <= 0)
             {
                 return 0;
             }
         }
         return chipValueHistory.Sum();
+    }
+
+    // The index of a button in childBetValue: the digit of its seat by which the group's buttons differ
+    int Index(string key)
+    {
+        return int.Parse(row ? key.Substring(0, 1) : key.Substring(1, 1));
     }
 
     void OnDestroy()
