@@ -1131,7 +1131,7 @@ public class UIManager : MonoBehaviour
                 {
                     bulletinBoard.GetComponent<BulletinBoard>().Enable(false);
                     header.GetComponent<Header>().ClaimPopup.gameObject.SetActive(true);
-                    lobbyTab.GetComponent<Button>().interactable = true;
+                    lobbyTab.GetComponent<Button>().interactable = false;
                     lobbyText.color = new Color(68f, 48f, 11f, 255f);
                     SwapLobbyTabSprite(false);
                     SwapTCTabSprite(true);
@@ -1168,7 +1168,7 @@ public class UIManager : MonoBehaviour
                     header.transform.GetChild(0).gameObject.SetActive(true);
                     header.transform.GetChild(1).gameObject.SetActive(true);
                     bulletinBoard.GetComponent<BulletinBoard>().Enable(false);
-                    lobbyTab.GetComponent<Button>().interactable = true;
+                    lobbyTab.GetComponent<Button>().interactable = false;
                     lobbyText.gameObject.SetActive(false);
                     lobbyText.gameObject.SetActive(true);
                     SwapLobbyTabSprite(false);
@@ -1195,7 +1195,7 @@ public class UIManager : MonoBehaviour
                 else
                 {
                     bulletinBoard.GetComponent<BulletinBoard>().Enable(false);
-                    lobbyTab.GetComponent<Button>().interactable = true;
+                    lobbyTab.GetComponent<Button>().interactable = false;
                     lobbyText.gameObject.SetActive(true);
                     SwapLobbyTabSprite(false);
                     SwapTCTabSprite(true);
@@ -1219,7 +1219,7 @@ public class UIManager : MonoBehaviour
                 {
                     EnablePasswordButton(false);
                     bulletinBoard.GetComponent<BulletinBoard>().Enable(false);
-                    lobbyTab.GetComponent<Button>().interactable = true;
+                    lobbyTab.GetComponent<Button>().interactable = false;
                     SwapLobbyTabSprite(false);
                     SwapTCTabSprite(true);
                     lobbyTab.SetActive(true);
@@ -1243,7 +1243,7 @@ public class UIManager : MonoBehaviour
                 {
                     EnablePasswordButton(false);
                     bulletinBoard.GetComponent<BulletinBoard>().Enable(false);
-                    lobbyTab.GetComponent<Button>().interactable = true;
+                    lobbyTab.GetComponent<Button>().interactable = false;
                     lobbyText.gameObject.SetActive(true);
                     SwapLobbyTabSprite(false);
                     SwapTCTabSprite(true);
@@ -1266,7 +1266,7 @@ public class UIManager : MonoBehaviour
                 {
                     EnablePasswordButton(false);
                     bulletinBoard.GetComponent<BulletinBoard>().Enable(false);
-                    lobbyTab.GetComponent<Button>().interactable = true;
+                    lobbyTab.GetComponent<Button>().interactable = false;
                     SwapLobbyTabSprite(false);
                     SwapTCTabSprite(true);
                     lobbyTab.SetActive(true);

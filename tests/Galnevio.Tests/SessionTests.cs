@@ -226,24 +226,16 @@ namespace Galnevio.Tests
         }
 
         [Fact]
-        public void TheLobbyTabShowsTheLobbyWhileTheGameRunsAndItsTabBringsItBack()
+        public void AGameOpensWithItsTabAndHidesTheLobbyWhoseTabCannotBeClicked()
         {
             LogIn("demo", "demo123");
             UntilShown("\"Welcome, DEMO\"");
             Run("click TC1");
             UntilShown("Canvas/Header/TCTab/Text: \"TRIPLE CHANCE TIMER\"", 5, "Canvas/Header");
             Assert.DoesNotContain("Canvas/FrontPanel/", Screen());
-            // a running round (between two rounds the timer rests at 00)
-            UntilShown("\"Place your chips\"", 40, "Canvas/Game90/MsgTxt");
 
-            Run("click LobbyTab");
-            string timer = Shown("Canvas/Game90/TimerTxt");
-            Assert.Contains("Canvas/FrontPanel/Lobby/TC1/Text: \"TRIPLE CHANCE\"", Screen());
-            RunUntil(() => Shown("Canvas/Game90/TimerTxt") != timer, 3, "the game stopped in the lobby");
-
-            Run("click TCTab");
+            Assert.Equal("LobbyTab is not interactable", Run("click LobbyTab").Trim());
             Assert.DoesNotContain("Canvas/FrontPanel/", Screen());
-            Assert.Contains("Canvas/Game90/TimerTxt", Screen());
         }
 
         [Fact]
