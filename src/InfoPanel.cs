@@ -1220,6 +1220,9 @@ public class InfoPanel : MonoBehaviour
 
                     case UIManager.GameType.GameS2W_P:
                     case UIManager.GameType.GameS2W2_P:
+                    case UIManager.GameType.RT1:
+                    case UIManager.GameType.RT2:
+                    case UIManager.GameType.RT3:
                         item.transform.Find("GameIdTxt").GetComponent<Text>().text = gameHistory.gameId;
                         if (gameHistory.gameId == gameController.spinID)
                         {

@@ -74,7 +74,14 @@ namespace Galnevio.Tests
             Assert.Equal(balance - 300 + win, Number(Balance));
             Assert.DoesNotContain("BetChip", Shown(Game + "Numbers"));
             Run("click InfoBtn");
-            UntilShown(Game + "InfoPanel/CloseButton/Text", 5, Game + "InfoPanel");
+
+            // the ticket's row: its win, result and status, and the totals
+            UntilShown("/ClaimTxt: \"DONE\"", 5, Game + "InfoPanel/HistoryTab");
+            string history = Shown(Game + "InfoPanel/HistoryTab");
+            Assert.Contains("/WonTxt: \"" + win + "\"", history);
+            Assert.Matches("/ResultTxt: \"\\d+ -N\"", history);
+            Assert.Contains("PlayTotal: \"300\"", history);
+            Assert.Contains("WonTotal: \"" + win + "\"", history);
         }
 
         [Fact]
