@@ -95,7 +95,7 @@ namespace Galnevio
 
         void ValidateOEBet(int section, bool row, int tab, string name)
         {
-            int coins = curChip * 5;
+            int coins = curChip * (UIManager.Instance.gameType == UIManager.GameType.LC12 ? 6 : 5);
 
             if (coins > this.balance)
                 throw new NotEnoughCoinsException();

@@ -57,7 +57,7 @@ namespace Galnevio.Tests
         }
 
         [Fact]
-        public void ARowTakesBackOnlyItsOwnChipsAndASeatStopsAt10000()
+        public void ARowTakesBackOnlyItsOwnChipsASeatStopsAt10000AndAGroupAtTheBalance()
         {
             EnterGame("lucky", "lucky123");
             OpenRound();
@@ -88,6 +88,16 @@ namespace Galnevio.Tests
             }
             Assert.Contains("Maximum bet limit reached", Shown(Game + "MsgTxt"));
             Assert.Equal(10000, Number(Game + "InPlayTxt"));
+
+            // RED stakes its six numbers: at 1000 it needs 6000, more than the 5000..5999 left
+            while (Number(Balance) >= 6000)
+            {
+                Run("click " + Game + "Numbers/00");
+            }
+            int balance = Number(Balance);
+            Run("click RedBtn");
+            Assert.Contains("NOT ENOUGH POINTS AND TOP UP YOUR ACCOUNT", Shown(Game + "MsgTxt"));
+            Assert.Equal(balance, Number(Balance));
         }
 
         [Fact]
