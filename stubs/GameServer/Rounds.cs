@@ -41,7 +41,6 @@ namespace GameServer
         public readonly string Name;
         public readonly Table Table;
         public long GameId;
-        public int SpinNo;
         public bool Betting;
         public bool StopSent;
         public string DrawTime;
@@ -138,12 +137,11 @@ namespace GameServer
         private void NewRound(Room room)
         {
             room.GameId = ++lastGameId;
-            room.SpinNo++;
             room.StopSent = false;
             StartPhase(room, true, RoundSeconds);
             room.DrawTime = DateTime.Now.AddSeconds(RoundSeconds).ToString("hh:mm:ss tt");
             SFSObject reset = RoundData(room);
-            reset.PutInt("spin_no", room.SpinNo);
+            reset.PutInt("spin_no", (int)room.GameId);
             SendToRoom(room, "reset", reset);
         }
 
@@ -200,6 +198,11 @@ namespace GameServer
                 {
                     lucky.PutInt("win", own.Sum(t => t.Win));
                     string[] sections = { "single_bet_won", "double_bet_won", "triple_bet_won" };
+                    if (room.Table is TripleChance)
+                    {
+                        // TC1's client reads triple_bet_won as the one-digit win (UIManager.HighlightWonNumber)
+                        Array.Reverse(sections);
+                    }
                     for (int section = 1; section <= sections.Length; section++)
                     {
                         lucky.PutInt(sections[section - 1], own.SelectMany(t => t.Bets).Where(b => room.Table.Section(b) == section).Sum(b => room.Table.Win(b, result, psv)));

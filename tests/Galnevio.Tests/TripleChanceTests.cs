@@ -78,8 +78,8 @@ namespace Galnevio.Tests
             UntilShown(Game + "WinTxt: \"WIN: 999\"", 25, Game + "WinTxt");
             string dialog = Shown(Game + "BetSlotInfoLayer/WinDialog(Clone)");
             Assert.Contains("WinDoubleTxt: \"90\"", dialog);
-            Assert.Contains("\"900\"", dialog);
-            Assert.Contains("\"9\"", dialog);
+            Assert.Contains("WinTripleTxt: \"900\"", dialog);
+            Assert.Contains("WinSingleTxt: \"9\"", dialog);
         }
 
         [Fact]
