@@ -77,7 +77,7 @@ namespace GameServer
                 case "JJ1":
                     return new JeetoJoker();
                 case "STW1":
-                    return new SpinToWin(7);
+                    return new SpinToWin(12);
                 case "STW2":
                     return new SpinToWin(18);
                 case "RT1":

@@ -27,14 +27,15 @@ namespace Galnevio.Tests
         public void Stw1TakesAWonTicketAndBettingReopens()
         {
             Enter("spinner", "spinner123", "STW1");
-            // the next round opens just before the last spin's stakes are cleared (in play 0): then the chips go down
-            RunUntil(() => Shown(Stw1 + "MsgTxt").Contains("Your Minimum Bet is 1") && Shown(Stw1 + "InPlayTxt").Contains("\"0\""), 45, "no round");
+            // the next round opens after the last spin's stakes are cleared: chips placed at once stay
+            RunUntil(() => Shown(Stw1 + "MsgTxt").Contains("Your Minimum Bet is 1"), 45, "no round");
             int balance = Number(Balance);
             Run("click Chip1");
             Run("click OddBtn");
             Run("click EvenBtn");
             Run("click Chip100");
             Run("click " + Stw1 + "BetContainer/3");
+            Run("wait 1.5");
             Assert.Equal(110, Number(Stw1 + "InPlayTxt"));
             Run("click BetBtn");
             UntilShown("Your Bet has been Accepted", 5, Stw1 + "MsgTxt");
