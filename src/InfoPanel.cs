@@ -184,6 +184,14 @@ public class InfoPanel : MonoBehaviour
                     string l2 = gg.Substring(n, gg.Length - n);
                     gg = l + "LC" + l2;
                     break;
+                case UIManager.GameType.RT1:
+                case UIManager.GameType.RT2:
+                case UIManager.GameType.RT3:
+                    n = gg.Length / 2;
+                    string r = gg.Substring(0, n);
+                    string r2 = gg.Substring(n, gg.Length - n);
+                    gg = r + "RT" + r2;
+                    break;
                 default:
                     n = gg.Length / 2;
                     string t = gg.Substring(0, n);

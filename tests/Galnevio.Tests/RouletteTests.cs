@@ -65,6 +65,17 @@ namespace Galnevio.Tests
             UntilShown("\"Your Bet has been Accepted\"", 5, Game + "MsgTxt");
             Assert.Equal(balance - 300, Number(Balance));
 
+            // before the draw the round's own ticket has its RT id, no win, result or status, and no place in the totals
+            Run("click InfoBtn");
+            UntilShown("/GameIdTxt", 5, Game + "InfoPanel/HistoryTab");
+            string open = Shown(Game + "InfoPanel/HistoryTab");
+            Assert.Matches("/GameIdTxt: \"\\d+RT\\d+\"", open);
+            Assert.Contains("/WonTxt: \"\"", open);
+            Assert.Contains("/ClaimTxt: \"\"", open);
+            Assert.Contains("/ResultTxt: \"\"", open);
+            Assert.Contains("PlayTotal: \"0\"", open);
+            Run("click " + Game + "InfoPanel/CloseButton");
+
             // every result wins something: the win waits for TAKE
             UntilShown("\"Congratulation!!! you Win.\"", 30, Game + "MsgTxt");
             int win = Win(Game, 20, stakes.Select(s => s.numbers).ToArray());
