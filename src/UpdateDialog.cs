@@ -56,6 +56,12 @@ public class UpdateDialog : MonoBehaviour
 
         yield return www;
 
+        if (!string.IsNullOrEmpty(www.error) || www.bytes.Length == 0)
+        {
+            text.text = "Download failed";
+            yield break;
+        }
+
         var data = www.bytes;
 
         text.text = "Saving to disk...";

@@ -140,6 +140,14 @@ namespace Galnevio.Tests
                 Run("click LoginButton");
                 UntilShown("Canvas/UpdateDialog/Text: \"Saved in disk\"");
                 Assert.DoesNotContain("Canvas/Header/", Screen());
+
+                // a download that fails is neither saved nor started
+                File.Delete(Path.Combine(temp, "Triple Chance.exe"));
+                UIManager.Instance.updateDialog.GetComponent<UpdateDialog>().url += ".missing";
+                Run("click Canvas/UpdateDialog/CloseButton");
+                Run("click LoginButton");
+                UntilShown("Canvas/UpdateDialog/Text: \"Download failed\"");
+                Assert.False(File.Exists(Path.Combine(temp, "Triple Chance.exe")));
             }
             finally
             {
