@@ -283,6 +283,11 @@ public class Report : MonoBehaviour
     {
         while (!url.isDone)
             yield return null;
+        if (!string.IsNullOrEmpty(url.error))
+        {
+            UIManager.Instance.infoPanel.GetComponent<InfoPanel>().ReportBtn.interactable = true;
+            yield break;
+        }
         data = jsonDataParse(url);
         Debug.Log(url.url);
         JsonData data1 = JsonMapper.ToObject(data);
@@ -432,15 +437,15 @@ public class Report : MonoBehaviour
                     gameSummary.Add(gm);
                 }
             }
+        }
 
-            if (!UIManager.Instance.calculateReportFromGameHistory)
-            {
-                PopulateGameHistory(gameSummary);
-            }
-            else
-            {
-                StartCoroutine(loadDataGH());
-            }
+        if (!UIManager.Instance.calculateReportFromGameHistory)
+        {
+            PopulateGameHistory(gameSummary);
+        }
+        else
+        {
+            StartCoroutine(loadDataGH());
         }
     }
 
@@ -480,6 +485,12 @@ public class Report : MonoBehaviour
                 yield return null;
             }
 
+            if (!string.IsNullOrEmpty(url.error))
+            {
+                UIManager.Instance.infoPanel.GetComponent<InfoPanel>().ReportBtn.interactable = true;
+                yield break;
+            }
+
             data = jsonDataParse(url);
             JsonData data1 = JsonMapper.ToObject(data);
             Debug.Log("count : " + data1.Count);
@@ -498,18 +509,18 @@ public class Report : MonoBehaviour
                 int k = gameID.Length / 2;
                 string prefix = gameID.Substring(0, k);
                 string suffix = gameID.Substring(k, gameID.Length - k);
-                switch (UIManager.Instance.gameType)
+                switch (GameRoomName(j))
                 {
-                    case UIManager.GameType.JEETO:
+                    case "TC1":
                         gameID = prefix + "TC" + suffix;
                         break;
-                    case UIManager.GameType.GameS2W_P:
+                    case "STW1":
                         gameID = prefix + "SW" + suffix;
                         break;
-                    case UIManager.GameType.DOUBLE_CHANCE_P:
+                    case "DC1":
                         gameID = prefix + "DC" + suffix;
                         break;
-                    case UIManager.GameType.GameJJ:
+                    case "JJ1":
                         gameID = prefix + "JJ" + suffix;
                         break;
                 }

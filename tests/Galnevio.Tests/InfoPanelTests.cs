@@ -226,6 +226,17 @@ namespace Galnevio.Tests
             Run("click PrintReportBtn");
             Assert.Contains("RETAILER SALE REPORT\nRetailer Name : reports\n", Slips().Last());
             Assert.Contains("Sale Point : 10\nWin Point : 9\nClaim Point : 9\nCommi Point : 0\nNTP Point : 1\n", Slips().Last());
+
+            // REPORT asks again after the server did not answer; the game history's tickets are added once
+            Environment.SetEnvironmentVariable("GALNEVIO_SERVER", "127.0.0.2");
+            Run("click ReportBtn");
+            RunUntil(() => UIManager.Instance.infoPanel.GetComponent<InfoPanel>().ReportBtn.interactable, 5, "REPORT stays disabled");
+            Environment.SetEnvironmentVariable("GALNEVIO_SERVER", "127.0.0.1");
+            UIManager.Instance.calculateReportFromGameHistory = true;
+            Run("click ReportBtn");
+            UntilShown("SaleTxt: \"20.00\"", 5, "InfoPanel/ReportTab");
+            Run("wait 0.5");
+            Assert.Contains("SaleTxt: \"20.00\"", Shown("InfoPanel/ReportTab"));
         }
 
         // PRINTER_DELETE as InfoPanel.DeleteTicket sends it
