@@ -851,12 +851,12 @@ public class UIManager : MonoBehaviour
 
             Debug.Log(tmpStr[0]);
 
-            bool store = (tmpStr[2] == "1");
+            bool store = (tmpStr[tmpStr.Length - 1] == "1");
 
             if (store)
             {
                 loginController.nameInput.text = tmpStr[0];
-                loginController.passInput.text = tmpStr[1];
+                loginController.passInput.text = string.Join(",", tmpStr, 1, tmpStr.Length - 2);
                 rememberMeT.isOn = true;
             }
             else
@@ -1124,7 +1124,7 @@ public class UIManager : MonoBehaviour
                     header.GetComponent<Header>().ToggleLoobyFontOpacity(false);
                     EnableWinLabel(false);
 
-                    lobbyText.color = new Color(73f, 29f, 1f, 255f);
+                    lobbyText.color = new Color32(73, 29, 1, 255);
                     EnablePasswordButton(true);
                 }
                 else
@@ -1132,7 +1132,7 @@ public class UIManager : MonoBehaviour
                     bulletinBoard.GetComponent<BulletinBoard>().Enable(false);
                     header.GetComponent<Header>().ClaimPopup.gameObject.SetActive(true);
                     lobbyTab.GetComponent<Button>().interactable = false;
-                    lobbyText.color = new Color(68f, 48f, 11f, 255f);
+                    lobbyText.color = new Color32(68, 48, 11, 255);
                     SwapLobbyTabSprite(false);
                     SwapTCTabSprite(true);
                     lobbyTab.SetActive(true);
@@ -2043,7 +2043,7 @@ public class UIManager : MonoBehaviour
     public  void ClaimTicket(String data)
     {
 
-        if (data != String.Empty)
+        if (long.TryParse(data, out long ticketId))
         {
 
 
@@ -2051,7 +2051,7 @@ public class UIManager : MonoBehaviour
 
             SFSObject sfso = new SFSObject();
 
-            sfso.PutLong("ticket_id", Convert.ToInt64(data));
+            sfso.PutLong("ticket_id", ticketId);
 
             sfso.PutUtfString("cmd", "claim_ticket");
 
