@@ -829,7 +829,7 @@ public class UIManager : MonoBehaviour
 
         LoginController loginController = GameObject.Find("Main Camera").GetComponent<LoginController>();
 
-        String credentials = loginController.nameInput.text + "," + loginController.passInput.text + "," + ((rememberMe==true)?"1":"0");
+        String credentials = loginController.nameInput.text + "," + ((rememberMe==true)?loginController.passInput.text:"") + "," + ((rememberMe==true)?"1":"0");
         Debug.Log("Saving Data : " + loginController.nameInput.text);
         PlayerPrefs.SetString(Application.identifier + "" + Application.version, credentials);
     }

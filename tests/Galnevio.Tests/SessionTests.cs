@@ -59,6 +59,7 @@ namespace Galnevio.Tests
             Assert.Contains("Canvas/FrontPanel/Login/NameInput: input \"\"", screen);
             Assert.Contains("Canvas/FrontPanel/Login/PasswordInput: input \"\"", screen);
             Assert.Contains("Canvas/FrontPanel/Login/RememberMe: toggle off", screen);
+            Assert.DoesNotContain("demo123", File.ReadAllText(PlayerPrefs.FilePath));
         }
 
         [Fact]
