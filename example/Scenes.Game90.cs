@@ -10,6 +10,9 @@ namespace Example
         static void BuildGame90()
         {
             GameObject root = GameRoot("Game90", out GameObject prefabs);
+            // in this scene the game is the canvas's first child, where UIManager.OnDownloadSuccess takes it from
+            root.transform.SetParent(prefabs.transform.parent);
+            root.transform.SetAsFirstSibling();
             Game game = root.AddComponent<Game>();
 
             game.singleBetSlotPrefab = SeatPrefab(prefabs, "SingleSeat");

@@ -1682,7 +1682,7 @@ public class UIManager : MonoBehaviour
                 if (canv != null && obj.transform.childCount > 0)
                 {
                     
-                    game = obj.transform.GetChild(0).gameObject;
+                    this.game = obj.transform.GetChild(0).gameObject;
                     
                 }
             }
