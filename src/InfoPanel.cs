@@ -414,6 +414,12 @@ public class InfoPanel : MonoBehaviour
                 case UIManager.GameType.LC12:
                     url = weblink + "index?username=" + Galnevio.GameController.Instance.userName + "&game=LC12_1&fromDate=" + date0 + "&toDate=" + date1 + "&time=" + timeS;
                     break;
+
+                case UIManager.GameType.RT1:
+                case UIManager.GameType.RT2:
+                case UIManager.GameType.RT3:
+                    url = weblink + "index?username=" + Galnevio.GameController.Instance.userName + "&game=" + UIManager.Instance.gameType + "&fromDate=" + date0 + "&toDate=" + date1 + "&time=" + timeS;
+                    break;
             }
 
             WWW www = new WWW(SFSConnect.ServerAddress(url));
@@ -442,6 +448,10 @@ public class InfoPanel : MonoBehaviour
                     url = weblink + "listTodayGames?username=" + Galnevio.GameController.Instance.userName + "&game=STW1&fromDate=" + date + "&toDate=" + date + "&time=" + timeS;
                     break;
 
+                case UIManager.GameType.GameS2W2_P:
+                    url = weblink + "listTodayGames?username=" + Galnevio.GameController.Instance.userName + "&game=STW2&fromDate=" + date + "&toDate=" + date + "&time=" + timeS;
+                    break;
+
                 case UIManager.GameType.DOUBLE_CHANCE_P:
                     url = weblink + "listTodayGames?username=" + Galnevio.GameController.Instance.userName + "&game=DC1&fromDate=" + date + "&toDate=" + date + "&time=" + timeS;
                     break;
@@ -452,6 +462,12 @@ public class InfoPanel : MonoBehaviour
 
                 case UIManager.GameType.LC12:
                     url = weblink + "listTodayGames?username=" + Galnevio.GameController.Instance.userName + "&game=LC12_1&fromDate=" + date + "&toDate=" + date + "&time=" + timeS;
+                    break;
+
+                case UIManager.GameType.RT1:
+                case UIManager.GameType.RT2:
+                case UIManager.GameType.RT3:
+                    url = weblink + "listTodayGames?username=" + Galnevio.GameController.Instance.userName + "&game=" + UIManager.Instance.gameType + "&fromDate=" + date + "&toDate=" + date + "&time=" + timeS;
                     break;
             }
             WWW www = new WWW(SFSConnect.ServerAddress(url));
@@ -525,6 +541,12 @@ public class InfoPanel : MonoBehaviour
 
             case UIManager.GameType.LC12:
                 url = weblink + "listTodayGames?username=" + Galnevio.GameController.Instance.userName + "&game=LC12_1&time=" + timeS;
+                break;
+
+            case UIManager.GameType.RT1:
+            case UIManager.GameType.RT2:
+            case UIManager.GameType.RT3:
+                url = weblink + "listTodayGames?username=" + Galnevio.GameController.Instance.userName + "&game=" + UIManager.Instance.gameType + "&time=" + timeS;
                 break;
         }
 
@@ -1259,7 +1281,8 @@ public class InfoPanel : MonoBehaviour
                                 wonTotal += gameHistory.winChips;
 
                             endP = gameHistory.playedChips - gameHistory.winChips;
-                            endPTotal += endP;
+                            if (!gameHistory.cancelled)
+                                endPTotal += endP;
 
                             if (!gameHistory.cancelled)
                             {

@@ -64,11 +64,18 @@ namespace Galnevio.Tests
             Run("click BetBtn");
             UntilShown("\"Your Bet has been Accepted\"", 5, Game + "MsgTxt");
             Assert.Equal(balance - 300, Number(Balance));
+            Run("click " + Game + "Numbers/0");
+            Run("click BetBtn");
+            RunUntil(() => Number(Balance) == balance - 610, 5, "no second ticket");
 
-            // before the draw the round's own ticket has its RT id, no win, result or status, and no place in the totals
+            // before the draw the round's own ticket has its RT id, no win, result or status, and no place in the totals;
+            // the second one is cancelled
             Run("click InfoBtn");
             UntilShown("/GameIdTxt", 5, Game + "InfoPanel/HistoryTab");
             string open = Shown(Game + "InfoPanel/HistoryTab");
+            Run("click Content/" + Regex.Matches(open, "Content/(\\d+)/TicketID").Max(m => m.Groups[1].Value));
+            Run("click CancelBtn");
+            RunUntil(() => Number(Balance) == balance - 300, 5, "not cancelled");
             Assert.Matches("/GameIdTxt: \"\\d+RT\\d+\"", open);
             Assert.Contains("/WonTxt: \"\"", open);
             Assert.Contains("/ClaimTxt: \"\"", open);
@@ -86,13 +93,20 @@ namespace Galnevio.Tests
             Assert.DoesNotContain("BetChip", Shown(Game + "Numbers"));
             Run("click InfoBtn");
 
-            // the ticket's row: its win, result and status, and the totals
+            // the ticket's row: its win, result and status, and the totals (the cancelled ticket has no place in them);
+            // the same by date, and the room's results
             UntilShown("/ClaimTxt: \"DONE\"", 5, Game + "InfoPanel/HistoryTab");
             string history = Shown(Game + "InfoPanel/HistoryTab");
             Assert.Contains("/WonTxt: \"" + win + "\"", history);
             Assert.Matches("/ResultTxt: \"\\d+ -N\"", history);
             Assert.Contains("PlayTotal: \"300\"", history);
             Assert.Contains("WonTotal: \"" + win + "\"", history);
+            Assert.Contains("EndPTotal: \"" + (300 - win) + "\"", history);
+            Run("click " + Game + "InfoPanel/HistoryTab/ViewBtn");
+            RunUntil(() => !Shown(Game + "InfoPanel/HistoryTab").Contains("Loading..."), 5, "history not loaded");
+            Assert.Equal(history, Shown(Game + "InfoPanel/HistoryTab"));
+            Run("click " + Game + "InfoPanel/ResultBtn");
+            UntilShown("0R/Result: \"" + Regex.Match(history, "ResultTxt: \"(\\d+) -N").Groups[1].Value + "-N\"", 5, Game + "InfoPanel/ResultTab");
         }
 
         [Fact]

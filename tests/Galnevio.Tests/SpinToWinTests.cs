@@ -9,7 +9,7 @@ namespace Galnevio.Tests
 {
     /// <summary>
     /// Spin2Win (STW1) and Spin2Win 2 (STW2) from the lobby: a round each, STW1's TAKE of a win, STW2's ticket slip
-    /// and auto-claimed win.
+    /// and auto-claimed win, and its results in INFO.
     /// </summary>
     [Collection("engine")]
     public class SpinToWinTests : ProgramTest
@@ -98,6 +98,15 @@ namespace Galnevio.Tests
 
                 // every number holds a chip: the win (90) is credited when it is drawn
                 UntilShown("BalChipTxt: \"" + (balance - 10) + "\"", 30, "Canvas/Header/Balance");
+
+                // INFO lists the room's results, and the same by date
+                RunUntil(() => GameObject.Find("InfoBtn").GetComponent<Button>().interactable, 15, "no INFO");
+                Run("click InfoBtn");
+                UntilShown("0R/Result: \"", 5, Stw2 + "InfoPanel/ResultTab");
+                string results = Shown(Stw2 + "InfoPanel/ResultTab");
+                Run("click " + Stw2 + "InfoPanel/ResultTab/ViewBtn");
+                RunUntil(() => !Shown(Stw2 + "InfoPanel/ResultTab").Contains("Loading..."), 5, "results not loaded");
+                Assert.Equal(results, Shown(Stw2 + "InfoPanel/ResultTab"));
             }
             finally
             {
