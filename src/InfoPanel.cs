@@ -604,8 +604,9 @@ public class InfoPanel : MonoBehaviour
         }
         Debug.Log(gameController.allClaimTickets.Count + " all claim length");
 
-        long date0 = long.Parse(gameHistory0.date);
-        long date1 = long.Parse(gameHistory1.date);
+        TimeSpan time = new DateTime(DateTime.Now.Year, DateTime.Now.Month, DateTime.Now.Day) - new DateTime(1970, 1, 1);
+        long date0 = string.IsNullOrEmpty(gameHistory0.date) ? (long)time.TotalMilliseconds : long.Parse(gameHistory0.date);
+        long date1 = string.IsNullOrEmpty(gameHistory1.date) ? (long)time.TotalMilliseconds : long.Parse(gameHistory1.date);
 
         Sfs2X.Entities.Data.SFSObject objOut = new Sfs2X.Entities.Data.SFSObject();
         objOut.PutUtfString("cmd", "claim_today_tickets");
@@ -870,11 +871,13 @@ public class InfoPanel : MonoBehaviour
 
         foreach (GameHistory gameHistory in Galnevio.GameController.Instance.gameHistory)
         {
-            if (gameHistory.ticketId == int.Parse(selectedTicket))
+            if (gameHistory.ticketId.ToString() == selectedTicket)
             {
                 g = gameHistory;
             }
         }
+        if (g == null)
+            return;
 
         int a = 0;
         Vector2 cellSize = new Vector2(644, 50);
