@@ -167,9 +167,10 @@ public class CalendarController : MonoBehaviour
 
 		DateTime dtDateTime = new DateTime(1970, 1, 1);
 
-		var span = current - dtDateTime;
+		var span = current.Date - dtDateTime;
 
 		date = span.TotalMilliseconds.ToString("####");
+		dateM = current.Day + "/" + current.Month + "/" + current.Year;
 	}
 
     public void OnDateItemClick(string day)

@@ -14,7 +14,7 @@ public class GameHistoryItem : MonoBehaviour {
             {
                 if (item.ticketId == int.Parse(ticketId))
                 {
-                    if (item.luckyNo == string.Empty)
+                    if (item.luckyNo == string.Empty && !item.cancelled)
                     {
                         InfoPanel.instance.claimButtonGH.interactable = false;
                         InfoPanel.instance.cancelButtonGH.interactable = true;

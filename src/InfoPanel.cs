@@ -135,6 +135,13 @@ public class InfoPanel : MonoBehaviour
         while (!url.isDone)
             yield return null;
         data = jsonData(url);
+        if (url.error != null)
+        {
+            url.Dispose();
+            gameHistoryLoadingPanel.SetActive(false);
+            yield break;
+        }
+        url.Dispose();
         JsonData game = JsonMapper.ToObject(data);
         Galnevio.GameController.Instance.gameHistory.Clear();
 
@@ -483,6 +490,13 @@ public class InfoPanel : MonoBehaviour
         Debug.Log(url.url);
         resulthistory.Clear();
         data = jsonData(url);
+        if (url.error != null)
+        {
+            url.Dispose();
+            resultLoadingPanel.SetActive(false);
+            yield break;
+        }
+        url.Dispose();
         JsonData game = JsonMapper.ToObject(data);
 
         for (int m = 0; m < game.Count; ++m)
@@ -653,7 +667,10 @@ public class InfoPanel : MonoBehaviour
                     if (ticket.gameId == Galnevio.GameController.Instance.spinID)
                         long.TryParse(ticket.ticketId.ToString(), out ticketID);
                     else
+                    {
                         UIManager.Instance.UpdateStatusMsg(Constants.TICKET_CANCEL_FAILED);
+                        return;
+                    }
                 }
             }
             objOut.PutLong("ticket_id", ticketID);
@@ -883,7 +900,7 @@ public class InfoPanel : MonoBehaviour
         Vector2 cellSize = new Vector2(644, 50);
         List<GameObject> objects = new List<GameObject>();
 
-        betDetailsConstant.transform.GetChild(0).GetChild(0).GetComponent<RectTransform>().sizeDelta = new Vector2(cellSize.x, cellSize.y * (g.BetS.Count + (g.BetS.Count * 35) + (g.GroupBs.Count + (g.GroupBs.Count * 35))));
+        betDetailsConstant.transform.GetChild(0).GetChild(0).GetComponent<RectTransform>().sizeDelta = new Vector2(cellSize.x, cellSize.y * ((g.BetS.Count + g.BetD.Count + g.BetT.Count) + ((g.BetS.Count + g.BetD.Count + g.BetT.Count) * 35) + (g.GroupBs.Count + (g.GroupBs.Count * 35))));
         betDetailsConstant.transform.GetChild(0).GetChild(0).GetComponent<RectTransform>().localPosition = new Vector3(0, 0, 0);
 
         foreach (Bets bets in g.BetS)
