@@ -135,6 +135,13 @@ public class InfoPanel : MonoBehaviour
         while (!url.isDone)
             yield return null;
         data = jsonData(url);
+        if (url.error != null)
+        {
+            url.Dispose();
+            gameHistoryLoadingPanel.SetActive(false);
+            yield break;
+        }
+        url.Dispose();
         JsonData game = JsonMapper.ToObject(data);
         Galnevio.GameController.Instance.gameHistory.Clear();
 
@@ -414,6 +421,12 @@ public class InfoPanel : MonoBehaviour
                 case UIManager.GameType.LC12:
                     url = weblink + "index?username=" + Galnevio.GameController.Instance.userName + "&game=LC12_1&fromDate=" + date0 + "&toDate=" + date1 + "&time=" + timeS;
                     break;
+
+                case UIManager.GameType.RT1:
+                case UIManager.GameType.RT2:
+                case UIManager.GameType.RT3:
+                    url = weblink + "index?username=" + Galnevio.GameController.Instance.userName + "&game=" + UIManager.Instance.gameType + "&fromDate=" + date0 + "&toDate=" + date1 + "&time=" + timeS;
+                    break;
             }
 
             WWW www = new WWW(SFSConnect.ServerAddress(url));
@@ -442,6 +455,10 @@ public class InfoPanel : MonoBehaviour
                     url = weblink + "listTodayGames?username=" + Galnevio.GameController.Instance.userName + "&game=STW1&fromDate=" + date + "&toDate=" + date + "&time=" + timeS;
                     break;
 
+                case UIManager.GameType.GameS2W2_P:
+                    url = weblink + "listTodayGames?username=" + Galnevio.GameController.Instance.userName + "&game=STW2&fromDate=" + date + "&toDate=" + date + "&time=" + timeS;
+                    break;
+
                 case UIManager.GameType.DOUBLE_CHANCE_P:
                     url = weblink + "listTodayGames?username=" + Galnevio.GameController.Instance.userName + "&game=DC1&fromDate=" + date + "&toDate=" + date + "&time=" + timeS;
                     break;
@@ -452,6 +469,12 @@ public class InfoPanel : MonoBehaviour
 
                 case UIManager.GameType.LC12:
                     url = weblink + "listTodayGames?username=" + Galnevio.GameController.Instance.userName + "&game=LC12_1&fromDate=" + date + "&toDate=" + date + "&time=" + timeS;
+                    break;
+
+                case UIManager.GameType.RT1:
+                case UIManager.GameType.RT2:
+                case UIManager.GameType.RT3:
+                    url = weblink + "listTodayGames?username=" + Galnevio.GameController.Instance.userName + "&game=" + UIManager.Instance.gameType + "&fromDate=" + date + "&toDate=" + date + "&time=" + timeS;
                     break;
             }
             WWW www = new WWW(SFSConnect.ServerAddress(url));
@@ -467,6 +490,13 @@ public class InfoPanel : MonoBehaviour
         Debug.Log(url.url);
         resulthistory.Clear();
         data = jsonData(url);
+        if (url.error != null)
+        {
+            url.Dispose();
+            resultLoadingPanel.SetActive(false);
+            yield break;
+        }
+        url.Dispose();
         JsonData game = JsonMapper.ToObject(data);
 
         for (int m = 0; m < game.Count; ++m)
@@ -526,6 +556,12 @@ public class InfoPanel : MonoBehaviour
             case UIManager.GameType.LC12:
                 url = weblink + "listTodayGames?username=" + Galnevio.GameController.Instance.userName + "&game=LC12_1&time=" + timeS;
                 break;
+
+            case UIManager.GameType.RT1:
+            case UIManager.GameType.RT2:
+            case UIManager.GameType.RT3:
+                url = weblink + "listTodayGames?username=" + Galnevio.GameController.Instance.userName + "&game=" + UIManager.Instance.gameType + "&time=" + timeS;
+                break;
         }
 
         WWW www = new WWW(SFSConnect.ServerAddress(url));
@@ -582,8 +618,9 @@ public class InfoPanel : MonoBehaviour
         }
         Debug.Log(gameController.allClaimTickets.Count + " all claim length");
 
-        long date0 = long.Parse(gameHistory0.date);
-        long date1 = long.Parse(gameHistory1.date);
+        TimeSpan time = new DateTime(DateTime.Now.Year, DateTime.Now.Month, DateTime.Now.Day) - new DateTime(1970, 1, 1);
+        long date0 = string.IsNullOrEmpty(gameHistory0.date) ? (long)time.TotalMilliseconds : long.Parse(gameHistory0.date);
+        long date1 = string.IsNullOrEmpty(gameHistory1.date) ? (long)time.TotalMilliseconds : long.Parse(gameHistory1.date);
 
         Sfs2X.Entities.Data.SFSObject objOut = new Sfs2X.Entities.Data.SFSObject();
         objOut.PutUtfString("cmd", "claim_today_tickets");
@@ -630,7 +667,10 @@ public class InfoPanel : MonoBehaviour
                     if (ticket.gameId == Galnevio.GameController.Instance.spinID)
                         long.TryParse(ticket.ticketId.ToString(), out ticketID);
                     else
+                    {
                         UIManager.Instance.UpdateStatusMsg(Constants.TICKET_CANCEL_FAILED);
+                        return;
+                    }
                 }
             }
             objOut.PutLong("ticket_id", ticketID);
@@ -848,17 +888,19 @@ public class InfoPanel : MonoBehaviour
 
         foreach (GameHistory gameHistory in Galnevio.GameController.Instance.gameHistory)
         {
-            if (gameHistory.ticketId == int.Parse(selectedTicket))
+            if (gameHistory.ticketId.ToString() == selectedTicket)
             {
                 g = gameHistory;
             }
         }
+        if (g == null)
+            return;
 
         int a = 0;
         Vector2 cellSize = new Vector2(644, 50);
         List<GameObject> objects = new List<GameObject>();
 
-        betDetailsConstant.transform.GetChild(0).GetChild(0).GetComponent<RectTransform>().sizeDelta = new Vector2(cellSize.x, cellSize.y * (g.BetS.Count + (g.BetS.Count * 35) + (g.GroupBs.Count + (g.GroupBs.Count * 35))));
+        betDetailsConstant.transform.GetChild(0).GetChild(0).GetComponent<RectTransform>().sizeDelta = new Vector2(cellSize.x, cellSize.y * ((g.BetS.Count + g.BetD.Count + g.BetT.Count) + ((g.BetS.Count + g.BetD.Count + g.BetT.Count) * 35) + (g.GroupBs.Count + (g.GroupBs.Count * 35))));
         betDetailsConstant.transform.GetChild(0).GetChild(0).GetComponent<RectTransform>().localPosition = new Vector3(0, 0, 0);
 
         foreach (Bets bets in g.BetS)
@@ -1259,7 +1301,8 @@ public class InfoPanel : MonoBehaviour
                                 wonTotal += gameHistory.winChips;
 
                             endP = gameHistory.playedChips - gameHistory.winChips;
-                            endPTotal += endP;
+                            if (!gameHistory.cancelled)
+                                endPTotal += endP;
 
                             if (!gameHistory.cancelled)
                             {
