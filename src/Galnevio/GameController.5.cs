@@ -111,9 +111,9 @@ namespace Galnevio
                         case "E":
                             for (int i = 0; i < 12; i++)
                             {
-                                if (i % 2 == 0)
+                                if (i % 2 != 0)
                                 {
-                                    key = i.ToString();
+                                    key = lC12Game.betButtonKeys[i];
                                     keys.Add(key);
                                 }
                             }
@@ -121,9 +121,9 @@ namespace Galnevio
                         case "O":
                             for (int i = 0; i < 12; i++)
                             {
-                                if (i % 2 != 0)
+                                if (i % 2 == 0)
                                 {
-                                    key = i.ToString();
+                                    key = lC12Game.betButtonKeys[i];
                                     keys.Add(key);
                                 }
                             }
@@ -132,7 +132,7 @@ namespace Galnevio
                         case "R":
                             for (int i = 0; i < lC12Game.redButtonKeys.Length; i++)
                             {
-                                key = i.ToString();
+                                key = lC12Game.redButtonKeys[i];
                                 keys.Add(key);
                             }
                             break;
@@ -140,7 +140,7 @@ namespace Galnevio
                         case "B":
                             for (int i = 0; i < lC12Game.blackButtonKeys.Length; i++)
                             {
-                                key = i.ToString();
+                                key = lC12Game.blackButtonKeys[i];
                                 keys.Add(key);
                             }
                             break;
@@ -152,14 +152,14 @@ namespace Galnevio
                     switch (name)
                     {
                         case "E":
-                            for (int i = 0; i < 10; i++)
+                            for (int i = 0; i < 10; i += 2)
                             {
                                 key = i.ToString();
                                 keys.Add(key);
                             }
                             break;
                         case "O":
-                            for (int i = 0; i < 10; i++)
+                            for (int i = 1; i < 10; i += 2)
                             {
                                 key = i.ToString();
                                 keys.Add(key);

@@ -88,6 +88,9 @@ namespace Galnevio.Tests
             }
             Assert.Contains("Maximum bet limit reached", Shown(Game + "MsgTxt"));
             Assert.Equal(10000, Number(Game + "InPlayTxt"));
+            // BLACK is refused too: 12 (seat 23) is one of its numbers
+            Run("click BlackBtn");
+            Assert.Equal(10000, Number(Game + "InPlayTxt"));
 
             // RED stakes its six numbers: at 1000 it needs 6000, more than the 5000..5999 left
             while (Number(Balance) >= 6000)
