@@ -261,7 +261,7 @@ namespace Galnevio
 					SFSConnect.Instance.SendExtensionRequest("PRINTER_BET", dataObj2);				
 				break;
 			}				
-				BetSent  = true;
+				BetSent  = betArray.Count > 0;
 			}else{
 				Debug.Log("bet sent failed");
 			}			
