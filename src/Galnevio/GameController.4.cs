@@ -240,6 +240,7 @@ namespace Galnevio
 			catch (Exception e)
 			{
 				onError(e);
+				return RandomBet.NONE;
 			}
 
 			if(req<=balance + seatBetPlaced)
@@ -747,10 +748,7 @@ namespace Galnevio
 								sectionLimitExceeded = doubledChips > 50000 ? true : false;								
 								break;
 							case UIManager.GameType.GameJJ:
-								if (doubledChips > 10000)
-								{
-									throw new MaxLimitReachedException();
-								}
+								sectionLimitExceeded = doubledChips > 10000 ? true : false;
 								break;							
 							default: 
 								switch (seat.Length) {				

@@ -78,6 +78,16 @@ namespace Galnevio.Tests
             Assert.Contains("20/Chip/Text: \"10\"", cards);
             Assert.Contains("AH/Chip/Text: \"5\"", Shown(Game + "Groups"));
             Assert.Equal(35, Number(Game + "InPlayTxt"));
+
+            // DOUBLE leaves a card that would pass 10000 as it is and charges the others' doubling
+            Run("click Chip1000");
+            for (int i = 0; i < 6; i++)
+            {
+                Run("click " + Game + "Cards/13");
+            }
+            Run("click DoubleBtn");
+            Assert.Contains("13/Chip/Text: \"6000\"", Shown(Game + "Cards"));
+            Assert.Equal(6070, Number(Game + "InPlayTxt"));
         }
     }
 }
