@@ -94,7 +94,10 @@ namespace Galnevio
                         roomid = roomid + "TC";
                     }
                     txtRoomId = (instance.game != null && instance.game.activeSelf) ? instance.game.GetComponent<Game>().txtRoomID : null;
-                    txtRoomId.text = roomid;
+                    if (txtRoomId != null)
+                    {
+                        txtRoomId.text = roomid;
+                    }
                     break;
 
                 case UIManager.GameType.GameS2W_P:
@@ -112,7 +115,10 @@ namespace Galnevio
                         roomid = roomid + "SW";
                     }
                     txtRoomId = (instance.game != null && instance.game.activeSelf) ? instance.game.GetComponent<GameSpinPrint>().txtRoomID : null;
-                    txtRoomId.text = roomid;
+                    if (txtRoomId != null)
+                    {
+                        txtRoomId.text = roomid;
+                    }
                     break;
                 case UIManager.GameType.GameS2W2_P:
 
@@ -129,7 +135,10 @@ namespace Galnevio
                         roomid = roomid + "SW";
                     }
                     txtRoomId = (instance.game != null && instance.game.activeSelf) ? instance.game.GetComponent<GameSpin2>().txtRoomID : null;
-                    txtRoomId.text = roomid;
+                    if (txtRoomId != null)
+                    {
+                        txtRoomId.text = roomid;
+                    }
                     break;
                 case UIManager.GameType.DOUBLE_CHANCE_P:
                     if (roomid.Length >= 2)
@@ -145,7 +154,10 @@ namespace Galnevio
                         roomid = roomid + "DC";
                     }
                     txtRoomId = (instance.game != null && instance.game.activeSelf) ? instance.game.GetComponent<GameDC>().txtRoomID : null;
-                    txtRoomId.text = roomid;
+                    if (txtRoomId != null)
+                    {
+                        txtRoomId.text = roomid;
+                    }
                     break;
                 case UIManager.GameType.RT1:
                     if (roomid.Length >= 2)
@@ -161,7 +173,10 @@ namespace Galnevio
                         roomid = roomid + "";
                     }
                     txtRoomId = (instance.game != null && instance.game.activeSelf) ? instance.game.GetComponent<GameR>().txtRoomID : null;
-                    txtRoomId.text = roomid;
+                    if (txtRoomId != null)
+                    {
+                        txtRoomId.text = roomid;
+                    }
                     break;
                 case UIManager.GameType.RT2:
                     if (roomid.Length >= 2)
@@ -177,7 +192,10 @@ namespace Galnevio
                         roomid = roomid + "";
                     }
                     txtRoomId = (instance.game != null && instance.game.activeSelf) ? instance.game.GetComponent<GameR2>().txtRoomID : null;
-                    txtRoomId.text = roomid;
+                    if (txtRoomId != null)
+                    {
+                        txtRoomId.text = roomid;
+                    }
                     break;
                 case UIManager.GameType.RT3:
                     if (roomid.Length >= 2)
@@ -193,7 +211,10 @@ namespace Galnevio
                         roomid = roomid + "";
                     }
                     txtRoomId = (instance.game != null && instance.game.activeSelf) ? instance.game.GetComponent<GameR3>().txtRoomID : null;
-                    txtRoomId.text = roomid;
+                    if (txtRoomId != null)
+                    {
+                        txtRoomId.text = roomid;
+                    }
                     break;
                 case UIManager.GameType.LC12:
                     if (roomid.Length >= 2)
@@ -209,7 +230,10 @@ namespace Galnevio
                         roomid = roomid + "LC";
                     }
                     txtRoomId = (instance.game != null && instance.game.activeSelf) ? instance.game.GetComponent<GameLC12>().txtRoomID : null;
-                    txtRoomId.text = roomid;
+                    if (txtRoomId != null)
+                    {
+                        txtRoomId.text = roomid;
+                    }
                     break;
             }
         }
@@ -242,28 +266,31 @@ namespace Galnevio
                     break;
                 case UIManager.GameType.DOUBLE_CHANCE_P:
                     txtTimer = (instance.game != null && instance.game.activeSelf) ? instance.game.GetComponent<GameDC>().txtTimer : null;
-                    minutes = Mathf.Floor(sec / 60).ToString("00");
-                    seconds = Mathf.Floor(sec % 60).ToString("00");
-
-                    txtTimer.text = minutes + ":" + seconds;
-
-                    float ts = ((180) - (float)sec);
-                    UIManager.Instance.game.GetComponent<GameDC>().UpdateTimerBar(ts / (180));
-
-                    if (sec <= 15 && sec > 5)
+                    if (txtTimer != null)
                     {
-                        txtTimer.color = Color.yellow;
-                        UIManager.Instance.game.GetComponent<GameDC>().timerBg.color = Color.yellow;
-                    }
-                    else if (sec <= 5)
-                    {
-                        txtTimer.color = Color.red;
-                        UIManager.Instance.game.GetComponent<GameDC>().timerBg.color = Color.red;
-                    }
-                    else if (sec <= 180)
-                    {
-                        txtTimer.color = Color.white;
-                        UIManager.Instance.game.GetComponent<GameDC>().timerBg.color = Color.green;
+                        minutes = Mathf.Floor(sec / 60).ToString("00");
+                        seconds = Mathf.Floor(sec % 60).ToString("00");
+
+                        txtTimer.text = minutes + ":" + seconds;
+
+                        float ts = ((180) - (float)sec);
+                        UIManager.Instance.game.GetComponent<GameDC>().UpdateTimerBar(ts / (180));
+
+                        if (sec <= 15 && sec > 5)
+                        {
+                            txtTimer.color = Color.yellow;
+                            UIManager.Instance.game.GetComponent<GameDC>().timerBg.color = Color.yellow;
+                        }
+                        else if (sec <= 5)
+                        {
+                            txtTimer.color = Color.red;
+                            UIManager.Instance.game.GetComponent<GameDC>().timerBg.color = Color.red;
+                        }
+                        else if (sec <= 180)
+                        {
+                            txtTimer.color = Color.white;
+                            UIManager.Instance.game.GetComponent<GameDC>().timerBg.color = Color.green;
+                        }
                     }
                     break;
                 case UIManager.GameType.GameJJ:
@@ -296,7 +323,7 @@ namespace Galnevio
                        if (txtTimer != null)
                         {
                             minutes = Mathf.Floor(sec / 60).ToString("0");
-                            seconds = Mathf.Floor(sec % 60).ToString("0");
+                            seconds = Mathf.Floor(sec % 60).ToString("00");
                             txtTimer.text = minutes + " : " + seconds;
 
                             UIManager.Instance.game.GetComponent<GameSpinPrint>().UpdateTimerBar(sec);
@@ -333,17 +360,20 @@ namespace Galnevio
                     txtTimer = (instance.game != null && instance.game.activeSelf) ? instance.game.GetComponent<GameR2>().TimerTxt : null;
                     Image timerimage = (instance.game != null && instance.game.activeSelf) ? instance.game.GetComponent<GameR2>().TimerImage : null;
 
-                    if (sec <= 20 && sec > 10)
+                    if (timerimage != null)
                     {
-                        timerimage.color = new Color32(255, 255, 60, 216);
-                    }
-                    else if (sec <= 10)
-                    {
-                        timerimage.color = new Color32(255, 4, 9, 216);
-                    }
-                    else if (sec <= 90)
-                    {
-                        timerimage.color = new Color32(60, 239, 54, 216);
+                        if (sec <= 20 && sec > 10)
+                        {
+                            timerimage.color = new Color32(255, 255, 60, 216);
+                        }
+                        else if (sec <= 10)
+                        {
+                            timerimage.color = new Color32(255, 4, 9, 216);
+                        }
+                        else if (sec <= 90)
+                        {
+                            timerimage.color = new Color32(60, 239, 54, 216);
+                        }
                     }
                     if (txtTimer != null)
                     {
@@ -355,17 +385,18 @@ namespace Galnevio
                     txtTimer = (instance.game != null && instance.game.activeSelf) ? instance.game.GetComponent<GameR3>().TimerTxt : null;
                     if (!gameController.hideTimer)
                     {
-                        if (sec == 16)
+                        if (sec == 16 && txtTimer != null)
                         {
                             UIManager.Instance.game.GetComponent<GameR3>().EnableTimerBlink();
                         }
-
+                        if (txtTimer != null)
+                        {
                             minutes = Mathf.Floor(sec / 60).ToString("0");
-                            seconds = Mathf.Floor(sec % 60).ToString("0");
+                            seconds = Mathf.Floor(sec % 60).ToString("00");
 
                             txtTimer.text = minutes + " : " + seconds;
                             UIManager.Instance.game.GetComponent<GameR3>().TimerProgress(sec);
-                        
+                        }
                     }
                     break;
                 case UIManager.GameType.LC12:
@@ -481,9 +512,12 @@ namespace Galnevio
 
                     if (!flag)
                     {
-                        txtTimer.color = Color.red;
-                        ButtonBlocker.gameObject.SetActive(true);
-                        buttonBlocker2.gameObject.SetActive(true);
+                        if (txtTimer != null)
+                        {
+                            txtTimer.color = Color.red;
+                            ButtonBlocker.gameObject.SetActive(true);
+                            buttonBlocker2.gameObject.SetActive(true);
+                        }
                         instance.header.GetComponent<Header>().headerButtonBlocker.SetActive(true);
                     }
                     else
@@ -491,9 +525,12 @@ namespace Galnevio
                         AudioManager.Instance.PlayEffects(AudioManager.Effects.PLACE_BETS);
                         UIManager.Instance.Blink();
                         instance.header.GetComponent<Header>().headerButtonBlocker.SetActive(false);
-                        txtTimer.color = new Color32(244, 208, 16, 255);
-                        ButtonBlocker.gameObject.SetActive(false);
-                        buttonBlocker2.gameObject.SetActive(false);
+                        if (txtTimer != null)
+                        {
+                            txtTimer.color = new Color32(244, 208, 16, 255);
+                            ButtonBlocker.gameObject.SetActive(false);
+                            buttonBlocker2.gameObject.SetActive(false);
+                        }
                     }
 
                     break;
@@ -679,7 +716,10 @@ namespace Galnevio
                     break;
             }
             instance.header.GetComponent<Header>().headerButtonBlocker.SetActive(enabled);
-            ButtonBlocker.gameObject.SetActive(enabled);
+            if (ButtonBlocker)
+            {
+                ButtonBlocker.gameObject.SetActive(enabled);
+            }
             if (buttonBlocker2)
             {
                 buttonBlocker2.gameObject.SetActive(enabled);
