@@ -127,7 +127,6 @@ namespace Galnevio
 			sfs.AddEventListener(SFSEvent.USER_VARIABLES_UPDATE, OnUserVarUpdate);
 			sfs.AddEventListener(SFSEvent.EXTENSION_RESPONSE, OnExtensionResponse);
 			sfs.AddEventListener(SFSEvent.USER_EXIT_ROOM, OnUserLeaveRoom);
-			sfs.AddEventListener(SFSEvent.CONNECTION_LOST, OnConnectionLost);
 			sfs.AddEventListener(SFSEvent.CONNECTION_RESUME, OnConnectionResume);
 			sfs.AddEventListener(SFSEvent.CONNECTION_RETRY, OnConnectionRetry);			
 		}
@@ -142,7 +141,7 @@ namespace Galnevio
 
 		public void Connect()
 		{
-            conAttemptStartTime = Time.time % 60.0f;           
+            conAttemptStartTime = Time.time;           
 			sfs.Connect(cfg);
 		}
 
@@ -184,7 +183,6 @@ namespace Galnevio
 
 		void OnConnectionRetry(BaseEvent evt)
 		{
-			InitSmartFox();
 			Debug.Log("connection Retry");
 		}
 
@@ -288,7 +286,7 @@ namespace Galnevio
 
         private void OnConnection(BaseEvent evt)
         {
-			conAttemptEndTime = Time.time % 60.0f;
+			conAttemptEndTime = Time.time;
             if ((bool)evt.Params["success"] == true)
             {
 				noOfRetryAttempts = 0;
@@ -475,7 +473,7 @@ namespace Galnevio
         /// *****************************
         public void OnApplicationQuit()
         {
-            if (sfs.IsConnected)
+            if (IsConnected)
             {
                 sfs.RemoveAllEventListeners();
                 sfs.Disconnect();
