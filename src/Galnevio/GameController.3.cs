@@ -382,8 +382,6 @@ namespace Galnevio
                     SendClearRequest(false);
 
                     GameUI.Instance.UpdateTimer(gameTime);
-                    StopCoroutine(countdownTimerCo);
-                    StartCoroutine(countdownTimerCo);
                     break;
                 case UIManager.GameType.RT3:
                 case UIManager.GameType.RT2:
@@ -560,6 +558,12 @@ namespace Galnevio
             }
 
             string data = jsonData(url);
+            bool failed = url.error != null;
+            url.Dispose();
+            if (failed)
+            {
+                yield break;
+            }
             JsonData jsondata = JsonMapper.ToObject(data);
             Instance.gameHistory.Clear();
             for (int i = 0; i < jsondata.Count; i++)
