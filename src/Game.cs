@@ -740,7 +740,7 @@ public class Game : MonoBehaviour
         tripleNumberPanelSwitch.Switch(key);
 
         var obj = tripleNumberPanelSwitch.GetTabById(key);
-        StartCoroutine(test(obj, number, triple));
+        StartCoroutine(test(obj, number, triple, triple ? gameController.seatBetDict[wonTriple] : 0, powerMulti));
 
 
         if (triple)
@@ -787,7 +787,7 @@ public class Game : MonoBehaviour
         gameController.seatBetDict.Clear();
     }
 
-    IEnumerator test(GameObject panelTab, string number, bool tripleBetWon)
+    IEnumerator test(GameObject panelTab, string number, bool tripleBetWon, int play3, int powerMulti)
     {
         yield return new WaitForSeconds(0.5f);
         var seatObj = panelTab.transform.Find("InnerFrame").Find(number).gameObject;
@@ -797,7 +797,6 @@ public class Game : MonoBehaviour
         if (tripleBetWon)
         {
             var seatNo = seatObj.GetComponent<UISetup>().seat;
-            var play3 = Galnevio.GameController.Instance.seatBetDict[seatNo];
 
             seatObj.GetComponent<Image>().sprite = myNumberWonImg;
             if (gameController.betPriceMap.ContainsKey(seatNo.Length))
@@ -807,7 +806,7 @@ public class Game : MonoBehaviour
                 winTripleBetSlotInfoRUI.transform.position = seatObj.transform.position + new Vector3(-0.5f, 0.7f, 0f);
                 winTripleBetSlotInfoRUI.transform.Find("NumberTxt").GetComponent<Text>().text = seatNo;
                 winTripleBetSlotInfoRUI.transform.Find("PlayForTxt").GetComponent<Text>().text = play3.ToString();
-                winTripleBetSlotInfoRUI.transform.Find("WinTxt").GetComponent<Text>().text = (play3 * price).ToString();
+                winTripleBetSlotInfoRUI.transform.Find("WinTxt").GetComponent<Text>().text = (play3 * price * powerMulti).ToString();
 
             }
 

@@ -80,6 +80,7 @@ namespace Galnevio.Tests
             Assert.Contains("WinDoubleTxt: \"90\"", dialog);
             Assert.Contains("WinTripleTxt: \"900\"", dialog);
             Assert.Contains("WinSingleTxt: \"9\"", dialog);
+            UntilShown("BetSlotInfoR(Clone)/WinTxt: \"900\"", 2, Game + "BetSlotInfoLayer");
         }
 
         [Fact]
