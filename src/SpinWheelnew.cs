@@ -20,7 +20,7 @@ public class SpinWheelnew : MonoBehaviour
 	public bool plus=true;
 	void Start()
 	{
-		anglePerItem = 360 / prize.Count;	} 
+		anglePerItem = 360f / prize.Count;	} 
 	void WheelSpin()
 	{
        
