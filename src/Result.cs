@@ -30,6 +30,7 @@ public class Result : MonoBehaviour
     {
         Vector3 newScale = new Vector3(initMagnitude + scaleValue, initMagnitude + scaleValue, initMagnitude +
                                scaleValue);
+        scaleStep = Time.deltaTime / scalingDuration;
         transform.localScale = Vector3.Lerp(this.transform.localScale, newScale, scaleStep);
     }
 }
