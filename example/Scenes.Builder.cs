@@ -268,8 +268,9 @@ namespace Example
             Img(info.resultPrefab.transform.Find("Result").gameObject, "Icon");
             Label(info.resultPrefab.transform.Find("Result").gameObject, "Text", "");
             // child 0 is the kind and seat (TC, DC, STW) or the card or symbol image (JJ, LC12), then chips and prize
-            info.BetDetailsItem = InfoPrefab(prefabs, "BetDetailsItem", "Seat", "Chips", "Prize", "Prize2");
-            info.BetDetailsItem.transform.GetChild(0).gameObject.AddComponent<Image>();
+            info.BetDetailsItem = InfoPrefab(prefabs, "BetDetailsItem", "Chips", "Prize", "Prize2");
+            Component seat = root.name == "GameJJ_PS" || root.name == "GameLC12" ? Img(info.BetDetailsItem, "Seat") : Label(info.BetDetailsItem, "Seat", "");
+            seat.transform.SetAsFirstSibling();
 
             info.rulesTab = Child(go, "RulesTab");
             Label(info.rulesTab, "Text", "RULES");
