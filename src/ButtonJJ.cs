@@ -231,7 +231,7 @@ public class ButtonJJ : MonoBehaviour, IPointerClickHandler
     {
         int localChipValue = chipValue;
         var game = UIManager.Instance.game.GetComponent<GameJoker>();
-        if (localChipValue == game.selectedChip[0].GetComponent<HoverButton>().chips)
+        if (localChipValue >= game.selectedChip[0].GetComponent<HoverButton>().chips && localChipValue < game.selectedChip[1].GetComponent<HoverButton>().chips)
         {
             valueChipG.GetComponent<Image>().sprite = game.chipSprite[0];
             transform.GetChild(3).GetComponent<Image>().sprite = game.chipSprite[0];
@@ -263,13 +263,13 @@ public class ButtonJJ : MonoBehaviour, IPointerClickHandler
         }
         else if (localChipValue >= game.selectedChip[5].GetComponent<HoverButton>().chips && localChipValue < game.selectedChip[6].GetComponent<HoverButton>().chips)
         {
-            valueChipG.GetComponent<Image>().sprite = game.chipSprite[4];
+            valueChipG.GetComponent<Image>().sprite = game.chipSprite[5];
             transform.GetChild(3).GetComponent<Image>().sprite = game.chipSprite[5];
             localChipValue -= game.selectedChip[5].GetComponent<HoverButton>().chips;
         }
         else if (localChipValue >= game.selectedChip[6].GetComponent<HoverButton>().chips)
         {
-            valueChipG.GetComponent<Image>().sprite = game.chipSprite[4];
+            valueChipG.GetComponent<Image>().sprite = game.chipSprite[6];
             transform.GetChild(3).GetComponent<Image>().sprite = game.chipSprite[6];
             localChipValue -= game.selectedChip[6].GetComponent<HoverButton>().chips;
         }

@@ -302,7 +302,7 @@ public class GroupButtonJJ : MonoBehaviour, IPointerEnterHandler, IPointerExitHa
     void betButtonChipUpdate() {
         int amtw = GetTotalWinAmt();
         var gameUI = UIManager.Instance.game.GetComponent<GameJoker>();
-        if(amtw == gameUI.selectedChip[0].GetComponent<HoverButton>().chips) {
+        if((amtw >= gameUI.selectedChip[0].GetComponent<HoverButton>().chips) && (amtw < gameUI.selectedChip[1].GetComponent<HoverButton>().chips)) {
             valueChipG.GetComponent<Image>().sprite = gameUI.chipSprite[0];
             amtw -= gameUI.selectedChip[0].GetComponent<HoverButton>().chips;
 
