@@ -421,7 +421,10 @@ public class GameLC12 : MonoBehaviour
         EnablePlayButton(UIManager.ButtonType.INFO, true);
         UIManager.Instance.header.GetComponent<Header>().EnableCloseGameBtn(true);
 
-        UpdateStatusMsg(Constants.PLACE_YOUR_CHIPS);
+        if (totalWin <= 0)
+        {
+            UpdateStatusMsg(Constants.PLACE_YOUR_CHIPS);
+        }
         AudioManager.Instance.PlayEffects(AudioManager.Effects.PLACE_BETS);
     }
 
@@ -701,6 +704,7 @@ public class GameLC12 : MonoBehaviour
     {
         txtMsg.text = msg;
         infoStatusMsg.text = msg;
+        CancelInvoke("hideMsg");
         Invoke("hideMsg", 3f);
         ShowInstructionpanel();
     }
@@ -708,6 +712,7 @@ public class GameLC12 : MonoBehaviour
     public void ShowInstructionpanel()
     {
         instructionPanel.gameObject.SetActive(true);
+        CancelInvoke("hideInstruction");
         Invoke("hideInstruction", 3f);
     }
 
