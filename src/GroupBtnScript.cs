@@ -218,7 +218,7 @@ public class GroupBtnScript : MonoBehaviour, IPointerEnterHandler, IPointerExitH
         }
         
         
-        if (UIManager.Instance.insuffBalanceBox.activeSelf == true)
+        if ((section == 3 ? UIManager.Instance.insuffBalanceBoxR : UIManager.Instance.insuffBalanceBox).activeSelf == true)
         {
             totalPlayInfoUI.SetActive(false);
             return;

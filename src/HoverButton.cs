@@ -150,9 +150,11 @@ public class HoverButton : HandCursorButton, IPointerEnterHandler, IPointerExitH
                 foreach (var ch in UIManager.Instance.game.GetComponent<GameR3>().selectedChip)
                 {
                     ch.transform.localScale = new Vector3(1.0f, 1.0f, 1.0f);
+                    ch.GetComponent<HoverButton>().selected = false;
                 }
                 this.transform.localScale = new Vector3(1.2f, 1.2f, 1.2f);
                 UIManager.Instance.game.GetComponent<GameR3>().SetChipHighLightPos(this.transform);
+                this.selected = true;
                 break;
             case UIManager.GameType.LC12:
                 {
