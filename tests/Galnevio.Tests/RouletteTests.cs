@@ -1,3 +1,4 @@
+using System;
 using System.Linq;
 using System.Text.RegularExpressions;
 using Xunit;
@@ -12,14 +13,25 @@ namespace Galnevio.Tests
     public class RouletteTests : ProgramTest
     {
 
-        // Logs in, enters the room and waits for the next round to open (the timer back at 13 after a result).
-        static void OpenRound(string room, string game, string name)
+        // Logs in, enters the room and waits for the next round to open (the timer back at its seconds after a result).
+        // The stand-in reads GALNEVIO_ROUND_SECONDS as each round opens: a round longer than the tests' 13 s is asked
+        // until this one opens (a room that opens one meanwhile has it too, and is done with it before this round is).
+        static void OpenRound(string room, string game, string name, int seconds = 13)
         {
             LogIn(name, name + "123");
             UntilShown("\"Welcome, " + name.ToUpper() + "\"");
             Run("click " + room);
             UntilShown("0\"", 40, game + "TimerTxt");
-            UntilShown("13\"", 30, game + "TimerTxt");
+            string roundSeconds = Environment.GetEnvironmentVariable("GALNEVIO_ROUND_SECONDS");
+            Environment.SetEnvironmentVariable("GALNEVIO_ROUND_SECONDS", seconds.ToString());
+            try
+            {
+                UntilShown(seconds + "\"", 30, game + "TimerTxt");
+            }
+            finally
+            {
+                Environment.SetEnvironmentVariable("GALNEVIO_ROUND_SECONDS", roundSeconds);
+            }
         }
 
         // The stakes as the table pays them: a chip on n numbers returns 36 / n chips (the top line of five, 7).
@@ -42,7 +54,8 @@ namespace Galnevio.Tests
         public void ARoundOfRT1SendsEachGroupAndItsWinIsTaken()
         {
             const string Game = "Canvas/GameR/";
-            OpenRound("RT1", Game, "roulette1");
+            // all up to the draw below needs the round's betting time, which closes at 10 s: 15 s of it
+            OpenRound("RT1", Game, "roulette1", 25);
             int balance = Number(Balance);
             var stakes = new (string seat, int[] numbers)[]
             {
@@ -69,8 +82,9 @@ namespace Galnevio.Tests
             RunUntil(() => Number(Balance) == balance - 610, 5, "no second ticket");
 
             // before the draw the round's own ticket has its RT id, no win, result or status, and no place in the totals;
-            // the second one is cancelled
-            Run("click InfoBtn");
+            // the second one is cancelled. INFO, off since the last round's betting closed, comes back with its result,
+            // which shows half a second after the stand-in opens this round
+            RunUntil(() => !Run("click InfoBtn").Contains("is not interactable"), 5, "INFO stays off");
             UntilShown("/GameIdTxt", 5, Game + "InfoPanel/HistoryTab");
             string open = Shown(Game + "InfoPanel/HistoryTab");
             Run("click Content/" + Regex.Matches(open, "Content/(\\d+)/TicketID").Max(m => m.Groups[1].Value));
@@ -84,7 +98,7 @@ namespace Galnevio.Tests
             Run("click " + Game + "InfoPanel/CloseButton");
 
             // every result wins something: the win waits for TAKE
-            UntilShown("\"Congratulation!!! you Win.\"", 30, Game + "MsgTxt");
+            UntilShown("\"Congratulation!!! you Win.\"", 45, Game + "MsgTxt");
             int win = Win(Game, 20, stakes.Select(s => s.numbers).ToArray());
             Assert.Contains("WinTxt: \"" + win + "\"", Shown(Game + "WinTxt"));
             Run("click TakeBtn");
