@@ -280,8 +280,8 @@ namespace Example
             info.triplePaySlipCont = List(info.payCheckTab, "Triples");
 
             GameObject history = info.historyTab = Child(go, "HistoryTab");
-            info.gameHistory0 = CalendarOf(history, "FromDate");
-            info.gameHistory1 = CalendarOf(history, "ToDate");
+            info.fromCalendar = CalendarOf(history, "FromDate");
+            info.toCalendar = CalendarOf(history, "ToDate");
             Btn(history, "ViewBtn", "VIEW", () => info.viewResultPressed(true));
             info.allHistory = ToggleOf(history, "AllHistory", "ALL", false);
             info.allHistory.onValueChanged.AddListener(on => { info.AllHistory(); info.OnHistoryPressed(true); });
@@ -314,8 +314,8 @@ namespace Example
 
             info.reportTab = Child(go, "ReportTab");
             Report report = info.reportTab.AddComponent<Report>();
-            report.gameHistory0 = CalendarOf(info.reportTab, "FromDate");
-            report.gameHistory1 = CalendarOf(info.reportTab, "ToDate");
+            report.fromCalendar = CalendarOf(info.reportTab, "FromDate");
+            report.toCalendar = CalendarOf(info.reportTab, "ToDate");
             Btn(info.reportTab, "ViewBtn", "VIEW", report.OnViewReultPresed);
             report.date = Label(info.reportTab, "Date", "");
             report.userName = Label(info.reportTab, "RetailerTxt", "");

@@ -13,7 +13,7 @@ public class InfoPanel : MonoBehaviour
 
     public GameObject rulesTab, payCheckTab, historyTab, reportTab, ResultTab,betDetailsTab;
     [Header("Calenders")]
-    public CalendarController resultCalendar, gameHistory0,gameHistory1;
+    public CalendarController resultCalendar, fromCalendar,toCalendar;
     [Space]
     [Header("Prefabs")]
     public GameObject paySlipSlotPrefab;
@@ -316,8 +316,8 @@ public class InfoPanel : MonoBehaviour
 
         if (useDate)
         {
-            date0 = gameHistory0.date;
-            date1 = gameHistory1.date;
+            date0 = fromCalendar.date;
+            date1 = toCalendar.date;
         }
 
         if (date0 == string.Empty)
@@ -381,10 +381,10 @@ public class InfoPanel : MonoBehaviour
         if (history)
         {
             gameHistoryLoadingPanel.SetActive(true);
-            gameHistory0.transform.GetChild(0).gameObject.SetActive(false);
-            gameHistory1.transform.GetChild(0).gameObject.SetActive(false);
-            string date0 = gameHistory0.date;
-            string date1 = gameHistory1.date;
+            fromCalendar.transform.GetChild(0).gameObject.SetActive(false);
+            toCalendar.transform.GetChild(0).gameObject.SetActive(false);
+            string date0 = fromCalendar.date;
+            string date1 = toCalendar.date;
 
             string url = string.Empty;
 
@@ -619,8 +619,8 @@ public class InfoPanel : MonoBehaviour
         Debug.Log(gameController.allClaimTickets.Count + " all claim length");
 
         TimeSpan time = new DateTime(DateTime.Now.Year, DateTime.Now.Month, DateTime.Now.Day) - new DateTime(1970, 1, 1);
-        long date0 = string.IsNullOrEmpty(gameHistory0.date) ? (long)time.TotalMilliseconds : long.Parse(gameHistory0.date);
-        long date1 = string.IsNullOrEmpty(gameHistory1.date) ? (long)time.TotalMilliseconds : long.Parse(gameHistory1.date);
+        long date0 = string.IsNullOrEmpty(fromCalendar.date) ? (long)time.TotalMilliseconds : long.Parse(fromCalendar.date);
+        long date1 = string.IsNullOrEmpty(toCalendar.date) ? (long)time.TotalMilliseconds : long.Parse(toCalendar.date);
 
         Sfs2X.Entities.Data.SFSObject objOut = new Sfs2X.Entities.Data.SFSObject();
         objOut.PutUtfString("cmd", "claim_today_tickets");
@@ -1688,8 +1688,8 @@ public class InfoPanel : MonoBehaviour
 
     void OnDisable()
     {
-        gameHistory0.Reset();
-        gameHistory1.Reset();
+        fromCalendar.Reset();
+        toCalendar.Reset();
     }
 
     void OnDestroy()

@@ -8,9 +8,9 @@ using UnityEngine.UI;
 
 public class Report : MonoBehaviour
 {
-    [Header("Calenders")] public CalendarController gameHistory0;
+    [Header("Calenders")] public CalendarController fromCalendar;
 
-    public CalendarController gameHistory1;
+    public CalendarController toCalendar;
 
     [Space] private string data;
 
@@ -588,10 +588,10 @@ public class Report : MonoBehaviour
     
     public void OnViewReultPresed()
     {
-        gameHistory0.transform.GetChild(0).gameObject.SetActive(false);
-        gameHistory1.transform.GetChild(0).gameObject.SetActive(false);
-        string dateB = gameHistory0.date;
-        string dateC = gameHistory1.date;
+        fromCalendar.transform.GetChild(0).gameObject.SetActive(false);
+        toCalendar.transform.GetChild(0).gameObject.SetActive(false);
+        string dateB = fromCalendar.date;
+        string dateC = toCalendar.date;
         string url = "http://203.0.113.1:8088/arcadehub/gameHistoryREST/playerGames?username="
                      + GameController.Instance.userName + "&fromDate=" + dateB + "&toDate=" + dateC;
         if (UIManager.Instance.gameType == UIManager.GameType.LC12)
@@ -602,8 +602,8 @@ public class Report : MonoBehaviour
 
     public void PrintReport()
     {
-        dateF = gameHistory0.dateM;
-        dateT = gameHistory1.dateM;
+        dateF = fromCalendar.dateM;
+        dateT = toCalendar.dateM;
         reportData = "      RETAILER SALE REPORT" + "\n" +
                      "Retailer Name : " + GameController.Instance.userName + "\n" +
                      "From Date : " + dateF + "\n" +
