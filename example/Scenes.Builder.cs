@@ -302,7 +302,7 @@ namespace Example
             info.gameHistoryLoadingPanel = Child(history, "Loading", false);
             Label(info.gameHistoryLoadingPanel, "Text", "Loading...");
             info.betDetailsTab = Child(history, "BetDetails", false);
-            info.betDetailsConstant = List(info.betDetailsTab, "Bets");
+            info.betDetailsCont = List(info.betDetailsTab, "Bets");
             Btn(info.betDetailsTab, "CloseBtn", "CLOSE", info.betDetailsTab.AddComponent<Popup>().OnClose);
 
             info.ResultTab = Child(go, "ResultTab");
@@ -330,7 +330,7 @@ namespace Example
             Btn(info.reportTab, "PrintReportBtn", "PRINT", report.PrintReport);
             report.reportHistoryPrefab = TicketRow(prefabs, "ReportRow");
             report.reportHistoryTab = Child(info.reportTab, "Unclaimed");
-            report.reportHistoryConstant = List(report.reportHistoryTab, "Tickets").transform.GetChild(0).GetChild(0);
+            report.reportHistoryContent = List(report.reportHistoryTab, "Tickets").transform.GetChild(0).GetChild(0);
             Btn(report.reportHistoryTab, "CloseBtn", "CLOSE", report.reportHistoryTab.AddComponent<Popup>().OnClose);
             return info;
         }

@@ -21,7 +21,7 @@ public class InfoPanel : MonoBehaviour
     [Space]
     [Header("Contants")]
     public GameObject singlePaySlipCont;
-    public GameObject doublePaySlipCont, triplePaySlipCont, resultCont,gameHistoryCont,betDetailsConstant;
+    public GameObject doublePaySlipCont, triplePaySlipCont, resultCont,gameHistoryCont,betDetailsCont;
     [Space]
     [Header("Buttons")]
     public Button rulesBtn;
@@ -857,9 +857,9 @@ public class InfoPanel : MonoBehaviour
         PopulateResultHistory(resulthistory);
     }
 
-    void ClearResultHistory(GameObject resultConstant)
+    void ClearResultHistory(GameObject resultContainer)
     {
-        foreach (Transform t in resultConstant.transform.GetChild(0).GetChild(0))
+        foreach (Transform t in resultContainer.transform.GetChild(0).GetChild(0))
         {
             Destroy(t.gameObject);
         }
@@ -882,7 +882,7 @@ public class InfoPanel : MonoBehaviour
     public void DetailsPressed()
     {
         betDetailsTab.SetActive(true);
-        ClearGameHistory(betDetailsConstant);
+        ClearGameHistory(betDetailsCont);
 
         GameHistory g = null;
 
@@ -900,13 +900,13 @@ public class InfoPanel : MonoBehaviour
         Vector2 cellSize = new Vector2(644, 50);
         List<GameObject> objects = new List<GameObject>();
 
-        betDetailsConstant.transform.GetChild(0).GetChild(0).GetComponent<RectTransform>().sizeDelta = new Vector2(cellSize.x, cellSize.y * ((g.BetS.Count + g.BetD.Count + g.BetT.Count) + ((g.BetS.Count + g.BetD.Count + g.BetT.Count) * 35) + (g.GroupBs.Count + (g.GroupBs.Count * 35))));
-        betDetailsConstant.transform.GetChild(0).GetChild(0).GetComponent<RectTransform>().localPosition = new Vector3(0, 0, 0);
+        betDetailsCont.transform.GetChild(0).GetChild(0).GetComponent<RectTransform>().sizeDelta = new Vector2(cellSize.x, cellSize.y * ((g.BetS.Count + g.BetD.Count + g.BetT.Count) + ((g.BetS.Count + g.BetD.Count + g.BetT.Count) * 35) + (g.GroupBs.Count + (g.GroupBs.Count * 35))));
+        betDetailsCont.transform.GetChild(0).GetChild(0).GetComponent<RectTransform>().localPosition = new Vector3(0, 0, 0);
 
         foreach (Bets bets in g.BetS)
         {
             GameObject item = Instantiate(BetDetailsItem);
-            item.transform.SetParent(betDetailsConstant.transform.GetChild(0).GetChild(0), false);
+            item.transform.SetParent(betDetailsCont.transform.GetChild(0).GetChild(0), false);
             string singles = string.Empty;
 
             if (bets.seatNo.Length == 1)
@@ -933,7 +933,7 @@ public class InfoPanel : MonoBehaviour
         foreach (Bets bets in g.BetD)
         {
             GameObject item = Instantiate(BetDetailsItem);
-            item.transform.SetParent(betDetailsConstant.transform.GetChild(0).GetChild(0), false);
+            item.transform.SetParent(betDetailsCont.transform.GetChild(0).GetChild(0), false);
             string singles = string.Empty;
 
             if (bets.seatNo.Length == 1)
@@ -960,7 +960,7 @@ public class InfoPanel : MonoBehaviour
         foreach (Bets bets in g.BetT)
         {
             GameObject item = Instantiate(BetDetailsItem);
-            item.transform.SetParent(betDetailsConstant.transform.GetChild(0).GetChild(0), false);
+            item.transform.SetParent(betDetailsCont.transform.GetChild(0).GetChild(0), false);
             string singles = string.Empty;
 
             if (bets.seatNo.Length == 1)
@@ -987,7 +987,7 @@ public class InfoPanel : MonoBehaviour
         foreach (GroupBets groupBets in g.GroupBs)
         {
             GameObject item = Instantiate(BetDetailsItem);
-            item.transform.SetParent(betDetailsConstant.transform.GetChild(0).GetChild(0), false);
+            item.transform.SetParent(betDetailsCont.transform.GetChild(0).GetChild(0), false);
 
 
             switch (UIManager.Instance.gameType)

@@ -16,7 +16,7 @@ public class Report : MonoBehaviour
 
     public GameObject reportHistoryPrefab;
 
-    public Transform reportHistoryConstant;
+    public Transform reportHistoryContent;
 
     public GameObject reportHistoryTab;
 
@@ -94,9 +94,9 @@ public class Report : MonoBehaviour
 
     public void OnUnclaimedClicked()
     {
-        for (int i = 0; i < reportHistoryConstant.childCount; i++)
+        for (int i = 0; i < reportHistoryContent.childCount; i++)
         {
-            Destroy(reportHistoryConstant.GetChild(i).gameObject);
+            Destroy(reportHistoryContent.GetChild(i).gameObject);
         }
 
         int count = 0;
@@ -105,9 +105,9 @@ public class Report : MonoBehaviour
         wonTotal = 0;
         endPTotal = 0;
         Vector2 reportHistoryPrefabSize = new Vector2(743, 70);
-        reportHistoryConstant.GetComponent<RectTransform>().sizeDelta = new Vector2(reportHistoryPrefabSize.x,
+        reportHistoryContent.GetComponent<RectTransform>().sizeDelta = new Vector2(reportHistoryPrefabSize.x,
             reportHistoryPrefabSize.y * gameSummary.Count);
-        reportHistoryConstant.GetComponent<RectTransform>().localPosition = new Vector3(0, 0, 0);
+        reportHistoryContent.GetComponent<RectTransform>().localPosition = new Vector3(0, 0, 0);
         foreach (var gameSumm in gameSummary.ToArray())
         {
             
@@ -120,7 +120,7 @@ public class Report : MonoBehaviour
                 }
 
                 GameObject reportHistoryTemp = Instantiate(reportHistoryPrefab);
-                reportHistoryTemp.transform.SetParent(reportHistoryConstant, false);
+                reportHistoryTemp.transform.SetParent(reportHistoryContent, false);
 
                 reportHistoryTemp.transform.Find("TicketID").GetComponent<Text>().text =
                     (gameSumm.ticketId).ToString();
