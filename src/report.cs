@@ -78,9 +78,9 @@ public class Report : MonoBehaviour
         reportHistoryTab.SetActive(false);
         UIManager.Instance.infoPanel.GetComponent<InfoPanel>().ReportBtn.interactable = false;
         DateTime epochStart = new DateTime(1970, 1, 1);
-        DateTime dateTimeFromNewCodeTime = new DateTime(DateTime.Now.Year, DateTime.Now.Month,
+        DateTime today = new DateTime(DateTime.Now.Year, DateTime.Now.Month,
             DateTime.Now.Day);
-        var timeDifference = dateTimeFromNewCodeTime - epochStart;
+        var timeDifference = today - epochStart;
         string dateB = timeDifference.TotalMilliseconds.ToString("####");
         string dateC = timeDifference.TotalMilliseconds.ToString("####");
         string url = "http://203.0.113.1:8088/arcadehub/gameHistoryREST/playerGames?username="
