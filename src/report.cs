@@ -161,7 +161,7 @@ public class Report : MonoBehaviour
                 }
                 else
                 {
-                    reportHistoryTemp.transform.Find("EndPTxt").GetComponent<Text>().text = "0".ToString();
+                    reportHistoryTemp.transform.Find("EndPTxt").GetComponent<Text>().text = "0";
                     reportHistoryTemp.transform.Find("ClaimTxt").GetComponent<Text>().text = "CANCELLED";
                     reportHistoryTemp.transform.Find("ClaimTxt").GetComponent<Text>().color = Color.red;
                 }
