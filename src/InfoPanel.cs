@@ -639,7 +639,7 @@ public class InfoPanel : MonoBehaviour
                 foreach (GameHistory ticket in GameController.Instance.gameHistory)
                 {
                     if (ticket.ticketId == System.Int32.Parse(selectedTicket))
-                        UIManager.Instance.printJob.CreateData(ticket, global::PrinterJob.PrintType.REPRINT, 0);
+                        UIManager.Instance.printJob.CreateData(ticket, PrinterJob.PrintType.REPRINT, 0);
                 }
             }
         }
