@@ -99,7 +99,7 @@ public class Report : MonoBehaviour
             Destroy(reportHistoryContent.GetChild(i).gameObject);
         }
 
-        int count = 0;
+        int endP = 0;
         int idd = 0;
         playTotal = 0;
         wonTotal = 0;
@@ -140,9 +140,9 @@ public class Report : MonoBehaviour
 
                 if (gameSumm.cancelled == false)
                 {
-                    count = gameSumm.playedChips - gameSumm.winChips;
-                    endPTotal = endPTotal + count;
-                    reportHistoryTemp.transform.Find("EndPTxt").GetComponent<Text>().text = (count).ToString();
+                    endP = gameSumm.playedChips - gameSumm.winChips;
+                    endPTotal = endPTotal + endP;
+                    reportHistoryTemp.transform.Find("EndPTxt").GetComponent<Text>().text = (endP).ToString();
                     if (gameSumm.winChips == 0)
                     {
                         reportHistoryTemp.transform.Find("ClaimTxt").GetComponent<Text>().text = "NO WIN";
