@@ -82,11 +82,11 @@ public class PasswordDialog : MonoBehaviour
             UIManager.Instance.ShowAlertDialog(Constants.PASSWORD_CHANGED_CONF_INVALID);
 			return;
 		}
-		SFSObject respData = new SFSObject();
-		respData.PutText("new_password", newpass);
-        respData.PutText("cur_password", curpass);
-        respData.PutUtfString("cmd", "password_change");
-		SFSConnect.Instance.SendExtensionRequest("password_change", respData);
+		SFSObject reqData = new SFSObject();
+		reqData.PutText("new_password", newpass);
+        reqData.PutText("cur_password", curpass);
+        reqData.PutUtfString("cmd", "password_change");
+		SFSConnect.Instance.SendExtensionRequest("password_change", reqData);
 	}
 
 	void OnEnable()
