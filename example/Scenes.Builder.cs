@@ -280,8 +280,8 @@ namespace Example
             info.triplePaySlipCont = List(info.payCheckTab, "Triples");
 
             GameObject history = info.historyTab = Child(go, "HistoryTab");
-            info.gameHistory0 = CalendarOf(history, "FromDate");
-            info.gameHistory1 = CalendarOf(history, "ToDate");
+            info.fromCalendar = CalendarOf(history, "FromDate");
+            info.toCalendar = CalendarOf(history, "ToDate");
             Btn(history, "ViewBtn", "VIEW", () => info.viewResultPressed(true));
             info.allHistory = ToggleOf(history, "AllHistory", "ALL", false);
             info.allHistory.onValueChanged.AddListener(on => { info.AllHistory(); info.OnHistoryPressed(true); });
@@ -302,7 +302,7 @@ namespace Example
             info.gameHistoryLoadingPanel = Child(history, "Loading", false);
             Label(info.gameHistoryLoadingPanel, "Text", "Loading...");
             info.betDetailsTab = Child(history, "BetDetails", false);
-            info.betDetailsConstant = List(info.betDetailsTab, "Bets");
+            info.betDetailsCont = List(info.betDetailsTab, "Bets");
             Btn(info.betDetailsTab, "CloseBtn", "CLOSE", info.betDetailsTab.AddComponent<Popup>().OnClose);
 
             info.ResultTab = Child(go, "ResultTab");
@@ -314,8 +314,8 @@ namespace Example
 
             info.reportTab = Child(go, "ReportTab");
             Report report = info.reportTab.AddComponent<Report>();
-            report.gameHistory0 = CalendarOf(info.reportTab, "FromDate");
-            report.gameHistory1 = CalendarOf(info.reportTab, "ToDate");
+            report.fromCalendar = CalendarOf(info.reportTab, "FromDate");
+            report.toCalendar = CalendarOf(info.reportTab, "ToDate");
             Btn(info.reportTab, "ViewBtn", "VIEW", report.OnViewReultPresed);
             report.date = Label(info.reportTab, "Date", "");
             report.userName = Label(info.reportTab, "RetailerTxt", "");
@@ -330,7 +330,7 @@ namespace Example
             Btn(info.reportTab, "PrintReportBtn", "PRINT", report.PrintReport);
             report.reportHistoryPrefab = TicketRow(prefabs, "ReportRow");
             report.reportHistoryTab = Child(info.reportTab, "Unclaimed");
-            report.reportHistoryConstant = List(report.reportHistoryTab, "Tickets").transform.GetChild(0).GetChild(0);
+            report.reportHistoryContent = List(report.reportHistoryTab, "Tickets").transform.GetChild(0).GetChild(0);
             Btn(report.reportHistoryTab, "CloseBtn", "CLOSE", report.reportHistoryTab.AddComponent<Popup>().OnClose);
             return info;
         }

@@ -13,7 +13,7 @@ public class InfoPanel : MonoBehaviour
 
     public GameObject rulesTab, payCheckTab, historyTab, reportTab, ResultTab,betDetailsTab;
     [Header("Calenders")]
-    public CalendarController resultCalendar, gameHistory0,gameHistory1;
+    public CalendarController resultCalendar, fromCalendar,toCalendar;
     [Space]
     [Header("Prefabs")]
     public GameObject paySlipSlotPrefab;
@@ -21,7 +21,7 @@ public class InfoPanel : MonoBehaviour
     [Space]
     [Header("Contants")]
     public GameObject singlePaySlipCont;
-    public GameObject doublePaySlipCont, triplePaySlipCont, resultCont,gameHistoryCont,betDetailsConstant;
+    public GameObject doublePaySlipCont, triplePaySlipCont, resultCont,gameHistoryCont,betDetailsCont;
     [Space]
     [Header("Buttons")]
     public Button rulesBtn;
@@ -316,8 +316,8 @@ public class InfoPanel : MonoBehaviour
 
         if (useDate)
         {
-            date0 = gameHistory0.date;
-            date1 = gameHistory1.date;
+            date0 = fromCalendar.date;
+            date1 = toCalendar.date;
         }
 
         if (date0 == string.Empty)
@@ -381,10 +381,10 @@ public class InfoPanel : MonoBehaviour
         if (history)
         {
             gameHistoryLoadingPanel.SetActive(true);
-            gameHistory0.transform.GetChild(0).gameObject.SetActive(false);
-            gameHistory1.transform.GetChild(0).gameObject.SetActive(false);
-            string date0 = gameHistory0.date;
-            string date1 = gameHistory1.date;
+            fromCalendar.transform.GetChild(0).gameObject.SetActive(false);
+            toCalendar.transform.GetChild(0).gameObject.SetActive(false);
+            string date0 = fromCalendar.date;
+            string date1 = toCalendar.date;
 
             string url = string.Empty;
 
@@ -619,8 +619,8 @@ public class InfoPanel : MonoBehaviour
         Debug.Log(gameController.allClaimTickets.Count + " all claim length");
 
         TimeSpan time = new DateTime(DateTime.Now.Year, DateTime.Now.Month, DateTime.Now.Day) - new DateTime(1970, 1, 1);
-        long date0 = string.IsNullOrEmpty(gameHistory0.date) ? (long)time.TotalMilliseconds : long.Parse(gameHistory0.date);
-        long date1 = string.IsNullOrEmpty(gameHistory1.date) ? (long)time.TotalMilliseconds : long.Parse(gameHistory1.date);
+        long date0 = string.IsNullOrEmpty(fromCalendar.date) ? (long)time.TotalMilliseconds : long.Parse(fromCalendar.date);
+        long date1 = string.IsNullOrEmpty(toCalendar.date) ? (long)time.TotalMilliseconds : long.Parse(toCalendar.date);
 
         Sfs2X.Entities.Data.SFSObject objOut = new Sfs2X.Entities.Data.SFSObject();
         objOut.PutUtfString("cmd", "claim_today_tickets");
@@ -639,7 +639,7 @@ public class InfoPanel : MonoBehaviour
                 foreach (GameHistory ticket in GameController.Instance.gameHistory)
                 {
                     if (ticket.ticketId == System.Int32.Parse(selectedTicket))
-                        UIManager.Instance.printJob.CreateData(ticket, global::PrinterJob.PrintType.REPRINT, 0);
+                        UIManager.Instance.printJob.CreateData(ticket, PrinterJob.PrintType.REPRINT, 0);
                 }
             }
         }
@@ -857,9 +857,9 @@ public class InfoPanel : MonoBehaviour
         PopulateResultHistory(resulthistory);
     }
 
-    void ClearResultHistory(GameObject resultConstant)
+    void ClearResultHistory(GameObject resultContainer)
     {
-        foreach (Transform t in resultConstant.transform.GetChild(0).GetChild(0))
+        foreach (Transform t in resultContainer.transform.GetChild(0).GetChild(0))
         {
             Destroy(t.gameObject);
         }
@@ -882,7 +882,7 @@ public class InfoPanel : MonoBehaviour
     public void DetailsPressed()
     {
         betDetailsTab.SetActive(true);
-        ClearGameHistory(betDetailsConstant);
+        ClearGameHistory(betDetailsCont);
 
         GameHistory g = null;
 
@@ -900,13 +900,13 @@ public class InfoPanel : MonoBehaviour
         Vector2 cellSize = new Vector2(644, 50);
         List<GameObject> objects = new List<GameObject>();
 
-        betDetailsConstant.transform.GetChild(0).GetChild(0).GetComponent<RectTransform>().sizeDelta = new Vector2(cellSize.x, cellSize.y * ((g.BetS.Count + g.BetD.Count + g.BetT.Count) + ((g.BetS.Count + g.BetD.Count + g.BetT.Count) * 35) + (g.GroupBs.Count + (g.GroupBs.Count * 35))));
-        betDetailsConstant.transform.GetChild(0).GetChild(0).GetComponent<RectTransform>().localPosition = new Vector3(0, 0, 0);
+        betDetailsCont.transform.GetChild(0).GetChild(0).GetComponent<RectTransform>().sizeDelta = new Vector2(cellSize.x, cellSize.y * ((g.BetS.Count + g.BetD.Count + g.BetT.Count) + ((g.BetS.Count + g.BetD.Count + g.BetT.Count) * 35) + (g.GroupBs.Count + (g.GroupBs.Count * 35))));
+        betDetailsCont.transform.GetChild(0).GetChild(0).GetComponent<RectTransform>().localPosition = new Vector3(0, 0, 0);
 
         foreach (Bets bets in g.BetS)
         {
             GameObject item = Instantiate(BetDetailsItem);
-            item.transform.SetParent(betDetailsConstant.transform.GetChild(0).GetChild(0), false);
+            item.transform.SetParent(betDetailsCont.transform.GetChild(0).GetChild(0), false);
             string singles = string.Empty;
 
             if (bets.seatNo.Length == 1)
@@ -933,7 +933,7 @@ public class InfoPanel : MonoBehaviour
         foreach (Bets bets in g.BetD)
         {
             GameObject item = Instantiate(BetDetailsItem);
-            item.transform.SetParent(betDetailsConstant.transform.GetChild(0).GetChild(0), false);
+            item.transform.SetParent(betDetailsCont.transform.GetChild(0).GetChild(0), false);
             string singles = string.Empty;
 
             if (bets.seatNo.Length == 1)
@@ -960,7 +960,7 @@ public class InfoPanel : MonoBehaviour
         foreach (Bets bets in g.BetT)
         {
             GameObject item = Instantiate(BetDetailsItem);
-            item.transform.SetParent(betDetailsConstant.transform.GetChild(0).GetChild(0), false);
+            item.transform.SetParent(betDetailsCont.transform.GetChild(0).GetChild(0), false);
             string singles = string.Empty;
 
             if (bets.seatNo.Length == 1)
@@ -987,7 +987,7 @@ public class InfoPanel : MonoBehaviour
         foreach (GroupBets groupBets in g.GroupBs)
         {
             GameObject item = Instantiate(BetDetailsItem);
-            item.transform.SetParent(betDetailsConstant.transform.GetChild(0).GetChild(0), false);
+            item.transform.SetParent(betDetailsCont.transform.GetChild(0).GetChild(0), false);
 
 
             switch (UIManager.Instance.gameType)
@@ -1688,8 +1688,8 @@ public class InfoPanel : MonoBehaviour
 
     void OnDisable()
     {
-        gameHistory0.Reset();
-        gameHistory1.Reset();
+        fromCalendar.Reset();
+        toCalendar.Reset();
     }
 
     void OnDestroy()

@@ -8,15 +8,15 @@ using UnityEngine.UI;
 
 public class Report : MonoBehaviour
 {
-    [Header("Calenders")] public CalendarController gameHistory0;
+    [Header("Calenders")] public CalendarController fromCalendar;
 
-    public CalendarController gameHistory1;
+    public CalendarController toCalendar;
 
     [Space] private string data;
 
     public GameObject reportHistoryPrefab;
 
-    public Transform reportHistoryConstant;
+    public Transform reportHistoryContent;
 
     public GameObject reportHistoryTab;
 
@@ -78,9 +78,9 @@ public class Report : MonoBehaviour
         reportHistoryTab.SetActive(false);
         UIManager.Instance.infoPanel.GetComponent<InfoPanel>().ReportBtn.interactable = false;
         DateTime epochStart = new DateTime(1970, 1, 1);
-        DateTime dateTimeFromNewCodeTime = new DateTime(DateTime.Now.Year, DateTime.Now.Month,
+        DateTime today = new DateTime(DateTime.Now.Year, DateTime.Now.Month,
             DateTime.Now.Day);
-        var timeDifference = dateTimeFromNewCodeTime - epochStart;
+        var timeDifference = today - epochStart;
         string dateB = timeDifference.TotalMilliseconds.ToString("####");
         string dateC = timeDifference.TotalMilliseconds.ToString("####");
         string url = "http://203.0.113.1:8088/arcadehub/gameHistoryREST/playerGames?username="
@@ -94,20 +94,20 @@ public class Report : MonoBehaviour
 
     public void OnUnclaimedClicked()
     {
-        for (int i = 0; i < reportHistoryConstant.childCount; i++)
+        for (int i = 0; i < reportHistoryContent.childCount; i++)
         {
-            Destroy(reportHistoryConstant.GetChild(i).gameObject);
+            Destroy(reportHistoryContent.GetChild(i).gameObject);
         }
 
-        int count = 0;
+        int endP = 0;
         int idd = 0;
         playTotal = 0;
         wonTotal = 0;
         endPTotal = 0;
         Vector2 reportHistoryPrefabSize = new Vector2(743, 70);
-        reportHistoryConstant.GetComponent<RectTransform>().sizeDelta = new Vector2(reportHistoryPrefabSize.x,
+        reportHistoryContent.GetComponent<RectTransform>().sizeDelta = new Vector2(reportHistoryPrefabSize.x,
             reportHistoryPrefabSize.y * gameSummary.Count);
-        reportHistoryConstant.GetComponent<RectTransform>().localPosition = new Vector3(0, 0, 0);
+        reportHistoryContent.GetComponent<RectTransform>().localPosition = new Vector3(0, 0, 0);
         foreach (var gameSumm in gameSummary.ToArray())
         {
             
@@ -120,7 +120,7 @@ public class Report : MonoBehaviour
                 }
 
                 GameObject reportHistoryTemp = Instantiate(reportHistoryPrefab);
-                reportHistoryTemp.transform.SetParent(reportHistoryConstant, false);
+                reportHistoryTemp.transform.SetParent(reportHistoryContent, false);
 
                 reportHistoryTemp.transform.Find("TicketID").GetComponent<Text>().text =
                     (gameSumm.ticketId).ToString();
@@ -140,9 +140,9 @@ public class Report : MonoBehaviour
 
                 if (gameSumm.cancelled == false)
                 {
-                    count = gameSumm.playedChips - gameSumm.winChips;
-                    endPTotal = endPTotal + count;
-                    reportHistoryTemp.transform.Find("EndPTxt").GetComponent<Text>().text = (count).ToString();
+                    endP = gameSumm.playedChips - gameSumm.winChips;
+                    endPTotal = endPTotal + endP;
+                    reportHistoryTemp.transform.Find("EndPTxt").GetComponent<Text>().text = (endP).ToString();
                     if (gameSumm.winChips == 0)
                     {
                         reportHistoryTemp.transform.Find("ClaimTxt").GetComponent<Text>().text = "NO WIN";
@@ -161,7 +161,7 @@ public class Report : MonoBehaviour
                 }
                 else
                 {
-                    reportHistoryTemp.transform.Find("EndPTxt").GetComponent<Text>().text = "0".ToString();
+                    reportHistoryTemp.transform.Find("EndPTxt").GetComponent<Text>().text = "0";
                     reportHistoryTemp.transform.Find("ClaimTxt").GetComponent<Text>().text = "CANCELLED";
                     reportHistoryTemp.transform.Find("ClaimTxt").GetComponent<Text>().color = Color.red;
                 }
@@ -588,10 +588,10 @@ public class Report : MonoBehaviour
     
     public void OnViewReultPresed()
     {
-        gameHistory0.transform.GetChild(0).gameObject.SetActive(false);
-        gameHistory1.transform.GetChild(0).gameObject.SetActive(false);
-        string dateB = gameHistory0.date;
-        string dateC = gameHistory1.date;
+        fromCalendar.transform.GetChild(0).gameObject.SetActive(false);
+        toCalendar.transform.GetChild(0).gameObject.SetActive(false);
+        string dateB = fromCalendar.date;
+        string dateC = toCalendar.date;
         string url = "http://203.0.113.1:8088/arcadehub/gameHistoryREST/playerGames?username="
                      + GameController.Instance.userName + "&fromDate=" + dateB + "&toDate=" + dateC;
         if (UIManager.Instance.gameType == UIManager.GameType.LC12)
@@ -602,8 +602,8 @@ public class Report : MonoBehaviour
 
     public void PrintReport()
     {
-        dateF = gameHistory0.dateM;
-        dateT = gameHistory1.dateM;
+        dateF = fromCalendar.dateM;
+        dateT = toCalendar.dateM;
         reportData = "      RETAILER SALE REPORT" + "\n" +
                      "Retailer Name : " + GameController.Instance.userName + "\n" +
                      "From Date : " + dateF + "\n" +
