@@ -104,7 +104,7 @@ public class GameSpinPrint : MonoBehaviour
         SwitchBet(true);
     }
 
-    // the ticket stays on the table until the spin: a win is taken with TAKE, a loss is cleared (GameController.7/8)
+    // the ticket stays on the table until the spin: a win is taken with TAKE, a loss is cleared (GameController.Spin.cs, .AfterSpin.cs)
     public void BetBtnPressed()
     {
         GameController.Instance.SendAllBetRequest(false);
@@ -218,7 +218,7 @@ public class GameSpinPrint : MonoBehaviour
 
     public void HighlightWonNumber(string number, int totalWon)
     {
-        Result.text = number.Substring(0, 1); // the number comes three times (outer, mid, inner: GameController.7.cs)
+        Result.text = number.Substring(0, 1); // the number comes three times (outer, mid, inner: GameController.Spin.cs)
         Result.gameObject.SetActive(true);
         singleBetWinChips = totalWon;
         if (totalWon > 0)

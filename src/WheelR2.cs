@@ -1,4 +1,4 @@
-// RT2 wheel: GameController turns the number ring itself through GameR2.spinScriptCS (GameController.7.cs:277-281),
+// RT2 wheel: GameController turns the number ring itself through GameR2.spinScriptCS (GameController.Spin.cs:277-281),
 // so only the ball is run here.
 public class WheelR2 : WheelR1
 {

@@ -8,7 +8,7 @@ namespace GameServer
 {
     internal class DoubleChance : Table
     {
-        // the client clears the last round's chips 8 s after the result and ends its highlight at 16.1 s (GameController.7.cs, .8.cs)
+        // the client clears the last round's chips 8 s after the result and ends its highlight at 16.1 s (GameController.Spin.cs, .AfterSpin.cs)
         public override int ResultPause { get { return 18; } }
 
         public override IEnumerable<KeyValuePair<int, int>> Prizes

@@ -8,10 +8,10 @@ namespace GameServer
 {
     internal class JeetoJoker : Table
     {
-        // the client shows the card 8 s into the spin and the winning card plays 5 s more (GameController.7.cs)
+        // the client shows the card 8 s into the spin and the winning card plays 5 s more (GameController.Spin.cs)
         public override int ResultPause { get { return 15; } }
 
-        // as the client checks a card's stake (GameController.5.cs)
+        // as the client checks a card's stake (GameController.PlaceBets.cs)
         public override int Limit(Bet bet)
         {
             return 10000;

@@ -11,7 +11,7 @@ namespace GameServer
     {
         static readonly string[] Keys = { "00", "01", "02", "03", "10", "11", "12", "13", "20", "21", "22", "23" };
 
-        // the client shows the result 5 s after it and clears the last round's chips at 13 s (GameController.7.cs, .8.cs)
+        // the client shows the result 5 s after it and clears the last round's chips at 13 s (GameController.Spin.cs, .AfterSpin.cs)
         public override int ResultPause { get { return 15; } }
 
         // 10000 a seat: the client checks its numbers against 10000, and its DOUBLE against the double limit

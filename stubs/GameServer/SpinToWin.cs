@@ -9,8 +9,8 @@ namespace GameServer
     {
         private readonly int resultPause;
 
-        // STW1: 12, the next round opens after the client shows the win 11 s into the spin (UpdateWin, GameController.4.cs);
-        // STW2: 18, its result shows 10 s into the spin and its highlight ends at 16 s (GameController.7/8.cs)
+        // STW1: 12, the next round opens after the client shows the win 11 s into the spin (UpdateWin, GameController.Chips.cs);
+        // STW2: 18, its result shows 10 s into the spin and its highlight ends at 16 s (GameController.Spin.cs, .AfterSpin.cs)
         public SpinToWin(int resultPause)
         {
             this.resultPause = resultPause;

@@ -17,7 +17,7 @@ namespace GameServer
     internal abstract class Table
     {
         // The seconds after the result before the next round opens: the client's result animation and the clearing
-        // of the last round's chips run in them (GameController.7.cs and .8.cs).
+        // of the last round's chips run in them (GameController.Spin.cs and .AfterSpin.cs).
         public abstract int ResultPause { get; }
         public virtual int SingleBetLimit { get { return 5000; } }
         public virtual int DoubleBetLimit { get { return 5000; } }
