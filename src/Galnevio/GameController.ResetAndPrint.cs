@@ -62,7 +62,7 @@ namespace Galnevio
                 default:
                     break;
             }
-            Debug.Log($"{spinID + " new Spin id"}");
+            Debug.Log(spinID + " new Spin id");
             UIManager.Instance.UpdateHID(spinID);
 
             switch (UIManager.Instance.gameType)
@@ -80,7 +80,7 @@ namespace Galnevio
                         Debug.Log(newGameid + " last Current" + lastGameID);
                         if (newGameid == lastGameID.ToString())
                         {
-                            Debug.Log($"current Spin");
+                            Debug.Log("current Spin");
                             switch (UIManager.Instance.gameType)
                             {
                                 default:
@@ -434,8 +434,8 @@ namespace Galnevio
                         powerSpinValue = resetDataDetached.GetInt("power_spin_value");
                     }
 
-                    Debug.Log($"{"reset powerSpinMode: " + powerSpinMode}");
-                    Debug.Log($"{"reset powerSpinValue: " + powerSpinValue}");
+                    Debug.Log("reset powerSpinMode: " + powerSpinMode);
+                    Debug.Log("reset powerSpinValue: " + powerSpinValue);
                     UIManager.Instance.UpdatePowerModeOnRest(powerSpinMode, powerSpinValue);
                     if (game != null)
                     {
@@ -455,7 +455,7 @@ namespace Galnevio
                     UIManager.Instance.CloseWinDialog();
                     if (UIManager.Instance.gameType == UIManager.GameType.RT2)
                     {
-                        Debug.Log($"{inPlay + " inplay"}");
+                        Debug.Log(inPlay + " inplay");
                         GameUI.Instance.UpdateInPlayChips(inPlay);
                         SendClearRequest(false);
                         gameMan.clrAction(false);

@@ -71,14 +71,14 @@ namespace Galnevio
 				WinningNumS = luckyNo;
 
 				int numS1, numS2, numS3;
-				numS1 = int.Parse ($"{WinningNumS}");
-				numS2 = int.Parse ($"{WinningNumS}");
-				numS3 = int.Parse ($"{WinningNumS}");
+				numS1 = int.Parse (WinningNumS);
+				numS2 = int.Parse (WinningNumS);
+				numS3 = int.Parse (WinningNumS);
 				wheelSpinSound.Play ();
 				uiCtrl.GetResultTxt ().text = string.Empty;
 
 				nextInnerWheel3.temp = numS3;
-				showResultTxt ($"{WinningNumS}", totalWon, powerSpinValue);
+				showResultTxt (WinningNumS, totalWon, powerSpinValue);
 				nextInnerWheel3.startRotation (numS3.ToString (), 3);
 				wheelAnimToggle = !wheelAnimToggle;
 
@@ -109,9 +109,9 @@ namespace Galnevio
 				WinningNum = luckyNo;
 
 				int num1S, num2S, num3S;
-				num1S = int.Parse ($"{WinningNum}");
-				num2S = int.Parse ($"{WinningNum}");
-				num3S = int.Parse ($"{WinningNum}");
+				num1S = int.Parse (WinningNum);
+				num2S = int.Parse (WinningNum);
+				num3S = int.Parse (WinningNum);
 
 			
 				wheelSpinSound.Play ();
@@ -119,7 +119,7 @@ namespace Galnevio
 				uiCtrl.GetResultTxt ().text = string.Empty;
 
 				nextInnerWheel3.temp = num3S;
-				showResultTxt ($"{WinningNum}", totalWon, powerSpinValue);
+				showResultTxt (WinningNum, totalWon, powerSpinValue);
 
 				nextInnerWheel3.startRotation (num3S.ToString (), 3);
 				wheelAnimToggle = !wheelAnimToggle;
@@ -140,18 +140,18 @@ namespace Galnevio
 				string SpinLabel;
 				int  numDC1, numDC2, numDC3;
 				SpinLabel = luckyNo.Substring(0,1);
-				numDC1 = int.Parse ($"{SpinLabel}");
+				numDC1 = int.Parse (SpinLabel);
 				SpinLabel = luckyNo.Substring (0, 1);
-				numDC2 = int.Parse ($"{SpinLabel}");
+				numDC2 = int.Parse (SpinLabel);
 				SpinLabel = luckyNo.Substring(1,1);
-				numDC3 = int.Parse ($"{SpinLabel}");
+				numDC3 = int.Parse (SpinLabel);
 
 				wheelSpinSound.Play ();
 				uiCtrl.GetResultTxt ().text = string.Empty;
 
 				nextInnerWheel2.temp = numDC2;
 				nextInnerWheel3.temp = numDC3;
-				showResultTxt ($"{luckyNo}", totalWon, powerSpinValue);
+				showResultTxt (luckyNo, totalWon, powerSpinValue);
 				nextInnerWheel2.startRotation (numDC2.ToString (), 2);
 				nextInnerWheel3.startRotation (numDC3.ToString (), 3);
 
@@ -170,11 +170,11 @@ namespace Galnevio
 				uiCtrl.wheel.GetComponent<WheelJJ> ().CancelTweens ();
 				Debug.Log (luckyNo +" : lucky number");
 				SpinLabel = luckyNo.Substring(0,1);
-				num1 = int.Parse ($"{SpinLabel}");
+				num1 = int.Parse (SpinLabel);
 				SpinLabel = luckyNo.Substring (1, 1);
-				num2 = int.Parse ($"{SpinLabel}");
+				num2 = int.Parse (SpinLabel);
 				SpinLabel = luckyNo.Substring(1,1);
-				num3 = int.Parse ($"{SpinLabel}");
+				num3 = int.Parse (SpinLabel);
 
 				wheelSpinSound.Play ();
 
@@ -638,7 +638,7 @@ namespace Galnevio
 					UIManager.Instance.GetResultTxt ().color = Color.green;
 				}
 				UIManager.Instance.GetResultTxt ().gameObject.SetActive (false);
-				UIManager.Instance.GetResultTxt ().text = $"{number}";
+				UIManager.Instance.GetResultTxt ().text = number;
 				UIManager.Instance.EnableWinLabel (false);
 				StartCoroutine (res (number, totalWin));
 				break;
@@ -691,7 +691,7 @@ namespace Galnevio
 					UIManager.Instance.GetResultTxt ().color = Color.green;
 				}
 				UIManager.Instance.GetResultTxt ().gameObject.SetActive (false);
-				UIManager.Instance.GetResultTxt ().text = $"{number}";
+				UIManager.Instance.GetResultTxt ().text = number;
 				UIManager.Instance.EnableWinLabel (false);
 				StartCoroutine (res (number, totalWin));
 				break;
@@ -706,7 +706,7 @@ namespace Galnevio
 		IEnumerator resJJ (string number)
 		{
 			yield return new WaitForSeconds (3f);
-			UIManager.Instance.GetJokerResult ($"{number}");
+			UIManager.Instance.GetJokerResult (number);
 		}
 	}
 }
