@@ -14,9 +14,7 @@ namespace Galnevio
 	{	
 		IEnumerator WaitForGameOver(ISFSObject dt)
 		{	
-			int timeDelay = gameTime;
-			
-			Debug.Log("WaitForGameOver " + timeDelay);
+			Debug.Log("WaitForGameOver " + gameTime);
 			while (gameTime > 0)
 			{
 				yield return null;
@@ -485,15 +483,13 @@ namespace Galnevio
 					int resValue;
 					if (Group) {
 						resValue = groupBetDict [seat];
-						int Minus = lastBet;
 						Debug.Log (resValue + " netCHip" + seat + " " + groupBetDict [seat]);
-						resValue -= Minus;
+						resValue -= lastBet;
 						groupBetDict [seat] = resValue;
 						OnUndo (seat, resValue);
 					} else {
 						resValue = seatBetDict [seat];
-						int Minus = lastBet;
-						resValue -= Minus;
+						resValue -= lastBet;
 						seatBetDict [seat] = resValue;
 						OnUndo (seat, resValue);
 					}
@@ -520,8 +516,7 @@ namespace Galnevio
 							string seat = bet.GetText ("seat");
 							TotalChips = TotalChips + chip;
 							resValue = seatBetDict [seat];
-							int Minus = chip;
-							resValue -= Minus;
+							resValue -= chip;
 							seatBetDict [seat] = resValue;
 							OnUndo (seat, resValue);
 						}
@@ -554,8 +549,7 @@ namespace Galnevio
 							string seat = bet.GetText ("seat");
 							TotalChips = TotalChips + chip;
 							resValue = seatBetDict [seat];
-							int Minus = chip;
-							resValue -= Minus;
+							resValue -= chip;
 							seatBetDict [seat] = resValue;
 							OnUndo (seat, resValue);
 						}
@@ -589,8 +583,7 @@ namespace Galnevio
 							string seat = bet.GetText ("seat");
 							TotalChips = TotalChips + chip;
 							resValue = seatBetDict [seat];
-							int Minus = chip;
-							resValue -= Minus;
+							resValue -= chip;
 							seatBetDict [seat] = resValue;
 							OnUndo (seat, resValue);
 						}
@@ -624,8 +617,7 @@ namespace Galnevio
 							string seat = bet.GetText ("seat");
 							TotalChips = TotalChips + chip;
 							resValue = seatBetDict [seat];
-							int Minus = chip;
-							resValue -= Minus;
+							resValue -= chip;
 							seatBetDict [seat] = resValue;
 							OnUndo (seat, resValue);
 						}
@@ -658,8 +650,7 @@ namespace Galnevio
 							string seat = bet.GetText ("seat");
 							TotalChips = TotalChips + chip;
 							resValue = seatBetDict [seat];
-							int Minus = chip;
-							resValue -= Minus;
+							resValue -= chip;
 							seatBetDict [seat] = resValue;
 							OnUndo (seat, resValue);
 						}

@@ -272,8 +272,7 @@ namespace Galnevio
 
                                 GameObject g = UIManager.Instance.game;
 
-                                int rstVal = dt.GetInt("spin_no");
-                                string id = rstVal.ToString();
+                                string id = dt.GetInt("spin_no").ToString();
                                 spinID = dt.GetLong("game_id").ToString();
 
                                 int half = spinID.Length / 2;
