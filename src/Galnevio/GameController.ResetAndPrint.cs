@@ -728,22 +728,22 @@ namespace Galnevio
             int.TryParse(data, out value);
             return value;
         }
-        public List<Bets> sort(List<Bets> ArraYie)
+        public List<Bets> sort(List<Bets> numbers)
         {
-            for (int i = 1; i <= ArraYie.Count; i++)
+            for (int i = 1; i <= numbers.Count; i++)
             {
-                for (int j = 0; j < ArraYie.Count - i; j++)
+                for (int j = 0; j < numbers.Count - i; j++)
                 {
-                    if (parseStrin(ArraYie[j].seatNo) > parseStrin(ArraYie[j + 1].seatNo))
+                    if (parseStrin(numbers[j].seatNo) > parseStrin(numbers[j + 1].seatNo))
                     {
-                        var tmp = ArraYie[j];
-                        ArraYie[j] = ArraYie[j + 1];
-                        ArraYie[j + 1] = tmp;
+                        var tmp = numbers[j];
+                        numbers[j] = numbers[j + 1];
+                        numbers[j + 1] = tmp;
                     }
                 }
             }
 
-            return ArraYie;
+            return numbers;
         }
 
         public void Clear(bool timeOver = false, bool dontClearSeat = false)
