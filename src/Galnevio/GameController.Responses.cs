@@ -1131,26 +1131,26 @@ namespace Galnevio
                             break;
                         case "clrsb":
                             balance = dt.GetInt("balance");
-                            string noSeat = dt.GetText("seatno");
-                            int replayVal = dt.GetInt("bet");
+                            string undoneSeat = dt.GetText("seatno");
+                            int remainingBet = dt.GetInt("bet");
 
-                            if (replayVal <= 0)
+                            if (remainingBet <= 0)
                             {
-                                RevertUISelectionSystem(noSeat);
+                                RevertUISelectionSystem(undoneSeat);
                             }
 
                             GameUI.Instance.UpdateBalance(balance);
                             GameUI.Instance.UpdateInPlayChips(dt.GetInt("inplay"));
 
-                            if (seatBetDict.ContainsKey(noSeat) && replayVal <= 0)
+                            if (seatBetDict.ContainsKey(undoneSeat) && remainingBet <= 0)
                             {
-                                seatBetDict.Remove(noSeat);
+                                seatBetDict.Remove(undoneSeat);
                             }
-                            if (replayVal > 0)
+                            if (remainingBet > 0)
                             {
-                                seatBetDict.Remove(noSeat);
-                                seatBetDict.Add(noSeat, replayVal);
-                                OnUndo(noSeat, replayVal);
+                                seatBetDict.Remove(undoneSeat);
+                                seatBetDict.Add(undoneSeat, remainingBet);
+                                OnUndo(undoneSeat, remainingBet);
                             }
                             break;
                         case "betarr":
@@ -1180,11 +1180,11 @@ namespace Galnevio
                             break;
 
                         case "clrmb":
-                            ISFSArray reseatss = dt.GetSFSArray("bets");
+                            ISFSArray undoneSeats = dt.GetSFSArray("bets");
 
-                            if (reseatss != null && reseatss.Count > 0)
+                            if (undoneSeats != null && undoneSeats.Count > 0)
                             {
-                                foreach (SFSObject betData in reseatss)
+                                foreach (SFSObject betData in undoneSeats)
                                 {
                                     int seatBet = betData.GetInt("bet");
                                     string occupiedSeat = betData.GetText("seat");
@@ -1216,11 +1216,11 @@ namespace Galnevio
                             break;
 
                         case "randomBet":
-                            ISFSArray replayseatss = dt.GetSFSArray("bets");
+                            ISFSArray randomBets = dt.GetSFSArray("bets");
 
-                            if (replayseatss != null && replayseatss.Count > 0)
+                            if (randomBets != null && randomBets.Count > 0)
                             {
-                                foreach (SFSObject betData in replayseatss)
+                                foreach (SFSObject betData in randomBets)
                                 {
                                     int seatBet = betData.GetInt("bet");
                                     string occupiedSeat = betData.GetText("seat");
