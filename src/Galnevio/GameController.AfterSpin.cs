@@ -130,7 +130,7 @@ public partial class GameController : MonoBehaviour
                     AudioManager.Instance.PlayNumberSounds(int.Parse(number));
                     yield return new WaitForSeconds(1f);
 
-                    UIManager.Instance.GetResultTxt().text = number == "37" ? "00" : number.ToString();
+                    UIManager.Instance.GetResultTxt().text = number == "37" ? "00" : number;
 
                     if (totalWon > 0)
                     {

@@ -379,7 +379,7 @@ namespace Galnevio
                 slots = new List<string>();
                 for (var i = startRange; i < endRange; i++)
                 {
-                    slots.Add(section3Slots[i].ToString());
+                    slots.Add(section3Slots[i]);
                 }
             }
             else if (section == 4)

@@ -813,7 +813,7 @@ namespace Galnevio
                                         
                                             UIManager.Instance.UpdateStatusMsg(Constants.TICKET_SAVED + ticketID);
 
-                                        ISFSObject betData2 = (SFSObject)dt.GetSFSObject("bet_data");
+                                        ISFSObject betData2 = dt.GetSFSObject("bet_data");
                                     string newSpinID = betData2.GetInt("game_id").ToString();
 
                                     int half = newSpinID.Length / 2;
