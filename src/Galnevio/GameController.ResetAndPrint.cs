@@ -62,7 +62,7 @@ namespace Galnevio
                 default:
                     break;
             }
-            Debug.Log($"{spinID + " new Spin id"}");
+            Debug.Log(spinID + " new Spin id");
             UIManager.Instance.UpdateHID(spinID);
 
             switch (UIManager.Instance.gameType)
@@ -80,7 +80,7 @@ namespace Galnevio
                         Debug.Log(newGameid + " last Current" + lastGameID);
                         if (newGameid == lastGameID.ToString())
                         {
-                            Debug.Log($"current Spin");
+                            Debug.Log("current Spin");
                             switch (UIManager.Instance.gameType)
                             {
                                 default:
@@ -434,8 +434,8 @@ namespace Galnevio
                         powerSpinValue = resetDataDetached.GetInt("power_spin_value");
                     }
 
-                    Debug.Log($"{"reset powerSpinMode: " + powerSpinMode}");
-                    Debug.Log($"{"reset powerSpinValue: " + powerSpinValue}");
+                    Debug.Log("reset powerSpinMode: " + powerSpinMode);
+                    Debug.Log("reset powerSpinValue: " + powerSpinValue);
                     UIManager.Instance.UpdatePowerModeOnRest(powerSpinMode, powerSpinValue);
                     if (game != null)
                     {
@@ -455,7 +455,7 @@ namespace Galnevio
                     UIManager.Instance.CloseWinDialog();
                     if (UIManager.Instance.gameType == UIManager.GameType.RT2)
                     {
-                        Debug.Log($"{inPlay + " inplay"}");
+                        Debug.Log(inPlay + " inplay");
                         GameUI.Instance.UpdateInPlayChips(inPlay);
                         SendClearRequest(false);
                         gameMan.clrAction(false);
@@ -728,22 +728,22 @@ namespace Galnevio
             int.TryParse(data, out value);
             return value;
         }
-        public List<Bets> sort(List<Bets> ArraYie)
+        public List<Bets> sort(List<Bets> numbers)
         {
-            for (int i = 1; i <= ArraYie.Count; i++)
+            for (int i = 1; i <= numbers.Count; i++)
             {
-                for (int j = 0; j < ArraYie.Count - i; j++)
+                for (int j = 0; j < numbers.Count - i; j++)
                 {
-                    if (parseStrin(ArraYie[j].seatNo) > parseStrin(ArraYie[j + 1].seatNo))
+                    if (parseStrin(numbers[j].seatNo) > parseStrin(numbers[j + 1].seatNo))
                     {
-                        var tmp = ArraYie[j];
-                        ArraYie[j] = ArraYie[j + 1];
-                        ArraYie[j + 1] = tmp;
+                        var tmp = numbers[j];
+                        numbers[j] = numbers[j + 1];
+                        numbers[j + 1] = tmp;
                     }
                 }
             }
 
-            return ArraYie;
+            return numbers;
         }
 
         public void Clear(bool timeOver = false, bool dontClearSeat = false)

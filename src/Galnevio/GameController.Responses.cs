@@ -272,8 +272,7 @@ namespace Galnevio
 
                                 GameObject g = UIManager.Instance.game;
 
-                                int rstVal = dt.GetInt("spin_no");
-                                string id = rstVal.ToString();
+                                string id = dt.GetInt("spin_no").ToString();
                                 spinID = dt.GetLong("game_id").ToString();
 
                                 int half = spinID.Length / 2;
@@ -814,7 +813,7 @@ namespace Galnevio
                                         
                                             UIManager.Instance.UpdateStatusMsg(Constants.TICKET_SAVED + ticketID);
 
-                                        ISFSObject betData2 = (SFSObject)dt.GetSFSObject("bet_data");
+                                        ISFSObject betData2 = dt.GetSFSObject("bet_data");
                                     string newSpinID = betData2.GetInt("game_id").ToString();
 
                                     int half = newSpinID.Length / 2;
@@ -1132,26 +1131,26 @@ namespace Galnevio
                             break;
                         case "clrsb":
                             balance = dt.GetInt("balance");
-                            string noSeat = dt.GetText("seatno");
-                            int replayVal = dt.GetInt("bet");
+                            string undoneSeat = dt.GetText("seatno");
+                            int remainingBet = dt.GetInt("bet");
 
-                            if (replayVal <= 0)
+                            if (remainingBet <= 0)
                             {
-                                RevertUISelectionSystem(noSeat);
+                                RevertUISelectionSystem(undoneSeat);
                             }
 
                             GameUI.Instance.UpdateBalance(balance);
                             GameUI.Instance.UpdateInPlayChips(dt.GetInt("inplay"));
 
-                            if (seatBetDict.ContainsKey(noSeat) && replayVal <= 0)
+                            if (seatBetDict.ContainsKey(undoneSeat) && remainingBet <= 0)
                             {
-                                seatBetDict.Remove(noSeat);
+                                seatBetDict.Remove(undoneSeat);
                             }
-                            if (replayVal > 0)
+                            if (remainingBet > 0)
                             {
-                                seatBetDict.Remove(noSeat);
-                                seatBetDict.Add(noSeat, replayVal);
-                                OnUndo(noSeat, replayVal);
+                                seatBetDict.Remove(undoneSeat);
+                                seatBetDict.Add(undoneSeat, remainingBet);
+                                OnUndo(undoneSeat, remainingBet);
                             }
                             break;
                         case "betarr":
@@ -1181,11 +1180,11 @@ namespace Galnevio
                             break;
 
                         case "clrmb":
-                            ISFSArray reseatss = dt.GetSFSArray("bets");
+                            ISFSArray undoneSeats = dt.GetSFSArray("bets");
 
-                            if (reseatss != null && reseatss.Count > 0)
+                            if (undoneSeats != null && undoneSeats.Count > 0)
                             {
-                                foreach (SFSObject betData in reseatss)
+                                foreach (SFSObject betData in undoneSeats)
                                 {
                                     int seatBet = betData.GetInt("bet");
                                     string occupiedSeat = betData.GetText("seat");
@@ -1217,11 +1216,11 @@ namespace Galnevio
                             break;
 
                         case "randomBet":
-                            ISFSArray replayseatss = dt.GetSFSArray("bets");
+                            ISFSArray randomBets = dt.GetSFSArray("bets");
 
-                            if (replayseatss != null && replayseatss.Count > 0)
+                            if (randomBets != null && randomBets.Count > 0)
                             {
-                                foreach (SFSObject betData in replayseatss)
+                                foreach (SFSObject betData in randomBets)
                                 {
                                     int seatBet = betData.GetInt("bet");
                                     string occupiedSeat = betData.GetText("seat");
