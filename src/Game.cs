@@ -740,7 +740,7 @@ public class Game : MonoBehaviour
         tripleNumberPanelSwitch.Switch(key);
 
         var obj = tripleNumberPanelSwitch.GetTabById(key);
-        StartCoroutine(test(obj, number, triple, triple ? gameController.seatBetDict[wonTriple] : 0, powerMulti));
+        StartCoroutine(HighlightWonTriple(obj, number, triple, triple ? gameController.seatBetDict[wonTriple] : 0, powerMulti));
 
 
         if (triple)
@@ -787,7 +787,7 @@ public class Game : MonoBehaviour
         gameController.seatBetDict.Clear();
     }
 
-    IEnumerator test(GameObject panelTab, string number, bool tripleBetWon, int play3, int powerMulti)
+    IEnumerator HighlightWonTriple(GameObject panelTab, string number, bool tripleBetWon, int play3, int powerMulti)
     {
         yield return new WaitForSeconds(0.5f);
         var seatObj = panelTab.transform.Find("InnerFrame").Find(number).gameObject;

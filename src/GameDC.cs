@@ -516,7 +516,7 @@ public class GameDC : MonoBehaviour
         gc.seatBetDict.Clear();
     }
 
-    private System.Collections.IEnumerator test(GameObject panelTab, string number, bool tripleBetWon)
+    private System.Collections.IEnumerator HighlightWonTriple(GameObject panelTab, string number, bool tripleBetWon)
     {
         yield return new WaitForSeconds(.5f);
         GameObject seatObj = panelTab.transform.Find("InnerFrame").Find(number).gameObject;
