@@ -622,12 +622,12 @@ public class Game : MonoBehaviour
         #endregion
 
         #region set won number highlight
-        string singleSeat = number;
+        string tripleSeat = number;
         string doudleSeat = number.Substring(1, 2);
-        string tripleSeat = number.Substring(2, 1);
+        string singleSeat = number.Substring(2, 1);
 
         var doubleNumberSeat = doubleBetContainer.transform.Find(doudleSeat).gameObject;
-        var singleNumberSeat = singleBetContainer.transform.Find(tripleSeat).gameObject;
+        var singleNumberSeat = singleBetContainer.transform.Find(singleSeat).gameObject;
         #endregion
 
         #region list all wons
@@ -657,7 +657,7 @@ public class Game : MonoBehaviour
                 {
                     doudle = true;
                 }
-                if (item.Key.Equals(tripleSeat))
+                if (item.Key.Equals(singleSeat))
                 {
                     single = true;
                 }
