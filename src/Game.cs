@@ -380,10 +380,10 @@ public class Game : MonoBehaviour
         if (!showRandButtons || showWarningMsg)
         {
             Debug.Log("show warning");
-            var uiManager = UIManager.Instance.game;
-            if (uiManager != null)
+            var game = UIManager.Instance.game;
+            if (game != null)
             {
-                uiManager.GetComponent<Game>().UpdateStatusMsg(Constants.NOT_ENOUGH_POINTS);
+                game.GetComponent<Game>().UpdateStatusMsg(Constants.NOT_ENOUGH_POINTS);
                 UIManager.Instance.Blink();
             }
             
