@@ -33,10 +33,10 @@ public class GroupBtnScript : MonoBehaviour, IPointerEnterHandler, IPointerExitH
         {
             int amt = grpBtnScript.GetComponent<GroupBtnScript>().GetTotalWinAmt();
 
-            int gameType = grpBtnScript.GetComponent<GroupBtnScript>().section;
-            if (gameController.betPriceMap.ContainsKey(gameType))
+            int section = grpBtnScript.GetComponent<GroupBtnScript>().section;
+            if (gameController.betPriceMap.ContainsKey(section))
             {
-                int price = gameController.betPriceMap[gameType];
+                int price = gameController.betPriceMap[section];
             }
             infoUI.transform.Find("WinTxt").GetComponent<Text>().text = amt.ToString();
         }
