@@ -173,7 +173,7 @@ namespace Example
             ring.gameItemNumber = Enumerable.Range(0, pockets).ToArray();
             ring.animationCurves = new List<AnimationCurve> { new AnimationCurve(new Keyframe(0, 0), new Keyframe(0.6f, 0.9f), new Keyframe(1, 1)) };
             ring.randomTime = 3;
-            ring.swNum = 1.5f;
+            ring.secondsPerTurn = 1.5f;
             return ring;
         }
 

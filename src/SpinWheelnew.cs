@@ -15,7 +15,7 @@ public class SpinWheelnew : MonoBehaviour
 	public int temp;
 	float maxAngle;
 	
-	public float swNum;
+	public float secondsPerTurn;
 
 	public bool plus=true;
 	void Start()
@@ -46,7 +46,7 @@ public class SpinWheelnew : MonoBehaviour
 		}
 		
        
-        StartCoroutine(SpinTheWheel(swNum*randomTime, maxAngle,number,wheelIndex));
+        StartCoroutine(SpinTheWheel(secondsPerTurn*randomTime, maxAngle,number,wheelIndex));
         
 
     }
