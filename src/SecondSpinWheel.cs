@@ -7,7 +7,7 @@ public class SecondSpinWheel : MonoBehaviour
     public void StartSpin(int result)
     {
         SpinWheelnew spinWheel = GetComponent<SpinWheelnew>();
-        spinWheel.temp = result;
+        spinWheel.drawnNumber = result;
         spinWheel.startRotation(result.ToString(), 2);
     }
 }

@@ -12,7 +12,7 @@ public class SpinWheelnew : MonoBehaviour
 	public int randomTime;
 	int itemNumber;
 	public int[] gameItemNumber;
-	public int temp;
+	public int drawnNumber;
 	float maxAngle;
 	
 	public float secondsPerTurn;
@@ -30,7 +30,7 @@ public class SpinWheelnew : MonoBehaviour
 	public void startRotation(string number,int wheelIndex)
 	{
         
-        itemNumber=gameItemNumber[temp];
+        itemNumber=gameItemNumber[drawnNumber];
 		if(plus)
 		{
             
@@ -54,7 +54,7 @@ public class SpinWheelnew : MonoBehaviour
 	public void startRotationImmediate(string number,int wheelIndex)
 	{
         
-        itemNumber=gameItemNumber[temp];
+        itemNumber=gameItemNumber[drawnNumber];
 		if(plus)
 		{
             

@@ -30,7 +30,7 @@ public class WheelR1 : MonoBehaviour
 
     protected virtual void SpinNumberRing(int number)
     {
-        numberWheel.temp = number;
+        numberWheel.drawnNumber = number;
         numberWheel.startRotation(number.ToString(), 1);
     }
 

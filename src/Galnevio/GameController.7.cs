@@ -34,9 +34,9 @@ namespace Galnevio
 				wheelSpinSound.Play ();
 				uiCtrl.GetResultTxt ().text = " ";
 
-				nextInnerWheel.temp = num1;
-				nextInnerWheel2.temp = num2;
-				nextInnerWheel3.temp = num3;
+				nextInnerWheel.drawnNumber = num1;
+				nextInnerWheel2.drawnNumber = num2;
+				nextInnerWheel3.drawnNumber = num3;
 				showResultTxt (luckyNo, totalWon, powerSpinValue);
 				nextInnerWheel.startRotation (num1.ToString (), 1);
 				nextInnerWheel2.startRotation (num2.ToString (), 2);
@@ -77,7 +77,7 @@ namespace Galnevio
 				wheelSpinSound.Play ();
 				uiCtrl.GetResultTxt ().text = string.Empty;
 
-				nextInnerWheel3.temp = numS3;
+				nextInnerWheel3.drawnNumber = numS3;
 				showResultTxt ($"{WinningNumS}", totalWon, powerSpinValue);
 				nextInnerWheel3.startRotation (numS3.ToString (), 3);
 				wheelAnimToggle = !wheelAnimToggle;
@@ -118,7 +118,7 @@ namespace Galnevio
 
 				uiCtrl.GetResultTxt ().text = string.Empty;
 
-				nextInnerWheel3.temp = num3S;
+				nextInnerWheel3.drawnNumber = num3S;
 				showResultTxt ($"{WinningNum}", totalWon, powerSpinValue);
 
 				nextInnerWheel3.startRotation (num3S.ToString (), 3);
@@ -149,8 +149,8 @@ namespace Galnevio
 				wheelSpinSound.Play ();
 				uiCtrl.GetResultTxt ().text = string.Empty;
 
-				nextInnerWheel2.temp = numDC2;
-				nextInnerWheel3.temp = numDC3;
+				nextInnerWheel2.drawnNumber = numDC2;
+				nextInnerWheel3.drawnNumber = numDC3;
 				showResultTxt ($"{luckyNo}", totalWon, powerSpinValue);
 				nextInnerWheel2.startRotation (numDC2.ToString (), 2);
 				nextInnerWheel3.startRotation (numDC3.ToString (), 3);
@@ -222,8 +222,8 @@ namespace Galnevio
 					break;
 				}
 
-				nextInnerWheel.temp = int.Parse (luckyNo.Substring (0, 1));
-				nextInnerWheel2.temp = int.Parse (luckyNo.Substring (1, 1));
+				nextInnerWheel.drawnNumber = int.Parse (luckyNo.Substring (0, 1));
+				nextInnerWheel2.drawnNumber = int.Parse (luckyNo.Substring (1, 1));
 				nextInnerWheel.startRotation (num1.ToString (), 1);
 				nextInnerWheel2.startRotation (num2.ToString (), 2);
 
@@ -277,7 +277,7 @@ namespace Galnevio
 				SpinWheelnew spinScript = uiCtrl.game.GetComponent<GameR2> ().spinScriptCS;
 
 				wheelSpinSound.Play ();
-				spinScript.temp = SpinLabelR2;
+				spinScript.drawnNumber = SpinLabelR2;
 				spinScript.startRotation (SpinLabelR2.ToString (), 1);
 
 				uiCtrl.game.GetComponent<GameR2>().secondSpinWheel.StartSpin(SpinLabelR2);
