@@ -39,7 +39,7 @@ public class GroupButtonJJ : MonoBehaviour, IPointerEnterHandler, IPointerExitHa
     public int[] childBetValue;
     public int GroupbetCount;
     private int[] betValues;
-    public int temp;
+    public int minChildBet;
     public int totalWinAmt;
     public List<int> chipValueHistory = new List<int>();
 
@@ -335,10 +335,10 @@ public class GroupButtonJJ : MonoBehaviour, IPointerEnterHandler, IPointerExitHa
     public int GetTotalWinAmt() {
         totalWinAmt = 0;
         betValues = childBetValue;
-        temp = betValues[0];
+        minChildBet = betValues[0];
         foreach (int num in betValues) {
-            if (num < temp) {
-                temp = num;
+            if (num < minChildBet) {
+                minChildBet = num;
             }
             else {
                 continue;
