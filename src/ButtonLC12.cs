@@ -155,8 +155,7 @@ public class ButtonLC12 : MonoBehaviour, IPointerClickHandler
         valueUpdates(undoTotalChip, true);
         clear();
         gameController.inPlay -= undoTotalChip;
-        GameUI gameUI = GameUI.Instance;
-        gameUI.UpdateInPlayChips(gameController.inPlay);
+        GameUI.Instance.UpdateInPlayChips(gameController.inPlay);
     }
 
     public void OnUndo(int chip)

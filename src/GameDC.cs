@@ -615,14 +615,12 @@ public class GameDC : MonoBehaviour
     }
     public void ClearBtnPressed()
     {
-        GameObject gameObj = GameObject.Find("Main Camera");
-        GameController controller = gameObj.GetComponent<GameController>();
+        GameController controller = GameObject.Find("Main Camera").GetComponent<GameController>();
         controller.SendClearRequest(false);
     }
     public void RepeatBtnPressed()
     {
-        GameObject gameObj = GameObject.Find("Main Camera");
-        GameController controller = gameObj.GetComponent<GameController>();
+        GameController controller = GameObject.Find("Main Camera").GetComponent<GameController>();
         controller.SendRebetRequest(OnError);
     }
     public void InfoBtnPressed()
@@ -631,14 +629,12 @@ public class GameDC : MonoBehaviour
     }
     public void DoubleBtnPressed()
     {
-        GameObject gameObj = GameObject.Find("Main Camera");
-        GameController controller = gameObj.GetComponent<GameController>();
+        GameController controller = GameObject.Find("Main Camera").GetComponent<GameController>();
         controller.SendDoubleRequest(OnError);
     }
     void BetBtnPressed()
     {
-        GameObject gameObj = GameObject.Find("Main Camera");
-        GameController controller = gameObj.GetComponent<GameController>();
+        GameController controller = GameObject.Find("Main Camera").GetComponent<GameController>();
         int totalBetChips = 0;
         foreach (int val in controller.seatBetDict.Values)
         {

@@ -36,8 +36,7 @@ public class tripleNumberPanelSwitch : MonoBehaviour, IPointerEnterHandler, IPoi
             }
         }
 
-        GameController instance = GameController.Instance;
-        instance.tripleBetTabIndex = panNo;
+        GameController.Instance.tripleBetTabIndex = panNo;
     }
 
     public void OnPointerEnter(PointerEventData eventData)
@@ -81,21 +80,17 @@ public class tripleNumberPanelSwitch : MonoBehaviour, IPointerEnterHandler, IPoi
             }
         }
 
-        GameController instance = GameController.Instance;
-        instance.tripleBetTabIndex = panNo;
+        GameController.Instance.tripleBetTabIndex = panNo;
     }
 
     public GameObject GetTabById(int panelIndex)
     {
-        GameObject highlightBetonPanel = default;
-
         for (int i = 0; i < 10; i++)
            
         {
             if (i == panelIndex)
             {
-                highlightBetonPanel =  tripleNumberPan[i];
-                return highlightBetonPanel;
+                return tripleNumberPan[i];
             }           
 
            
