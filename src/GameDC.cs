@@ -424,7 +424,7 @@ public class GameDC : MonoBehaviour
             {
                 if (gc.seatBetDict.ContainsKey(pair.Key))
                 {
-                    int updatedValue = (int)gc.seatBetDict[pair.Key] + pair.Value;
+                    int updatedValue = gc.seatBetDict[pair.Key] + pair.Value;
                     gc.seatBetDict.Remove(pair.Key);
                     gc.seatBetDict.Add(pair.Key, updatedValue);
                 }

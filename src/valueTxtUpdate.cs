@@ -11,8 +11,8 @@ public class valueTxtUpdate : MonoBehaviour {
     IEnumerator Txt()
     {
         yield return new  WaitForSeconds(0.5f);
-        Number.text = transform.gameObject.name.ToString();
-        Number.text = transform.parent.name.ToString();
+        Number.text = transform.gameObject.name;
+        Number.text = transform.parent.name;
     }
     void Update () {
 	
