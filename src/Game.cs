@@ -682,7 +682,7 @@ public class Game : MonoBehaviour
 
 
             var seatNo = singleNumberSeat.GetComponent<UISetup>().seat;
-            var play4 = gameController.seatBetDict[seatNo];
+            var playFor = gameController.seatBetDict[seatNo];
 
 
             singleNumberSeat.GetComponent<Image>().sprite = myNumberWonImg;
@@ -692,10 +692,10 @@ public class Game : MonoBehaviour
                 winSingleBetSlotInfoUI.SetActive(true);
                 winSingleBetSlotInfoUI.transform.position = singleNumberSeat.transform.position + offset;
                 winSingleBetSlotInfoUI.transform.Find("NumberTxt").GetComponent<Text>().text = seatNo;
-                winSingleBetSlotInfoUI.transform.Find("PlayForTxt").GetComponent<Text>().text = play4.ToString();
-                winSingleBetSlotInfoUI.transform.Find("WinTxt").GetComponent<Text>().text = (play4 * price * powerMulti).ToString();
-                totalBetWinChips += (play4 * price * powerMulti);
-                singleBetWinChips = (play4 * price * powerMulti);
+                winSingleBetSlotInfoUI.transform.Find("PlayForTxt").GetComponent<Text>().text = playFor.ToString();
+                winSingleBetSlotInfoUI.transform.Find("WinTxt").GetComponent<Text>().text = (playFor * price * powerMulti).ToString();
+                totalBetWinChips += (playFor * price * powerMulti);
+                singleBetWinChips = (playFor * price * powerMulti);
             }
             UIManager.Instance.PlayWinPS(singleNumberSeat.transform, 1);
 
@@ -708,7 +708,7 @@ public class Game : MonoBehaviour
         if (doudle)
         {
             var seatNo = doubleNumberSeat.GetComponent<UISetup>().seat;
-            var play3 = gameController.seatBetDict[seatNo];
+            var playFor = gameController.seatBetDict[seatNo];
 
 
             doubleNumberSeat.GetComponent<Image>().sprite = myNumberWonImg;
@@ -718,10 +718,10 @@ public class Game : MonoBehaviour
                 winDoubleBetSlotInfoUI.SetActive(true);
                 winDoubleBetSlotInfoUI.transform.position = doubleNumberSeat.transform.position + offset;
                 winDoubleBetSlotInfoUI.transform.Find("NumberTxt").GetComponent<Text>().text = seatNo;
-                winDoubleBetSlotInfoUI.transform.Find("PlayForTxt").GetComponent<Text>().text = play3.ToString();
-                winDoubleBetSlotInfoUI.transform.Find("WinTxt").GetComponent<Text>().text = (play3 * price * powerMulti).ToString();
-                totalBetWinChips += (play3 * price * powerMulti);
-                doubleBetWinChips = (play3 * price * powerMulti);
+                winDoubleBetSlotInfoUI.transform.Find("PlayForTxt").GetComponent<Text>().text = playFor.ToString();
+                winDoubleBetSlotInfoUI.transform.Find("WinTxt").GetComponent<Text>().text = (playFor * price * powerMulti).ToString();
+                totalBetWinChips += (playFor * price * powerMulti);
+                doubleBetWinChips = (playFor * price * powerMulti);
 
 
             }
@@ -745,12 +745,12 @@ public class Game : MonoBehaviour
 
         if (triple)
         {
-            var play2 = gameController.seatBetDict[wonTriple];
+            var playFor = gameController.seatBetDict[wonTriple];
             if (gameController.betPriceMap.ContainsKey(wonTriple.Length))
             {
                 var price = gameController.betPriceMap[wonTriple.Length];
-                totalBetWinChips += (play2 * price * powerMulti);
-                tripleBetWinChips = (play2 * price * powerMulti);
+                totalBetWinChips += (playFor * price * powerMulti);
+                tripleBetWinChips = (playFor * price * powerMulti);
             }
         }
         totalBetWinChips = total;
@@ -787,7 +787,7 @@ public class Game : MonoBehaviour
         gameController.seatBetDict.Clear();
     }
 
-    IEnumerator HighlightWonTriple(GameObject panelTab, string number, bool tripleBetWon, int play3, int powerMulti)
+    IEnumerator HighlightWonTriple(GameObject panelTab, string number, bool tripleBetWon, int playFor, int powerMulti)
     {
         yield return new WaitForSeconds(0.5f);
         var seatObj = panelTab.transform.Find("InnerFrame").Find(number).gameObject;
@@ -805,8 +805,8 @@ public class Game : MonoBehaviour
                 winTripleBetSlotInfoRUI.SetActive(true);
                 winTripleBetSlotInfoRUI.transform.position = seatObj.transform.position + new Vector3(-0.5f, 0.7f, 0f);
                 winTripleBetSlotInfoRUI.transform.Find("NumberTxt").GetComponent<Text>().text = seatNo;
-                winTripleBetSlotInfoRUI.transform.Find("PlayForTxt").GetComponent<Text>().text = play3.ToString();
-                winTripleBetSlotInfoRUI.transform.Find("WinTxt").GetComponent<Text>().text = (play3 * price * powerMulti).ToString();
+                winTripleBetSlotInfoRUI.transform.Find("PlayForTxt").GetComponent<Text>().text = playFor.ToString();
+                winTripleBetSlotInfoRUI.transform.Find("WinTxt").GetComponent<Text>().text = (playFor * price * powerMulti).ToString();
 
             }
 
