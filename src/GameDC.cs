@@ -424,7 +424,7 @@ public class GameDC : MonoBehaviour
             {
                 if (gc.seatBetDict.ContainsKey(pair.Key))
                 {
-                    int updatedValue = (int)gc.seatBetDict[pair.Key] + pair.Value;
+                    int updatedValue = gc.seatBetDict[pair.Key] + pair.Value;
                     gc.seatBetDict.Remove(pair.Key);
                     gc.seatBetDict.Add(pair.Key, updatedValue);
                 }
@@ -516,7 +516,7 @@ public class GameDC : MonoBehaviour
         gc.seatBetDict.Clear();
     }
 
-    private System.Collections.IEnumerator test(GameObject panelTab, string number, bool tripleBetWon)
+    private System.Collections.IEnumerator HighlightWonTriple(GameObject panelTab, string number, bool tripleBetWon)
     {
         yield return new WaitForSeconds(.5f);
         GameObject seatObj = panelTab.transform.Find("InnerFrame").Find(number).gameObject;
@@ -615,14 +615,12 @@ public class GameDC : MonoBehaviour
     }
     public void ClearBtnPressed()
     {
-        GameObject gameObj = GameObject.Find("Main Camera");
-        GameController controller = gameObj.GetComponent<GameController>();
+        GameController controller = GameObject.Find("Main Camera").GetComponent<GameController>();
         controller.SendClearRequest(false);
     }
     public void RepeatBtnPressed()
     {
-        GameObject gameObj = GameObject.Find("Main Camera");
-        GameController controller = gameObj.GetComponent<GameController>();
+        GameController controller = GameObject.Find("Main Camera").GetComponent<GameController>();
         controller.SendRebetRequest(OnError);
     }
     public void InfoBtnPressed()
@@ -631,14 +629,12 @@ public class GameDC : MonoBehaviour
     }
     public void DoubleBtnPressed()
     {
-        GameObject gameObj = GameObject.Find("Main Camera");
-        GameController controller = gameObj.GetComponent<GameController>();
+        GameController controller = GameObject.Find("Main Camera").GetComponent<GameController>();
         controller.SendDoubleRequest(OnError);
     }
     void BetBtnPressed()
     {
-        GameObject gameObj = GameObject.Find("Main Camera");
-        GameController controller = gameObj.GetComponent<GameController>();
+        GameController controller = GameObject.Find("Main Camera").GetComponent<GameController>();
         int totalBetChips = 0;
         foreach (int val in controller.seatBetDict.Values)
         {

@@ -12,10 +12,10 @@ public class SpinWheelnew : MonoBehaviour
 	public int randomTime;
 	int itemNumber;
 	public int[] gameItemNumber;
-	public int temp;
+	public int drawnNumber;
 	float maxAngle;
 	
-	public float swNum;
+	public float secondsPerTurn;
 
 	public bool plus=true;
 	void Start()
@@ -30,7 +30,7 @@ public class SpinWheelnew : MonoBehaviour
 	public void startRotation(string number,int wheelIndex)
 	{
         
-        itemNumber=gameItemNumber[temp];
+        itemNumber=gameItemNumber[drawnNumber];
 		if(plus)
 		{
             
@@ -46,7 +46,7 @@ public class SpinWheelnew : MonoBehaviour
 		}
 		
        
-        StartCoroutine(SpinTheWheel(swNum*randomTime, maxAngle,number,wheelIndex));
+        StartCoroutine(SpinTheWheel(secondsPerTurn*randomTime, maxAngle,number,wheelIndex));
         
 
     }
@@ -54,7 +54,7 @@ public class SpinWheelnew : MonoBehaviour
 	public void startRotationImmediate(string number,int wheelIndex)
 	{
         
-        itemNumber=gameItemNumber[temp];
+        itemNumber=gameItemNumber[drawnNumber];
 		if(plus)
 		{
             
